@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class PosRot
+{
+	public Vector3 pos;
+	public Vector3 rot;
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class speedline : MonoBehaviour
+{
+
+    public Material material;
+    public float speed = 1f;
+
+
+    // Use this for initialization
+    void Start ()
+	{
+	    this.material = base.gameObject.renderer.sharedMaterial;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+        this.material.mainTextureOffset = new Vector2(0, Time.time*(speed)) ;
+	    if (this.material.mainTextureOffset.y >=10)
+	    {
+	        this.material.mainTextureOffset -= new Vector2(0, 10);
+
+	    }else if (this.material.mainTextureOffset.y <=-10)
+	    {
+	        this.material.mainTextureOffset += new Vector2(0, 10);
+	    }
+
+	}
+}
