@@ -21,7 +21,7 @@ public class missilepool : MonoBehaviour {
 			enablelist.Add(tempbullet);
 			return tempbullet;
 		}else{
-			if(GlobalInf.CurrentQuality<QualityLevel.Mid){
+			if(GlobalInf.CurrentQuality<SetQuality.level1){
 				tempbullet = enablelist[0];
 				enablelist.RemoveAt(0);
 				enablelist.Add(tempbullet);
@@ -44,7 +44,7 @@ public class missilepool : MonoBehaviour {
 			enablelist.Add(tempbullet);
 			return tempbullet;
 		}else{
-			if(GlobalInf.CurrentQuality<QualityLevel.Mid){
+			if(GlobalInf.CurrentQuality<SetQuality.level1){
 				tempbullet = enablelist[0];
 				enablelist.RemoveAt(0);
 				enablelist.Add(tempbullet);
@@ -113,7 +113,7 @@ public class NPCmissilepool : MonoBehaviour {
 			haveshot=true;
 			return tempbullet;
 		}else{
-			if(GlobalInf.CurrentQuality<QualityLevel.Mid){
+			if(GlobalInf.CurrentQuality<SetQuality.level1){
 				tempbullet = enablelist[0];
 				enablelist.RemoveAt(0);
 				enablelist.Add(tempbullet);

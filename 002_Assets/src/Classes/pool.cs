@@ -46,7 +46,7 @@ public class bulletpool : MonoBehaviour {
 			haveshot=true;
 			return tempbullet;
 		}else{
-			if(GlobalInf.CurrentQuality<QualityLevel.Mid){
+			if(GlobalInf.CurrentQuality<SetQuality.level1){
 				return null;
 			}else{
 				tempbullet=(Instantiate(originalbullet.gameObject) as GameObject).GetComponent<bulletmove>();
@@ -72,7 +72,7 @@ public class bulletpool : MonoBehaviour {
 			haveplayershot=true;
 			return tempbullet;
 		}else{
-			if(GlobalInf.CurrentQuality<QualityLevel.Mid){
+			if(GlobalInf.CurrentQuality<SetQuality.level1){
 				tempbullet = enablelist[0];
 				enablelist.RemoveAt(0);
 				enablelist.Add(tempbullet);

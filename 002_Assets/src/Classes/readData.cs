@@ -235,8 +235,8 @@ public class readData : ReadTXT {
 			tempsur.challdata.exp = GetInt (i, 6);
 			tempsur.challdata.diamond=GetInt(i,7);
 			temp_drop=new DropItem();
-			temp_drop.dropid=GetInt(i,8);
-			temp_drop.gailv=GetInt(i,9);
+			temp_drop.dropid=GetInt(i,9);
+			temp_drop.gailv=GetInt(i,10);
 			tempsur.challdata.dropitem=temp_drop;
 			alldata.surdata.Add(tempsur);
 		}

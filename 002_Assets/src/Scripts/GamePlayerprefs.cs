@@ -85,7 +85,7 @@ public class GamePlayerprefs : MonoBehaviour
         saleid = PlayerPrefs.GetInt("saleid", 0);
         SaleStartTime = PlayerPrefs.GetString("salestarttime", "1");
 
-        if (GlobalInf.gamemode == GameMode.singlemode)
+        if (GlobalInf.gamemode == TASKMODE.level)
         {
             levelfirst_win = getlevel_first_win(GlobalInf.CurrentLevel);
             levelfirst_lose = getlevel_first_lose(GlobalInf.CurrentLevel);

@@ -102,7 +102,9 @@ public class AdVedioCallBack : MonoBehaviour
 		goldCoin,
 		timesReward,
 		relive,
-		freePlane
+		freePlane,
+		box = freeBox, ICON_BOX = freeBox, coin = goldCoin, UpgradeIcon = goldCoin, plane = freePlane,
+		RELIVE = relive, Level = timesReward, GETREWARD = timesReward, Icon_2 = timesReward
 	}
 	
 	public void LateUpdate()
@@ -215,18 +217,18 @@ public class AdVedioCallBack : MonoBehaviour
 	public void VideoReward_Double()
 	{
 		Evledex4Unity.Instance.HiddenVideoIcon();
-		GamePlayerprefs.instance.diamond += mission_diamonds;
-		GamePlayerprefs.instance.money += mission_coins;
-		GamePlayerprefs.instance.exp += mission_exp;
+		GamePlayerprefs.instance.add_diamond(mission_diamonds);
+		GamePlayerprefs.instance.add_money(mission_coins);
+		GamePlayerprefs.instance.add_exp(mission_exp);
 		string msg = string.Format("Congratulations! Get a double rewards, Coin: {0}, Diamond: {1}, Exp:{2}", mission_coins*2, mission_diamonds*2, mission_exp*2);
 		Evledex4Unity.Instance.Toast(msg);
 	}
 	public void VideoReward_Quintuple()
 	{
 		Evledex4Unity.Instance.HiddenVideoIcon();
-		GamePlayerprefs.instance.diamond += mission_diamonds*4;
-		GamePlayerprefs.instance.money += mission_coins*4;
-		GamePlayerprefs.instance.exp += mission_exp*4;
+		GamePlayerprefs.instance.add_diamond(mission_diamonds*4);
+		GamePlayerprefs.instance.add_money(mission_coins*4);
+		GamePlayerprefs.instance.add_exp(mission_exp*4);
 		string msg = string.Format("Congratulations! Get a quintple rewards, Coin: {0}, Diamond: {1}, Exp:{2}", mission_coins*5, mission_diamonds*5, mission_exp*5);
 		Evledex4Unity.Instance.Toast(msg);
 	}

@@ -144,7 +144,7 @@ public class UIController : MonoBehaviour
 	/// 根据玩家的控制模式设置ＵＩ
 	/// </summary>
 	public void setcontrollUI(){
-		if(GlobalInf.PlaneCtrlType==PLANECTRL.JOYSTICK){
+		if(GlobalInf.PlaneCtrlType==PLANECTRLTYPE.BUTTON){
 			joystickwi.alpha=0.3f;
 			speedanchor.relativeOffset=new Vector2(0.2f,-0.35f);
 			speedanchor.enabled=true;
@@ -195,7 +195,7 @@ public class UIController : MonoBehaviour
 			AudioController.instance.play(AudioType.UI_BTN,0);
 		}
 		Time.timeScale=0;
-		if(GlobalInf.gamemode==GAMEMODE.LEVEL){//判断游戏模式是否为关卡
+		if(GlobalInf.gamemode==TASKMODE.level){//判断游戏模式是否为关卡
 			GameUIController.instance.enable_pauseui_level();
 		}else{
 			switch(GlobalInf.chanllengeid){
@@ -397,7 +397,7 @@ public class UIController : MonoBehaviour
 			aiplanenames[num].transform.localPosition =disappearPos;
 		}
 	}
-	public void fri_nameshow(Vector3 namepos,int num,bool istrue){
+	public void fri_nameshow(Vector3 namepos,int num,bool istrue=true){
 		if(UnityVersionUtil.IsActive(friplanenames[num].gameObject)!=istrue){
 			NGUITools.SetActive(friplanenames[num].gameObject,istrue);
 		}
@@ -410,7 +410,7 @@ public class UIController : MonoBehaviour
 			friplanenames[num].transform.localPosition =disappearPos;
 		}
 	}
-	public void fri_showHP(Vector3 hppos,int num,bool istrue){
+	public void fri_showHP(Vector3 hppos,int num,bool istrue=true){
 		NGUITools.SetActive(fri_hplist[num].gameObject,istrue);
 		if(hppos!=Vector3.zero){
 			fri_hplist[num].transform.localPosition=new Vector3((hppos.x-Screen.width/2)/GlobalInf.ratioReltoUI,(hppos.y+22*GlobalInf.ratioReltoUI-Screen.height/2)/GlobalInf.ratioReltoUI,0);
@@ -500,7 +500,7 @@ public class UIController : MonoBehaviour
 	/// </summary>
 	/// <param name="curhp">Curhp.</param>
 	/// <param name="maxhp">Maxhp.</param>
-	public void change_playerHP(int curhp,int maxhp,bool is_bullet){
+	public void change_playerHP(int curhp,int maxhp,bool is_bullet=false){
 		player_hp.value=(float)curhp/maxhp;
 		if(player_hp.value<0.006f){
 			if(player_hp.value>0){

@@ -125,7 +125,7 @@ public class Fri_plane : Fri_AIController
 		missile_penetrationVal = curatt.curweapon.missile_pen;
 		havemiss = curatt.curweapon.havemiss;
 		health_con.set_heal(curatt.curhealatt);
-		if (GlobalInf.CurrentQuality > GlobalInf.Quality.Medium)
+		if (GlobalInf.CurrentQuality > SetQuality.level1)
 		{
 			ishavescale = true;
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ad;
 
 public class UpgradeUI : MonoBehaviour {
 	private GameObject uiobj;

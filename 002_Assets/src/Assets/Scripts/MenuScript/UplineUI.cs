@@ -176,7 +176,7 @@ public class UplineUI : MonoBehaviour {
 	
 	public void infoUpdate(bool istrue=false)
 	{
-		if(GlobalInf.CurrentQuality<QUALITY.MEDIUM)
+		if(GlobalInf.CurrentQuality<SetQuality.level1)
 			istrue=false;
 		if(istrue==false)
 		{
@@ -206,7 +206,7 @@ public class UplineUI : MonoBehaviour {
 		stepenergy=(endenergy-curenergy)*2;
 		stepmaxenergy=(endmaxenergy-curmaxenergy)*2;
 		
-		if(GlobalInf.CurrentQuality>QUALITY.MEDIUM)
+		if(GlobalInf.CurrentQuality>SetQuality.level1)
 			numaddflag=true;
 		else
 		{

@@ -215,7 +215,7 @@ public class plane_smothfollow : MonoBehaviour {
 		{
 			fightinfo.diednum++;
 			AIPool.instance.check_fightinfo(AI_TYPE.aiplane,parent,-1);
-			if(GlobalInf.gamemode==GAMEMODE.endless&&!GlobalInf.gamefirst)
+			if(GlobalInf.gamemode==TASKMODE.level&&!GlobalInf.gamefirst)
 			GameUIController.instance.enable_reliveui();
 			if(!iscrash_collision)
 			{
@@ -392,7 +392,7 @@ public class plane_smothfollow : MonoBehaviour {
 				else
 				if (UnityVersionUtil.IsActive(speedsmoke))
 						UnityVersionUtil.SetActiveRecursive(speedsmoke,false);
-				if(GlobalInf.CurrentQuality>QualityType.Middle)
+				if(GlobalInf.CurrentQuality>SetQuality.level1)
 				{
 				    left_jet.localScale=new Vector3 (1f,1f,Mathf.Lerp(left_jet.localScale.z,1.3f,Time.deltaTime));
 					if(right_jet!=null)
@@ -403,7 +403,7 @@ public class plane_smothfollow : MonoBehaviour {
 		    {
 				if (UnityVersionUtil.IsActive(speedsmoke))
 						UnityVersionUtil.SetActiveRecursive(speedsmoke,false);
-				if(GlobalInf.CurrentQuality>QualityType.Middle)
+				if(GlobalInf.CurrentQuality>SetQuality.level1)
 				{
 				    left_jet.localScale=new Vector3 (1f,1f,Mathf.Lerp(left_jet.localScale.z,1f,Time.deltaTime));
 					if(right_jet!=null)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using AdUnion;
 using System.Collections.Generic;
 
 public class GarageUI : MonoBehaviour {

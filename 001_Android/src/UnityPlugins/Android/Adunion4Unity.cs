@@ -1,0 +1,3 @@
+public class Adunion4Unity : Evledex4Unity
+{
+}

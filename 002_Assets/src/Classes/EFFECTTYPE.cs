@@ -1,0 +1,9 @@
+public enum EFFECTTYPE
+{
+	youdaodan,
+	lowhpsmoke,
+	diedexplosion,
+	diedexplosion_ship,
+	lowhpsmoke_ship,
+	lowhpsmoke_building,
+}

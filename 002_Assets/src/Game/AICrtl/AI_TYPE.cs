@@ -1,0 +1,10 @@
+public enum AI_TYPE
+{
+	aiplane,
+	aiship,
+	building,
+	aibunker,
+	aihgtw,
+	aiboss,
+	smallbuild,
+}

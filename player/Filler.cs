@@ -1,0 +1,112 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// Does the Unity editor's part for a scene or prefab: every inspector field that the code uses and the scene
+// left empty gets a blank placeholder object named after its field, as Unity's serializer would hold it.
+public static class Filler
+{
+	// Arrays are as long as the code indexes them; the default covers the rest.
+	public static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
+	public const int DefaultArrayLength = 10;
+
+	static readonly Assembly game = typeof(MenuUIController).Assembly;
+	static readonly List<Component> made = new List<Component>();
+
+	// Fields that the code leaves empty in the scene and loads itself when they are.
+	public static readonly HashSet<string> Skip = new HashSet<string>();
+
+	// An asset root with the given components on it, not yet filled.
+	public static GameObject Root(string name, params Type[] components)
+	{
+		bool asset = Engine.AssetMode;
+		Engine.AssetMode = true;
+		GameObject go = new GameObject(name);
+		foreach (Type t in components) go.AddComponent(t);
+		Engine.AssetMode = asset;
+		return go;
+	}
+
+	// Fills the roots together, so that one scene shares its single instances.
+	public static void Fill(params GameObject[] roots)
+	{
+		bool asset = Engine.AssetMode;
+		Engine.AssetMode = true;
+		foreach (GameObject root in roots) made.AddRange(root.GetComponentsInChildren<Component>(true));
+		for (int i = 0; i < made.Count; i++) FillComponent(made[i]);
+		made.Clear();
+		Engine.AssetMode = asset;
+	}
+
+	// The scene's one instance of a game type, where the scene already has one.
+	static Component Existing(Type t)
+	{
+		foreach (Component c in made) if (c != null && t.IsInstanceOfType(c)) return c;
+		return null;
+	}
+
+	static void FillComponent(Component c)
+	{
+		for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+			{
+				if (Skip.Contains(t.Name + "." + f.Name) || f.IsInitOnly || f.IsDefined(typeof(HideInInspector), false) || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+				object v = f.GetValue(c);
+				if (v != null && !(v is UnityEngine.Object)) continue;
+				if (v is UnityEngine.Object o && o != null) continue;
+				object nv = Value(c, f.FieldType, f.Name, true);
+				if (nv != null) f.SetValue(c, nv);
+			}
+		}
+	}
+
+	static object Value(Component owner, Type type, string name, bool single)
+	{
+		if (type == typeof(string)) return "";
+		if (type.IsArray)
+		{
+			Type et = type.GetElementType();
+			int n;
+			if (!ArrayLengths.TryGetValue(owner.GetType().Name + "." + name, out n)) n = IsObject(et) || Serializable(et) ? DefaultArrayLength : 0;
+			Array a = Array.CreateInstance(et, n);
+			for (int i = 0; i < n; i++) a.SetValue(Value(owner, et, name + i, false), i);
+			return a;
+		}
+		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+		if (type == typeof(GameObject)) return Child(owner, name).gameObject;
+		if (type == typeof(Transform)) return Child(owner, name);
+		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+		{
+			if (single && type.Assembly == game)
+			{
+				Component e = Existing(type);
+				if (e != null) return e;
+			}
+			Transform tr = Child(owner, name);
+			Component nc = tr.gameObject.AddComponent(type);
+			made.Add(nc);
+			if (HasEnable(type)) tr.gameObject.SetActive(false);
+			return nc;
+		}
+		if (Serializable(type)) return Activator.CreateInstance(type);
+		return null;
+	}
+
+	static bool IsObject(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+
+	static bool Serializable(Type t) { return t.IsClass && t.Assembly == game && t.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null; }
+
+	// A screen of this game shows itself with enable(); it starts hidden, as the scenes kept it.
+	static bool HasEnable(Type t) { return t.GetMethod("enable", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null) != null; }
+
+	static Transform Child(Component owner, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = owner.transform;
+		return go.transform;
+	}
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+// The start: loads scene 0 as Unity would, runs the frames, and reads typed lines:
+// tap NAME, wait SECONDS, key escape, show, quit.
+public static class Program
+{
+	public const float FrameTime = 1f / 30f;
+
+	public static int Main(string[] args)
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		PlayerPrefs.FilePath = args.Length > 0 ? args[0] : "player.prefs";
+		Scenes.Register();
+		Application.LoadLevel(0);
+		Wait(0.1f);
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(new[] { ' ' }, 2);
+			switch (w[0])
+			{
+			case "tap": Console.WriteLine(Tap(w.Length > 1 ? w[1] : "") ? "" : "no active button " + (w.Length > 1 ? w[1] : "")); Wait(FrameTime); break;
+			case "wait": Wait(float.Parse(w[1])); break;
+			case "key": Input.SimulateKey(KeyCode.Escape); Wait(FrameTime); break;
+			case "show": Console.WriteLine(Show()); break;
+			case "quit": Engine.QuitRequested = true; break;
+			case "": break;
+			default: Console.WriteLine("commands: tap NAME, wait SECONDS, key escape, show, quit"); break;
+			}
+		}
+		PlayerPrefs.Save();
+		return 0;
+	}
+
+	public static void Wait(float seconds)
+	{
+		for (float t = 0; t < seconds - 0.0001f; t += FrameTime) Engine.Frame(FrameTime);
+	}
+
+	// A tap on the active button of that name: its UIEventListener's onClick.
+	public static bool Tap(string name)
+	{
+		foreach (GameObject go in Engine.Objects.ToList())
+		{
+			if (go == null || go.name != name || !go.activeInHierarchy) continue;
+			UIEventListener l = go.GetComponent<UIEventListener>();
+			if (l == null || l.onClick == null) continue;
+			l.onClick(go);
+			return true;
+		}
+		return false;
+	}
+
+	// The screen: the active labels' text and sprites, and the buttons that can be tapped.
+	public static string Show()
+	{
+		var live = Engine.Objects.Where(g => g != null && g.activeInHierarchy).ToList();
+		var labels = live.Select(g => g.GetComponent<UILabel>()).Where(l => l != null && l.enabled && !string.IsNullOrEmpty(l.text) && l.text.Trim() != "")
+			.Select(l => l.name + ": " + l.text.Replace("\n", " "));
+		var sprites = live.Select(g => g.GetComponent<UISprite>()).Where(s => s != null && s.enabled && !string.IsNullOrEmpty(s.spriteName))
+			.Select(s => s.name + "=" + s.spriteName);
+		var buttons = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && l.onClick != null; }).Select(g => g.name).Distinct();
+		return "labels:\n  " + string.Join("\n  ", labels) + "\nsprites: " + string.Join(" ", sprites) + "\nbuttons: " + string.Join(" ", buttons);
+	}
+}
