@@ -32,15 +32,17 @@ public static class Editor
 		d.join_level_step(); d.join_level_star(); d.list_join(); d.join_npc_att(); d.join_challenge_att();
 	}
 
-	// The editor tools, on the live DataController (they find it by name).
+	// The editor tools, on the live DataController (they find it by name); empty lists and PosRot as Unity's serializer holds them.
 	public static void Layouts(DataController d)
 	{
 		GameObject levels = Obj("levels", null, Vector3.zero);
 		EditAllLevel all = levels.AddComponent<EditAllLevel>();
+		all.alllevel = new System.Collections.Generic.List<editlevel>();
 		for (int i = 0; i < d.DataLevel.Count; i++)
 		{
 			editlevel e = Obj("level", levels.transform, Vector3.zero).AddComponent<editlevel>();
 			e.level = i;
+			d.DataLevel[i].start_pr = new PosRot();
 			Site(e.transform, d.DataLevel[i].jidi1id, d.DataLevel[i].jidi2id, i);
 		}
 		all.isrunflag = true;
@@ -48,6 +50,7 @@ public static class Editor
 
 		GameObject steps = Obj("steps", null, Vector3.zero);
 		EditAllStep allstep = steps.AddComponent<EditAllStep>();
+		allstep.allsteps = new System.Collections.Generic.List<editsteppos>();
 		foreach (GameStep s in d.DataStep)
 		{
 			editsteppos e = Obj("step", steps.transform, Vector3.zero).AddComponent<editsteppos>();

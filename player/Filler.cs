@@ -9,7 +9,7 @@ using UnityEngine;
 // left empty gets a blank placeholder object named after its field, as Unity's serializer would hold it.
 public static class Filler
 {
-	// Arrays are as long as the code indexes them; the default covers the rest.
+	// Arrays (and lists) are as long as the code indexes them; the default covers the rest of the arrays.
 	public static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
 	public const int DefaultArrayLength = 10;
 
@@ -18,6 +18,8 @@ public static class Filler
 
 	// Fields that the code leaves empty in the scene and loads itself when they are.
 	public static readonly HashSet<string> Skip = new HashSet<string>();
+	// Screens that the scene keeps shown from its start, though they have enable().
+	public static readonly HashSet<string> Shown = new HashSet<string>();
 
 	// An asset root with the given components on it, not yet filled.
 	public static GameObject Root(string name, params Type[] components)
@@ -76,7 +78,15 @@ public static class Filler
 			for (int i = 0; i < n; i++) a.SetValue(Value(owner, et, name + i, false), i);
 			return a;
 		}
-		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+		{
+			IList l = (IList)Activator.CreateInstance(type);
+			Type et = type.GetGenericArguments()[0];
+			int n;
+			ArrayLengths.TryGetValue(owner.GetType().Name + "." + name, out n);
+			for (int i = 0; i < n; i++) l.Add(et.IsValueType ? Activator.CreateInstance(et) : Value(owner, et, name + i, false));
+			return l;
+		}
 		if (type == typeof(GameObject)) return Child(owner, name).gameObject;
 		if (type == typeof(Transform)) return Child(owner, name);
 		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
@@ -101,7 +111,7 @@ public static class Filler
 	static bool Serializable(Type t) { return t.IsClass && t.Assembly == game && t.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null; }
 
 	// A screen of this game shows itself with enable(); it starts hidden, as the scenes kept it.
-	static bool HasEnable(Type t) { return t.GetMethod("enable", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null) != null; }
+	static bool HasEnable(Type t) { return !Shown.Contains(t.Name) && t.GetMethod("enable", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null) != null; }
 
 	static Transform Child(Component owner, string name)
 	{

@@ -11,7 +11,11 @@ public static class Scenes
 
 	public static void Register()
 	{
-		Filler.Skip.UnionWith(new[] { "MenuUIController.jikuobj", "MenuUIController.jikucam", "MenuUIController.battleui", "MenuUIController.levelui" });
+		Filler.Skip.UnionWith(new[] { "MenuUIController.jikuobj", "MenuUIController.jikucam", "MenuUIController.battleui", "MenuUIController.levelui",
+			"TasksController.CurTask" });
+		// The status bar is up from the menu's start; its Start is the plugin's first call.
+		Filler.Shown.Add("UplineUI");
+		foreach (string f in new[] { "TasksController.TaskIDList", "TasksController.TaskIsSuccess", "TasksController.StarList" }) Filler.ArrayLengths[f] = 3;
 		Engine.RegisterScene(0, Menu);
 		Engine.RegisterScene(1, Loading);
 		Engine.RegisterScene(2, Game);
@@ -71,13 +75,34 @@ public static class Scenes
 	public static void Game()
 	{
 		GameObject data = Filler.Root("DataController", typeof(DataController), typeof(readData));
-		Load(() => Editor.ReadGameData(data.GetComponent<readData>()), data, Filler.Root("GameUIController", typeof(GameUIController)), Filler.Root("TasksController", typeof(TasksController)),
-			Filler.Root("GamePlayerprefs", typeof(GamePlayerprefs)), Filler.Root("UIController", typeof(UIController)),
+		GameObject ui = Filler.Root("UIController", typeof(UIController)), map = Filler.Root("minimapcontroller", typeof(minimapcontroller));
+		Load(() => { Editor.ReadGameData(data.GetComponent<readData>()); Hud(ui.GetComponent<UIController>(), map.GetComponent<minimapcontroller>()); },
+			data, Filler.Root("GameUIController", typeof(GameUIController)), Filler.Root("TasksController", typeof(TasksController)),
+			Filler.Root("GamePlayerprefs", typeof(GamePlayerprefs)), ui,
 			Filler.Root("AIPool", typeof(AIPool)), Filler.Root("FriendPool", typeof(FriendPool)),
 			Filler.Root("bulletpool", typeof(bulletpool)), Filler.Root("missilepool", typeof(missilepool)),
 			Filler.Root("NPCmissilepool", typeof(NPCmissilepool)), Filler.Root("NPCbulletpool", typeof(NPCbulletpool)),
-			Filler.Root("minimapcontroller", typeof(minimapcontroller)), Filler.Root("gamebackctl", typeof(gamebackctl)),
-			Filler.Root("EffectPool", typeof(EffectPool)), Filler.Root("plane_smothfollow", typeof(plane_smothfollow)), Camera());
+			map, Filler.Root("gamebackctl", typeof(gamebackctl)),
+			Filler.Root("EffectPool", typeof(EffectPool)), Filler.Root("plane_smothfollow", typeof(plane_smothfollow), typeof(PlaneMoveController)), Camera());
 		Editor.Layouts(data.GetComponent<DataController>());
+	}
+
+	// The HUD's rows that init_list and findlist_init collect by child: one per AI / friend slot (TypeIndex, minimapindex).
+	static void Hud(UIController ui, minimapcontroller map)
+	{
+		const int n = 20;
+		Rows(ui.dirflag_parent, "dirflag", n, typeof(UISprite)); Rows(ui.dirflagfri_parent, "dirflag", n, typeof(UISprite));
+		Rows(ui.hp_parent, "hp", n, typeof(UISprite)); Rows(ui.hpfri_parent, "hp", n, typeof(UISprite));
+		Rows(ui.ai_name_parent, "name", n, typeof(UILabel)); Rows(ui.ai_name_parent, "name_fri", n, typeof(UILabel));
+		foreach (Transform h in Rows(ui.holeparent, "hole", n, typeof(UIhole))) h.gameObject.SetActive(false);
+		foreach (Transform f in Rows(ui.lockframe_parent, "bodyframe", n, typeof(UISprite))) Rows(f, "red", 1, typeof(UISprite), typeof(UIPlayTween));
+		foreach (string k in new[] { "planeflag", "shipflag", "building", "planeflag_fri", "shipflag_fri", "building_fri" }) Rows(map.minimapObj, k, n);
+	}
+
+	static List<Transform> Rows(Transform parent, string name, int n, params Type[] components)
+	{
+		var l = new List<Transform>();
+		for (int i = 0; i < n; i++) { Transform t = Filler.Root(name, components).transform; t.parent = parent; l.Add(t); }
+		return l;
 	}
 }
