@@ -20,6 +20,11 @@ public static class Filler
 	public static readonly HashSet<string> Skip = new HashSet<string>();
 	// Screens that the scene keeps shown from its start, though they have enable().
 	public static readonly HashSet<string> Shown = new HashSet<string>();
+	// Fields that hold a prefab (Instantiate's original): its placeholder is an asset of its own, outside the scene.
+	public static readonly HashSet<string> Prefabs = new HashSet<string>();
+	static bool prefab;
+	// Elements that the code finds by name ("Class.field" → format; {0} = index from 0, {1} = from 1), where the scene named them so.
+	public static readonly Dictionary<string, string> Names = new Dictionary<string, string>();
 
 	// An asset root with the given components on it, not yet filled.
 	public static GameObject Root(string name, params Type[] components)
@@ -60,6 +65,7 @@ public static class Filler
 				object v = f.GetValue(c);
 				if (v != null && !(v is UnityEngine.Object)) continue;
 				if (v is UnityEngine.Object o && o != null) continue;
+				prefab = Prefabs.Contains(t.Name + "." + f.Name);
 				object nv = Value(c, f.FieldType, f.Name, true);
 				if (nv != null) f.SetValue(c, nv);
 			}
@@ -75,7 +81,7 @@ public static class Filler
 			int n;
 			if (!ArrayLengths.TryGetValue(owner.GetType().Name + "." + name, out n)) n = IsObject(et) || Serializable(et) ? DefaultArrayLength : 0;
 			Array a = Array.CreateInstance(et, n);
-			for (int i = 0; i < n; i++) a.SetValue(Value(owner, et, name + i, false), i);
+			for (int i = 0; i < n; i++) a.SetValue(Value(owner, et, Element(owner, name, i), false), i);
 			return a;
 		}
 		if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
@@ -84,7 +90,7 @@ public static class Filler
 			Type et = type.GetGenericArguments()[0];
 			int n;
 			ArrayLengths.TryGetValue(owner.GetType().Name + "." + name, out n);
-			for (int i = 0; i < n; i++) l.Add(et.IsValueType ? Activator.CreateInstance(et) : Value(owner, et, name + i, false));
+			for (int i = 0; i < n; i++) l.Add(et.IsValueType ? Activator.CreateInstance(et) : Value(owner, et, Element(owner, name, i), false));
 			return l;
 		}
 		if (type == typeof(GameObject)) return Child(owner, name).gameObject;
@@ -102,21 +108,39 @@ public static class Filler
 			if (HasEnable(type)) tr.gameObject.SetActive(false);
 			return nc;
 		}
-		if (Serializable(type)) return Activator.CreateInstance(type);
+		if (Serializable(type))
+		{
+			// A serialized row of widgets (e.g. UIfightinfo): its object fields are filled like the owner's.
+			object o = Activator.CreateInstance(type);
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+				if (IsObject(f.FieldType) && f.GetValue(o) == null) f.SetValue(o, Value(owner, f.FieldType, name + f.Name, false));
+			return o;
+		}
 		return null;
+	}
+
+	static string Element(Component owner, string name, int i)
+	{
+		string f;
+		return Names.TryGetValue(owner.GetType().Name + "." + name, out f) ? string.Format(f, i, i + 1) : name + i;
 	}
 
 	static bool IsObject(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
 
 	static bool Serializable(Type t) { return t.IsClass && t.Assembly == game && t.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null; }
 
-	// A screen of this game shows itself with enable(); it starts hidden, as the scenes kept it.
-	static bool HasEnable(Type t) { return !Shown.Contains(t.Name) && t.GetMethod("enable", BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null) != null; }
+	// A screen of this game shows itself with enable() (or enable(args) and disable); it starts hidden, as the scenes kept it.
+	static bool HasEnable(Type t)
+	{
+		if (Shown.Contains(t.Name)) return false;
+		var m = t.GetMethods(BindingFlags.Public | BindingFlags.Instance);
+		return m.Any(x => x.Name == "enable" && x.GetParameters().Length == 0) || m.Any(x => x.Name == "enable") && m.Any(x => x.Name == "disable");
+	}
 
 	static Transform Child(Component owner, string name)
 	{
 		GameObject go = new GameObject(name);
-		go.transform.parent = owner.transform;
+		if (!prefab) go.transform.parent = owner.transform;
 		return go.transform;
 	}
 }

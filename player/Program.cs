@@ -41,12 +41,14 @@ public static class Program
 		for (float t = 0; t < seconds - 0.0001f; t += FrameTime) Engine.Frame(FrameTime);
 	}
 
-	// A tap on the active button of that name: its UIEventListener's onClick.
+	// A tap on the active button of that name (PARENT/NAME where rows share a name): its UIEventListener's onClick.
 	public static bool Tap(string name)
 	{
+		string[] p = name.Split('/');
 		foreach (GameObject go in Engine.Objects.ToList())
 		{
-			if (go == null || go.name != name || !go.activeInHierarchy) continue;
+			if (go == null || go.name != p[p.Length - 1] || !go.activeInHierarchy) continue;
+			if (p.Length > 1 && (go.transform.parent == null || go.transform.parent.name != p[0])) continue;
 			UIEventListener l = go.GetComponent<UIEventListener>();
 			if (l == null || l.onClick == null) continue;
 			l.onClick(go);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // The three scenes as Unity loads them (0 menu, 1 loading, 2 game), and the prefabs Resources.Load asks for.
@@ -8,6 +9,8 @@ public static class Scenes
 	static readonly string[] planes = { "F22", "F2000" };
 	static readonly string[] ships = { "smallship", "bigship", "mujian" };
 	static readonly string[] buildings = { "hgtw", "bunker", "zhihuibu", "Xinhaota", "LeiDa", "fangzi1", "fangzi2", "seabuild1", "seabuild2" };
+	// Each building prefab's inspector kind (AIPool.init_build's comments: towers, the HQ bosses, the base's buildings and houses).
+	static readonly AI_TYPE[] buildtypes = { AI_TYPE.aihgtw, AI_TYPE.aibunker, AI_TYPE.aiboss, AI_TYPE.aiboss, AI_TYPE.building, AI_TYPE.smallbuild, AI_TYPE.smallbuild, AI_TYPE.building, AI_TYPE.building };
 
 	public static void Register()
 	{
@@ -16,13 +19,47 @@ public static class Scenes
 		// The status bar is up from the menu's start; its Start is the plugin's first call.
 		Filler.Shown.Add("UplineUI");
 		foreach (string f in new[] { "TasksController.TaskIDList", "TasksController.TaskIsSuccess", "TasksController.StarList" }) Filler.ArrayLengths[f] = 3;
+		// Challenge pause and result screens: five rows a team (TDM, DTB), ten in the FFA ranking.
+		foreach (string u in new[] { "ResultUITDM", "ResultUIDTB", "PauseUITDM", "PauseUIDTB" }) Filler.ArrayLengths[u + ".infoLabelsFri"] = Filler.ArrayLengths[u + ".infoLabelsAI"] = 5;
+		Filler.ArrayLengths["ResultUIFFA.rateinfo"] = Filler.ArrayLengths["PauseUIFFA.rateinfo"] = 10;
+		// Menu hub screens (m2): challenge cards and their 3 difficulties, box rewards (3 fixed + 10 pieces), achievements, daily tasks and bonus, ranks.
+		foreach (string f in new[] { "Challenge_item.modebtn", "Challenge_item.lockwi", "Challenge_item.unlockwi", "Challenge_item.energylabel", "Challenge_item.locklabel",
+			"Challenge_item.challdata", "Challenge_item.backhint", "Chall_infoUI.pieceitem", "Chall_infoUI.pieceobj", "Achi_item.stars", "RewardUI.selectflag", "RewardUI.itemobj",
+			"BoxUI.fixitem", "BoxUI.fixlabel" }) Filler.ArrayLengths[f] = 3;
+		foreach (string f in new[] { "BoxUI.itemanimas", "OpenBoxUI.itemwi", "OpenBoxUI.animaitemscales", "OpenBoxUI.animaitempos" }) Filler.ArrayLengths[f] = 13;
+		Filler.ArrayLengths["ChallengeUI.challengeitem"] = 4;
+		Filler.ArrayLengths["AchievementUI.items"] = 18;
+		Filler.ArrayLengths["DailyUI.items"] = Filler.ArrayLengths["DailyBonusUI.bonusitems"] = 7;
+		Filler.ArrayLengths["JunxianUI.selectflag"] = 19;
+		// Panels that their screen shows (enable() only fills them), the reward fly-in; GetPieceUI's row is its prefab.
+		Filler.Shown.UnionWith(new[] { "Challenge_item", "BoxUI", "AchievementUI", "DailyUI", "EffectUI" });
+		Filler.Prefabs.Add("GetPieceUI.orgitem");
+		// Menu screens (m1): 10 planes, 5 weapons a plane, 3 shop tabs (6 coin and 6 diamond packs, 3 energy), 8 islands of 6 levels, 3 stars a level.
+		foreach (string f in new[] { "GarageUI.PlanePrefab", "GarageUI.PlanePos", "GarageUI.planelock", "GarageUI.planebtn", "GarageUI.hintflags", "ShowController.planeobjs" }) Filler.ArrayLengths[f] = 10;
+		foreach (string f in new[] { "GarageUI.weaponflags", "GarageUI.weaponbtn", "UpgradeUI.btnitemflag", "UpgradeUI.btnsprite", "UpgradeUI.itemobj", "UpgradeUI.weaponitem", "UpgradeUI.weaponname",
+			"MainUI.forstars", "GarageUI.forstars", "WeaponItem.forstars" }) Filler.ArrayLengths[f] = 5;
+		foreach (string f in new[] { "GarageUI.scrollsp", "GarageUI.valuelabel", "WeaponItem.Attslider", "WeaponItem.attdes" }) Filler.ArrayLengths[f] = 4;
+		foreach (string f in new[] { "ChargeUI.selectfors", "ChargeUI.chargeitemobj", "ChargeUI.energyitems", "GetRewards.itemobjs", "GetRewards.rewardlabels",
+			"StartUI.bigstar", "StartUI.smallstar", "StartUI.starinfo", "level_item_ui.starobj", "level_item_ui.startrueflag" }) Filler.ArrayLengths[f] = 3;
+		foreach (string f in new[] { "BattleUI.islandbtns", "BattleUI.islandflags", "BattleUI.starwis", "BattleUI.starlabels", "BattleUI.requirewi", "BattleUI.requirelabel",
+			"LevelUI.biglevels", "LevelUI.animaPos" }) Filler.ArrayLengths[f] = 8;
+		Filler.ArrayLengths["LevelUI.levelitems"] = 48;
+		Filler.ArrayLengths["ChargeUI.moneyitems"] = Filler.ArrayLengths["ChargeUI.diamonditems"] = 6;
+		Filler.ArrayLengths["GarageUI.twoweaponflag"] = Filler.ArrayLengths["StartUI.getobj"] = Filler.ArrayLengths["StartUI.getpieceitem"] = 2;
+		// The buttons the handlers know by name; the island pages and the effect layer are up while their screen is.
+		Filler.Names["GarageUI.planebtn"] = "item{0}"; Filler.Names["GarageUI.weaponbtn"] = "weapon{0}"; Filler.Names["WeaponItem.itembtn"] = "item{1}";
+		Filler.Names["BattleUI.islandbtns"] = "btn{1}"; Filler.Names["ChargeUI.moneyitems"] = "money{0}"; Filler.Names["ChargeUI.diamonditems"] = "diamond{0}"; Filler.Names["ChargeUI.energyitems"] = "energy{0}";
+		Filler.Shown.UnionWith(new[] { "biglevel", "EffectUI" });
+		// Combat (c1): one effect original per EFFECTTYPE; the pools' originals are prefabs, outside the scene.
+		Filler.ArrayLengths["EffectPool.originaleffect"] = 6;
+		Filler.Prefabs.UnionWith(new[] { "bulletpool.originalbullet", "NPCbulletpool.originalbullet", "missilepool.originalmissile", "NPCmissilepool.originalmissile", "EffectPool.originaleffect" });
 		Engine.RegisterScene(0, Menu);
 		Engine.RegisterScene(1, Loading);
 		Engine.RegisterScene(2, Game);
 		Prefab("obj/garage", typeof(JikuCamera));
 		Prefab("UI/menuui/garageUI", typeof(GarageUI));
 		Prefab("UI/menuui/BattleUI", typeof(BattleUI));
-		Prefab("UI/menuui/LevelUI", typeof(LevelUI));
+		Islands(Prefab("UI/menuui/LevelUI", typeof(LevelUI)).GetComponent<LevelUI>());
 		Prefab("UI/menuui/StartUI", typeof(StartUI));
 		Prefab("UI/menuui/challengeUI", typeof(ChallengeUI));
 		Prefab("UI/menuui/rewardUI", typeof(RewardUI));
@@ -33,16 +70,24 @@ public static class Scenes
 		Prefab("UI/menuui/GetPieceUI", typeof(GetPieceUI));
 		Prefab("UI/menuui/chall_infoUI", typeof(Chall_infoUI));
 		foreach (string p in planes) { Prefab("Planes/" + p + "_AI", typeof(AI_plane)); Prefab("Planes/" + p + "_Fri", typeof(Fri_plane)); }
-		foreach (string s in ships) { Prefab("Ships/" + s + "_AI", typeof(ShipController)); Prefab("Ships/" + s + "_Fri", typeof(Fri_ship)); }
-		foreach (string b in buildings) { Prefab("Building/" + b + "_AI", typeof(BuildingAIController)); Prefab("Building/" + b + "_Fri", typeof(Fri_building)); }
+		foreach (string s in ships) Kind(Prefab("Ships/" + s + "_AI", typeof(ShipController)), Prefab("Ships/" + s + "_Fri", typeof(Fri_ship)), AI_TYPE.aiship);
+		for (int i = 0; i < buildings.Length; i++)
+			Kind(Prefab("Building/" + buildings[i] + "_AI", typeof(BuildingAIController)), Prefab("Building/" + buildings[i] + "_Fri", typeof(Fri_building)), buildtypes[i]);
 	}
 
-	static void Prefab(string path, params Type[] components)
+	static void Kind(GameObject ai, GameObject fri, AI_TYPE t)
+	{
+		ai.GetComponent<AIController>().ai_type = t;
+		fri.GetComponent<Fri_AIController>().fri_type = t;
+	}
+
+	static GameObject Prefab(string path, params Type[] components)
 	{
 		GameObject go = Filler.Root(path.Substring(path.LastIndexOf('/') + 1), components);
 		Filler.Fill(go);
 		go.SetActive(true);
 		Engine.RegisterPrefab(path, go);
+		return go;
 	}
 
 	static GameObject Camera()
@@ -63,8 +108,41 @@ public static class Scenes
 	public static void Menu()
 	{
 		GameObject data = Filler.Root("MenuDataController", typeof(MenuDataController), typeof(readMenuData));
-		Load(() => Editor.ReadMenuData(data.GetComponent<readMenuData>()), Filler.Root("MenuUIController", typeof(MenuUIController)), Filler.Root("MenuBackController", typeof(MenuBackController)),
+		GameObject ui = Filler.Root("MenuUIController", typeof(MenuUIController));
+		Load(() => { Editor.ReadMenuData(data.GetComponent<readMenuData>()); Hub(ui.GetComponent<MenuUIController>()); Tabs(ui.GetComponent<MenuUIController>().upgradeui); }, ui, Filler.Root("MenuBackController", typeof(MenuBackController)),
 			Filler.Root("MenuPlayerprefs", typeof(MenuPlayerprefs)), data, Camera());
+	}
+
+	// The hub as the menu scene holds it: the challenge cards in page order (AutoFexdui: TDM, DTB, FFA, Survival), the reward tabs
+	// over their panels, and the "where to get" row that GetPieceUI copies.
+	static void Hub(MenuUIController m)
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			m.challengeui.challengeitem[i].ID = i < 3 ? 7 + i : 6;
+			for (int j = 0; j < 3; j++) m.challengeui.challengeitem[i].modebtn[j].name = new[] { "easy", "medium", "hard" }[j];
+		}
+		m.rewardui.itemobj = new[] { m.rewardui.boxui.gameObject, m.rewardui.achiui.gameObject, m.rewardui.dailyui.gameObject };
+		m.getpieceui.orgitem.AddComponent<GotoItem>();
+		Filler.Fill(m.getpieceui.orgitem);
+	}
+
+	// The upgrade tabs as the garage holds them: each tab's panel is its WeaponItem, in the garage's weapon order.
+	static void Tabs(UpgradeUI u)
+	{
+		for (int i = 0; i < 5; i++) { u.itemobj[i] = u.weaponitem[i].gameObject; u.weaponitem[i].curtype = (weapontype)i; }
+	}
+
+	// The island pages: each shows its chests and its six level rows (levels 0..47).
+	static void Islands(LevelUI l)
+	{
+		for (int i = 0; i < 8; i++)
+		{
+			biglevel b = l.biglevels[i];
+			b.levelindex = i;
+			foreach (Transform t in b.transform.Cast<Transform>().ToList()) if (t != b.uiobj.transform) t.parent = b.uiobj.transform;
+			for (int j = i * 6; j < i * 6 + 6; j++) { l.levelitems[j].levelnum = j; l.levelitems[j].transform.parent = b.uiobj.transform; }
+		}
 	}
 
 	public static void Loading()
@@ -83,7 +161,8 @@ public static class Scenes
 			Filler.Root("bulletpool", typeof(bulletpool)), Filler.Root("missilepool", typeof(missilepool)),
 			Filler.Root("NPCmissilepool", typeof(NPCmissilepool)), Filler.Root("NPCbulletpool", typeof(NPCbulletpool)),
 			map, Filler.Root("gamebackctl", typeof(gamebackctl)),
-			Filler.Root("EffectPool", typeof(EffectPool)), Filler.Root("plane_smothfollow", typeof(plane_smothfollow), typeof(PlaneMoveController)), Camera());
+			Filler.Root("EffectPool", typeof(EffectPool)), Filler.Root("plane_smothfollow", typeof(plane_smothfollow), typeof(PlaneMoveController)),
+			Filler.Root("Joystick", typeof(Joystick), typeof(BoxCollider)), Camera());
 		Editor.Layouts(data.GetComponent<DataController>());
 	}
 

@@ -179,11 +179,11 @@ public class AdVedioCallBack : MonoBehaviour
 						break;
 						
 				case IconType.freePlane:
-						if(MenuPlayerprefs.instance.DS_Plane[1].islock == 0)
+						if(MenuPlayerprefs.instance.DS_Plane[1].islock != 0)
 						{
 							Evledex4Unity.Instance.ShowVideoIcon("Gryphon_icon" + curPlaneState,"19",99, 20, 318, 191,true);
 						}
-						else if(MenuPlayerprefs.instance.DS_Plane[2].islock == 0)
+						else if(MenuPlayerprefs.instance.DS_Plane[2].islock != 0)
 						{
 							Evledex4Unity.Instance.ShowVideoIcon("Flanker_icon" + curPlaneState,"19",99, 20, 318, 191,true);
 						}
@@ -240,7 +240,7 @@ public class AdVedioCallBack : MonoBehaviour
 	}
 	public void VideoReward_Plane()//关卡免费解锁战机
 	{
-		if(MenuPlayerprefs.instance.DS_Plane[1].islock == 0)//无法解锁格莱菲恩
+		if(MenuPlayerprefs.instance.DS_Plane[1].islock != 0)//无法解锁格莱菲恩
 		{
 			curPlaneState ++;
 			if(curPlaneState>=3)
@@ -254,7 +254,7 @@ public class AdVedioCallBack : MonoBehaviour
 				Evledex4Unity.Instance.Toast(msg);
 			}
 		}
-		else if(MenuPlayerprefs.instance.DS_Plane[2].islock == 0)//无法解锁X
+		else if(MenuPlayerprefs.instance.DS_Plane[2].islock != 0)//无法解锁X
 		{
 			curPlaneState ++;
 			if(curPlaneState>=5)

@@ -177,7 +177,7 @@ public class BoxUI : MonoBehaviour
 				}
 			}
 			if (allodds == fixedodds) {
-                break;
+                continue;
 			}
 			if(allopennum%10 == 9){
 				//9保底必出

@@ -117,6 +117,12 @@ public class MenuBackController : MonoBehaviour
             case MenuUIState.boxinfo:
                 MenuUIController.instance.disable_boxinfoui();
                 break;
+            case MenuUIState.hitinfoui:
+                MenuUIController.instance.hitinfoui.disable();
+                break;
+            case MenuUIState.openboxui:
+                MenuUIController.instance.rewardui.boxui.openboxui.disable();
+                break;
         }
     }
     public void HomeFun()

@@ -29,6 +29,7 @@ public class optionUI : MonoBehaviour {
 		buttonctlbtn.onClick = OnClickbuttonctlBtn;
 		gravityctlbtn.onClick = OnClickgravityctlBtn;
 		closebtn.onClick = OnClickcloseBtn;
+		creditsbtn.onClick = OnClickcreditsBtn;
 	}
 	
 	

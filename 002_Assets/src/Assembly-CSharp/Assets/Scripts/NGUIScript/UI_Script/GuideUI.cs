@@ -149,6 +149,7 @@ public class GuideUI : MonoBehaviour {
 		{
 			curshow.parent=oldparent;
 			NGUITools.SetActive(curshow.gameObject, false);
+			NGUITools.SetActive(curshow.gameObject, true);
 			curstepindex++;
 		}
 		switch(curstepindex)
