@@ -23,6 +23,8 @@ public static class Filler
 	// Fields that hold a prefab (Instantiate's original): its placeholder is an asset of its own, outside the scene.
 	public static readonly HashSet<string> Prefabs = new HashSet<string>();
 	static bool prefab;
+	// Plain inspector numbers and flags that the scene set and no code sets ("Class.field" → value).
+	public static readonly Dictionary<string, object> Values = new Dictionary<string, object>();
 	// Elements that the code finds by name ("Class.field" → format; {0} = index from 0, {1} = from 1), where the scene named them so.
 	public static readonly Dictionary<string, string> Names = new Dictionary<string, string>();
 
@@ -62,7 +64,9 @@ public static class Filler
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 			{
 				if (Skip.Contains(t.Name + "." + f.Name) || f.IsInitOnly || f.IsDefined(typeof(HideInInspector), false) || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-				object v = f.GetValue(c);
+				object v;
+				if (Values.TryGetValue(t.Name + "." + f.Name, out v)) { f.SetValue(c, v); continue; }
+				v = f.GetValue(c);
 				if (v != null && !(v is UnityEngine.Object)) continue;
 				if (v is UnityEngine.Object o && o != null) continue;
 				prefab = Prefabs.Contains(t.Name + "." + f.Name);

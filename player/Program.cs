@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 // The start: loads scene 0 as Unity would, runs the frames, and reads typed lines:
-// tap NAME, wait SECONDS, key escape, show, quit.
+// tap NAME, hold NAME [SECONDS], wait SECONDS, key escape, show, quit.
 public static class Program
 {
 	public const float FrameTime = 1f / 30f;
@@ -25,11 +25,12 @@ public static class Program
 			{
 			case "tap": Console.WriteLine(Tap(w.Length > 1 ? w[1] : "") ? "" : "no active button " + (w.Length > 1 ? w[1] : "")); Wait(FrameTime); break;
 			case "wait": Wait(float.Parse(w[1])); break;
+			case "hold": { string[] h = w[1].Split(' '); if (!Press(h[0], true)) Console.WriteLine("no active button " + h[0]); Wait(h.Length > 1 ? float.Parse(h[1]) : FrameTime); Press(h[0], false); Wait(FrameTime); break; }
 			case "key": Input.SimulateKey(KeyCode.Escape); Wait(FrameTime); break;
 			case "show": Console.WriteLine(Show()); break;
 			case "quit": Engine.QuitRequested = true; break;
 			case "": break;
-			default: Console.WriteLine("commands: tap NAME, wait SECONDS, key escape, show, quit"); break;
+			default: Console.WriteLine("commands: tap NAME, hold NAME [SECONDS], wait SECONDS, key escape, show, quit"); break;
 			}
 		}
 		PlayerPrefs.Save();
@@ -57,6 +58,15 @@ public static class Program
 		return false;
 	}
 
+	// A touch held down on (true) or lifted from (false) the active button of that name: its onPress, as the HUD's fire buttons take it.
+	public static bool Press(string name, bool down)
+	{
+		GameObject go = Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<UIEventListener>()?.onPress != null);
+		if (go == null) return false;
+		go.GetComponent<UIEventListener>().onPress(go, down);
+		return true;
+	}
+
 	// The screen: the active labels' text and sprites, and the buttons that can be tapped.
 	public static string Show()
 	{
@@ -65,7 +75,7 @@ public static class Program
 			.Select(l => l.name + ": " + l.text.Replace("\n", " "));
 		var sprites = live.Select(g => g.GetComponent<UISprite>()).Where(s => s != null && s.enabled && !string.IsNullOrEmpty(s.spriteName))
 			.Select(s => s.name + "=" + s.spriteName);
-		var buttons = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && l.onClick != null; }).Select(g => g.name).Distinct();
+		var buttons = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && (l.onClick != null || l.onPress != null); }).Select(g => g.name).Distinct();
 		return "labels:\n  " + string.Join("\n  ", labels) + "\nsprites: " + string.Join(" ", sprites) + "\nbuttons: " + string.Join(" ", buttons);
 	}
 }

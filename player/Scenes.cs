@@ -19,6 +19,9 @@ public static class Scenes
 		// The status bar is up from the menu's start; its Start is the plugin's first call.
 		Filler.Shown.Add("UplineUI");
 		foreach (string f in new[] { "TasksController.TaskIDList", "TasksController.TaskIsSuccess", "TasksController.StarList" }) Filler.ArrayLengths[f] = 3;
+		// Story (w3): the first-flight guide's five steps; the pause screen's three star rows.
+		Filler.ArrayLengths["GuideTask.stepflag"] = Filler.ArrayLengths["GuideTask.showinfoflag"] = 5;
+		Filler.ArrayLengths["PauseUI_level.taskstarlabel"] = 3;
 		// Challenge pause and result screens: five rows a team (TDM, DTB), ten in the FFA ranking.
 		foreach (string u in new[] { "ResultUITDM", "ResultUIDTB", "PauseUITDM", "PauseUIDTB" }) Filler.ArrayLengths[u + ".infoLabelsFri"] = Filler.ArrayLengths[u + ".infoLabelsAI"] = 5;
 		Filler.ArrayLengths["ResultUIFFA.rateinfo"] = Filler.ArrayLengths["PauseUIFFA.rateinfo"] = 10;
@@ -31,8 +34,8 @@ public static class Scenes
 		Filler.ArrayLengths["AchievementUI.items"] = 18;
 		Filler.ArrayLengths["DailyUI.items"] = Filler.ArrayLengths["DailyBonusUI.bonusitems"] = 7;
 		Filler.ArrayLengths["JunxianUI.selectflag"] = 19;
-		// Panels that their screen shows (enable() only fills them), the reward fly-in; GetPieceUI's row is its prefab.
-		Filler.Shown.UnionWith(new[] { "Challenge_item", "BoxUI", "AchievementUI", "DailyUI", "EffectUI" });
+		// Panels that their screen shows (enable() only fills them); GetPieceUI's row is its prefab.
+		Filler.Shown.UnionWith(new[] { "Challenge_item", "BoxUI", "AchievementUI", "DailyUI" });
 		Filler.Prefabs.Add("GetPieceUI.orgitem");
 		// Menu screens (m1): 10 planes, 5 weapons a plane, 3 shop tabs (6 coin and 6 diamond packs, 3 energy), 8 islands of 6 levels, 3 stars a level.
 		foreach (string f in new[] { "GarageUI.PlanePrefab", "GarageUI.PlanePos", "GarageUI.planelock", "GarageUI.planebtn", "GarageUI.hintflags", "ShowController.planeobjs" }) Filler.ArrayLengths[f] = 10;
@@ -52,7 +55,13 @@ public static class Scenes
 		Filler.Shown.UnionWith(new[] { "biglevel", "EffectUI" });
 		// Combat (c1): one effect original per EFFECTTYPE; the pools' originals are prefabs, outside the scene.
 		Filler.ArrayLengths["EffectPool.originaleffect"] = 6;
+		// Targets the code picks at run time: empty in the scene and the prefabs.
+		Filler.Skip.UnionWith(new[] { "AIController.targetTrans", "AIController.targetFri", "AIController.targetAI", "Fri_AIController.targetTra", "Fri_AIController.targetAI", "AIPool.curaimAI",
+			"plane_smothfollow.curAI", "plane_smothfollow.missileCurAi", "missilemove.targetAI", "missilemove.targetai_fri", "missilemove.targetTra", "bulletmove.targetAI" });
 		Filler.Prefabs.UnionWith(new[] { "bulletpool.originalbullet", "NPCbulletpool.originalbullet", "missilepool.originalmissile", "NPCmissilepool.originalmissile", "EffectPool.originaleffect" });
+		// The player's gun (as the AI's 900) and missile (missilemove's own 400) speeds, its fight range (the allies' 2000); the HUD's missile locks are on.
+		Filler.Values["plane_smothfollow.machinespeed"] = 900f; Filler.Values["plane_smothfollow.guidemissilespeed"] = 400f; Filler.Values["plane_smothfollow.fightdistance"] = 2000f;
+		Filler.Values["UIController.ishavesingle"] = Filler.Values["UIController.ishavemultiple"] = true;
 		Engine.RegisterScene(0, Menu);
 		Engine.RegisterScene(1, Loading);
 		Engine.RegisterScene(2, Game);
@@ -109,7 +118,8 @@ public static class Scenes
 	{
 		GameObject data = Filler.Root("MenuDataController", typeof(MenuDataController), typeof(readMenuData));
 		GameObject ui = Filler.Root("MenuUIController", typeof(MenuUIController));
-		Load(() => { Editor.ReadMenuData(data.GetComponent<readMenuData>()); Hub(ui.GetComponent<MenuUIController>()); Tabs(ui.GetComponent<MenuUIController>().upgradeui); }, ui, Filler.Root("MenuBackController", typeof(MenuBackController)),
+		Load(() => { Editor.ReadMenuData(data.GetComponent<readMenuData>()); Hub(ui.GetComponent<MenuUIController>()); Tabs(ui.GetComponent<MenuUIController>());
+			Flags(data.GetComponent<MenuDataController>()); }, ui, Filler.Root("MenuBackController", typeof(MenuBackController)),
 			Filler.Root("MenuPlayerprefs", typeof(MenuPlayerprefs)), data, Camera());
 	}
 
@@ -127,10 +137,19 @@ public static class Scenes
 		Filler.Fill(m.getpieceui.orgitem);
 	}
 
-	// The upgrade tabs as the garage holds them: each tab's panel is its WeaponItem, in the garage's weapon order.
-	static void Tabs(UpgradeUI u)
+	// The tabs as the screens hold them: each upgrade tab's panel is its WeaponItem (in the garage's weapon order); the shop's packs sit on their tab.
+	static void Tabs(MenuUIController m)
 	{
-		for (int i = 0; i < 5; i++) { u.itemobj[i] = u.weaponitem[i].gameObject; u.weaponitem[i].curtype = (weapontype)i; }
+		for (int i = 0; i < 5; i++) { m.upgradeui.itemobj[i] = m.upgradeui.weaponitem[i].gameObject; m.upgradeui.weaponitem[i].curtype = (weapontype)i; }
+		ChargeUI c = m.chargeui;
+		foreach (var (items, tab) in new[] { (c.moneyitems, 0), (c.diamonditems, 1), (c.energyitems, 2) }) foreach (UIEventListener b in items) b.transform.parent = c.chargeitemobj[tab].transform;
+	}
+
+	// Each level row's icon (plane, building, ship) as the editor set it from the level flags.
+	static void Flags(MenuDataController d)
+	{
+		LevelUI l = ((GameObject)Resources.Load("UI/menuui/LevelUI")).GetComponent<LevelUI>();
+		for (int i = 0; i < l.levelitems.Count; i++) l.levelitems[i].battletype = d.levelinfo[i].levelflag;
 	}
 
 	// The island pages: each shows its chests and its six level rows (levels 0..47).
@@ -154,17 +173,23 @@ public static class Scenes
 	{
 		GameObject data = Filler.Root("DataController", typeof(DataController), typeof(readData));
 		GameObject ui = Filler.Root("UIController", typeof(UIController)), map = Filler.Root("minimapcontroller", typeof(minimapcontroller));
-		Load(() => { Editor.ReadGameData(data.GetComponent<readData>()); Hud(ui.GetComponent<UIController>(), map.GetComponent<minimapcontroller>()); },
+		GameObject plane = Filler.Root("plane_smothfollow", typeof(plane_smothfollow), typeof(PlaneMoveController));
+		Load(() => { Editor.ReadGameData(data.GetComponent<readData>()); Hud(ui.GetComponent<UIController>(), map.GetComponent<minimapcontroller>()); Cockpit(plane.GetComponent<plane_smothfollow>()); },
 			data, Filler.Root("GameUIController", typeof(GameUIController)), Filler.Root("TasksController", typeof(TasksController)),
-			Filler.Root("GamePlayerprefs", typeof(GamePlayerprefs)), ui,
-			Filler.Root("AIPool", typeof(AIPool)), Filler.Root("FriendPool", typeof(FriendPool)),
+			Filler.Root("GamePlayerprefs", typeof(GamePlayerprefs)),
+			Filler.Root("AIPool", typeof(AIPool)), Filler.Root("FriendPool", typeof(FriendPool)), ui,
 			Filler.Root("bulletpool", typeof(bulletpool)), Filler.Root("missilepool", typeof(missilepool)),
 			Filler.Root("NPCmissilepool", typeof(NPCmissilepool)), Filler.Root("NPCbulletpool", typeof(NPCbulletpool)),
 			map, Filler.Root("gamebackctl", typeof(gamebackctl)),
-			Filler.Root("EffectPool", typeof(EffectPool)), Filler.Root("plane_smothfollow", typeof(plane_smothfollow), typeof(PlaneMoveController)),
-			Filler.Root("Joystick", typeof(Joystick), typeof(BoxCollider)), Camera());
+			Filler.Root("EffectPool", typeof(EffectPool)), plane,
+			Filler.Root("Joystick", typeof(Joystick), typeof(BoxCollider)));
 		Editor.Layouts(data.GetComponent<DataController>());
 	}
+
+	// Story (w3): the player's far camera rides on its plane and is the main camera (screen flags, aim "in front").
+	// The HUD updates after the AI pool (its aim check turns the flag red after AIPool's setAIaim turned it green).
+	// Combat (c1): it chases from behind and above, where the HUD's aim flag is shown.
+	static void Cockpit(plane_smothfollow p) { p.mainCam.tag = "MainCamera"; p.mainCam.transform.localPosition = new Vector3(0f, 5f, -20f); }
 
 	// The HUD's rows that init_list and findlist_init collect by child: one per AI / friend slot (TypeIndex, minimapindex).
 	static void Hud(UIController ui, minimapcontroller map)

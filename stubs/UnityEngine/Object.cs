@@ -55,7 +55,7 @@ namespace UnityEngine
 			root.transform.lp = src.transform.position; root.transform.lr = src.transform.rotation;
 			foreach (var pair in map)
 			{
-				if (pair.Key is Transform) continue;
+				if (pair.Key is Transform || pair.Key is GameObject) continue;
 				foreach (var f in Fields(pair.Key.GetType())) f.SetValue(pair.Value, CopyValue(f.GetValue(pair.Key), map));
 			}
 			if (live) { Engine.all.AddRange(gos); if (root.activeSelf) Engine.Enable(root); }

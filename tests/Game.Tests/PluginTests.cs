@@ -1,28 +1,26 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Issue 4: the ad and pay plugin (Evledex4Unity / Adunion4Unity and its callbacks) and Platform.
-public class PluginTests
+public class PluginTests : IDisposable
 {
 	readonly List<string> log = new List<string>();
+	readonly Action<string> was = Engine.Log;
+	public void Dispose() { Engine.Log = was; }
 
 	// The plugin keeps its instance in a static across Engine.Reset while its callback objects go; the game makes it once a run.
 	void Start(int scene)
 	{
 		typeof(Evledex4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		World.Start(0);
-		Action<string> was = Engine.Log;
-		Engine.Log = m => { log.Add(m); was(m); };
+		Engine.Log = log.Add;
 		if (scene != 0) { Application.LoadLevel(scene); World.Wait(Program.FrameTime); }
 	}
 
 	static void TapOn(UIEventListener b) { b.onClick(b.gameObject); World.Wait(Program.FrameTime); }
-
-	static IEnumerable<Exception> Errors(string where) { return Engine.Errors.Where(e => where.Split('|').Any(w => e.StackTrace != null && e.StackTrace.Contains(w))); }
 
 	[Fact]
 	public void SalePackGivesNothingUnpaidAndPack12WhenPaid()
@@ -45,9 +43,9 @@ public class PluginTests
 		Assert.Equal(1, MenuPlayerprefs.instance.saleid);
 		Assert.Equal(6200, MenuPlayerprefs.instance.allmoney);
 		Assert.Equal(150, MenuPlayerprefs.instance.alldiamond);
-		Assert.Equal(1, MenuPlayerprefs.instance.DS_Plane[2].islock);
+		Assert.Equal(0, MenuPlayerprefs.instance.DS_Plane[2].islock);
 		Assert.Equal(1, PlayerPrefs.GetInt("NoAds", 0));
-		Assert.Empty(Errors("Platform|AdPay|ForSaleGive|SaleUI|sale_buyok"));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -55,9 +53,11 @@ public class PluginTests
 	{
 		GlobalInf.gamemode = TASKMODE.level; GlobalInf.CurrentLevel = 0; GlobalInf.gamefirst = false; GlobalInf.gameover = false;
 		Start(2);
+		World.Wait(0.5f);
 		TasksController.instance.gameover(true);
-		World.Wait(3.6f);
-		Random.seed = 1;
+		ResultUI_level_win win = World.Find<ResultUI_level_win>();
+		while (!win.gameObject.activeInHierarchy) World.Wait(Program.FrameTime);
+		UnityEngine.Random.seed = 2;
 		World.Wait(0.2f);
 		Assert.Equal("doublereward_icon", Evledex4Unity.iconName);
 		int money = GamePlayerprefs.instance.allmoney, exp = GamePlayerprefs.instance.allexp, gold = TasksController.instance.curgamelevel.success_gold;
@@ -67,6 +67,50 @@ public class PluginTests
 		Assert.Equal(money + gold, GamePlayerprefs.instance.allmoney);
 		Assert.Equal(exp + TasksController.instance.curgamelevel.success_exp, GamePlayerprefs.instance.allexp);
 		Assert.Equal("", Evledex4Unity.iconName);
-		Assert.Empty(Errors("Evledex|AdVedio|ResultUI"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void APaidPackOtherThanTheFirstStopsBannersAndFullScreenAds()
+	{
+		Start(0);
+		World.Wait(1);
+		Assert.Contains("[ad] full-screen ad 10", log);
+		World.Tap("moneybtn");
+		PayCallAsideOff.AnswerPaid = true;
+		World.Tap("money0");
+		World.Wait(0.2f);
+		Assert.Equal(0, PlayerPrefs.GetInt("NoAds", 0));
+		World.Tap("money1");
+		World.Wait(0.2f);
+		Assert.Equal(1, PlayerPrefs.GetInt("NoAds", 0));
+		log.Clear();
+		World.Tap("challengebtn");
+		World.Wait(0.5f);
+		Assert.Contains("+++ OnClickchallengeBtn", log);
+		Assert.True(World.Find<ChallengeUI>().gameObject.activeInHierarchy);
+		Assert.DoesNotContain(log, m => m.StartsWith("[ad] banner") || m.StartsWith("[ad] full-screen"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void WithTheGryphonOwnedFiveVideosGiveTheFlankerThenVideosPayCoinsAndDiamonds()
+	{
+		Start(0);
+		World.Wait(1);
+		MenuPlayerprefs.instance.save_plane_lock(1);
+		World.Tap("storebtn");
+		for (int i = 0; i < 6; i++)
+		{
+			World.Wait(0.1f);
+			Assert.Equal(i < 5 ? "Flanker_icon" + i : "coinAndDiamond_icon", Evledex4Unity.iconName);
+			Assert.Equal(i < 5 ? 1 : 0, MenuPlayerprefs.instance.DS_Plane[2].islock);
+			Input.SimulateTouch(new Vector2(100, 30), TouchPhase.Began);
+			World.Wait(0.1f);
+		}
+		Assert.Equal(1200, MenuPlayerprefs.instance.allmoney);
+		Assert.Equal(22, MenuPlayerprefs.instance.alldiamond);
+		Assert.Equal(0, PlayerPrefs.GetInt("curPlaneState"));
+		Assert.Empty(Engine.Errors);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +11,8 @@ public static class World
 	public static void Start(int scene = 0)
 	{
 		Engine.Reset();
+		// A new run has no plugin yet: its first call makes it, with its callback objects.
+		typeof(Evledex4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Scenes.Register();
 		Application.LoadLevel(scene);
 		Program.Wait(Program.FrameTime);

@@ -65,7 +65,7 @@ public class AdPayCallback : MonoBehaviour
     
     public void CheckADFree(int payID)
     {
-		if (!((payID == 0) && (payID == 6)))
+		if (!((payID == 0) || (payID == 6)))
 		{
 		   PlayerPrefs.SetInt("NoAds", 1);
 		}

@@ -250,7 +250,6 @@ public class BattleUI : MonoBehaviour
 		if (MenuPlayerprefs.instance.DecMoney(levellockinfo[conformindex].moneybuy)) {
 			MonoInstance<AudioController>.instance.play(AudioType.UI_BUY, 0);
 			MenuPlayerprefs.instance.Setlevelunlock();
-			levelinfo[conformindex] +=1000000;
 			changelevel(conformindex);
 			MenuBackController.instance.BackMenuUIstate();
 			Platform.flurryEvent_buylevel(conformindex);
