@@ -42,6 +42,7 @@ public class MenuTests
 		Assert.Equal("20", World.Label("diamondlabel"));
 		Assert.Equal("30/30", World.Label("energylabel"));
 		Assert.Empty(Engine.Errors);
+		GlobalInf.menuuifirst = false;
 	}
 
 	[Fact]
@@ -51,6 +52,7 @@ public class MenuTests
 		MenuUIController.beginshow = BeginShow.level_energy;
 		MenuLoad.curprogress = 0;
 		World.Start();
+		GlobalInf.gameover = false;
 		World.Wait(4);
 		Assert.True(Shown<BattleUI>());
 		Assert.True(Shown<ChargeUI>());
@@ -113,6 +115,7 @@ public class MenuTests
 		MenuUIController.beginshow = BeginShow.garage;
 		MenuLoad.curprogress = 0;
 		World.Start();
+		GlobalInf.gameover = false;
 		PlayerPrefs.SetInt("menufirst", 2);
 		World.Wait(4);
 		Assert.True(Shown<GarageUI>());
