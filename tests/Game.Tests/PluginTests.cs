@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,10 +10,8 @@ public class PluginTests : IDisposable
 	readonly Action<string> was = Engine.Log;
 	public void Dispose() { Engine.Log = was; }
 
-	// The plugin keeps its instance in a static across Engine.Reset while its callback objects go; the game makes it once a run.
 	void Start(int scene)
 	{
-		typeof(Evledex4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		World.Start(0);
 		Engine.Log = log.Add;
 		if (scene != 0) { Application.LoadLevel(scene); World.Wait(Program.FrameTime); }

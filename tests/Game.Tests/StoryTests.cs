@@ -33,7 +33,6 @@ public class StoryTests
 	// Scene 2 as the loading scene leaves it (GameLoad at 90%), with plane 0's starting loadout (MainUI.enable → SetGlobalWeapon).
 	static void Game(bool first = false)
 	{
-		typeof(Evledex4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GlobalInf.gamemode = TASKMODE.level; GlobalInf.CurrentLevel = 0; GlobalInf.gamefirst = first; GlobalInf.gameover = false;
 		GlobalInf.loading_over = false; GameLoad.curprogress = 90; MidLoading.loadlevel = 2;
 		PlayerAtt a = GlobalInf.CurPlayerAtt = new PlayerAtt();
@@ -71,13 +70,19 @@ public class StoryTests
 	[Fact]
 	public void StoryLevelFromTheMenuPaysTheWinAndSavesTheNextLevel()
 	{
-		typeof(Evledex4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GlobalInf.gameover = false;
 		World.Start(0);
 		PlayerPrefs.SetInt("gamefirst", 0); GlobalInf.gamefirst = false;
 		World.Wait(4);
 		foreach (string b in new[] { "battlebtn", "btn1", "levelbtn", "startbtn" }) { Assert.True(World.Tap(b), b); World.Wait(0.5f); }
+		for (int i = 0; i < 100 && Engine.LoadedLevel != 2; i++) World.Wait(dt);
+		World.Wait(dt);
+		Assert.True(Shown<GameLoad>());
+		Assert.Equal(0, GameUIController.instance.mainui2d.alpha);
+		Assert.Equal(new[] { true }, AIPool.instance.AIList.Select(a => a.isdie));
 		WaitForScene(2);
+		Assert.False(Shown<GameLoad>());
+		Assert.Equal(1, GameUIController.instance.mainui2d.alpha);
 		World.Wait(0.6f);
 		Assert.Equal("Take off from the runway", World.Label("hitinfo_label"));
 		FlyLevel0();
