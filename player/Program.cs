@@ -23,7 +23,7 @@ public static class Program
 			string[] w = line.Trim().Split(new[] { ' ' }, 2);
 			switch (w[0])
 			{
-			case "tap": Console.WriteLine(Tap(w.Length > 1 ? w[1] : "") ? "" : "no active button " + (w.Length > 1 ? w[1] : "")); Wait(FrameTime); break;
+			case "tap": if (!Tap(w.Length > 1 ? w[1] : "")) Console.WriteLine("no active button " + (w.Length > 1 ? w[1] : "")); Wait(FrameTime); break;
 			case "wait": Wait(float.Parse(w[1])); break;
 			case "hold": { string[] h = w[1].Split(' '); if (!Press(h[0], true)) Console.WriteLine("no active button " + h[0]); Wait(h.Length > 1 ? float.Parse(h[1]) : FrameTime); Press(h[0], false); Wait(FrameTime); break; }
 			case "press": case "release": if (!Press(w.Length > 1 ? w[1] : "", w[0] == "press")) Console.WriteLine("no active button " + (w.Length > 1 ? w[1] : "")); Wait(FrameTime); break;

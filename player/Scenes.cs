@@ -106,11 +106,20 @@ public static class Scenes
 		return cam;
 	}
 
+	// What the editor logged stayed in the editor.
+	static void Quiet(Action editor)
+	{
+		Action<string> log = Engine.Log;
+		Engine.Log = s => { };
+		editor();
+		Engine.Log = log;
+	}
+
 	// The editor's work (data read and joined) is in the scene before anything in it wakes.
 	static void Load(Action editor, params GameObject[] roots)
 	{
 		Filler.Fill(roots);
-		if (editor != null) editor();
+		if (editor != null) Quiet(editor);
 		foreach (GameObject r in roots) Engine.Activate(r);
 	}
 
@@ -183,7 +192,7 @@ public static class Scenes
 			map, Filler.Root("gamebackctl", typeof(gamebackctl)),
 			Filler.Root("EffectPool", typeof(EffectPool)), plane,
 			Filler.Root("Joystick", typeof(Joystick), typeof(BoxCollider)));
-		Editor.Layouts(data.GetComponent<DataController>());
+		Quiet(() => Editor.Layouts(data.GetComponent<DataController>()));
 	}
 
 	// Story (w3): the player's far camera rides on its plane and is the main camera (screen flags, aim "in front").
