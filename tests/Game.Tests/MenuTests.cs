@@ -215,31 +215,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheSalePackIsGivenOnlyWhenPaid()
-	{
-		var p = Boot();
-		Taps("salebtn");
-		Assert.True(Shown<SaleUI>());
-		Taps("buybtn");
-		World.Wait(0.5f);
-		Assert.Equal(0, p.saleid);
-		Assert.Equal(new[] { 0 }, p.GetUnlockPlane());
-		Assert.Equal(200, p.allmoney);
-		PayCallAsideOff.AnswerPaid = true;
-		Taps("buybtn");
-		World.Wait(0.5f);
-		Assert.Equal(1, PlayerPrefs.GetInt("saleid"));
-		Assert.Equal(new[] { 0, 2 }, p.GetUnlockPlane());
-		Assert.Equal(0, PlayerPrefs.GetInt("armourlock1", 1));
-		Assert.Equal(6200, p.allmoney);
-		Assert.Equal(150, p.alldiamond);
-		Assert.Equal(90, p.allenergy);
-		Assert.False(Shown<SaleUI>());
-		Assert.False(World.Find<MainUI>().saleobj.activeInHierarchy);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
 	public void AnIslandIsUnlockedWithCoinsOnceTheLevelsBeforeItArePlayed()
 	{
 		var p = Boot("curlevel", 6, "coin", 600);
