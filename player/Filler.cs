@@ -131,7 +131,7 @@ public static class Filler
 
 	static bool IsObject(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
 
-	static bool Serializable(Type t) { return t.IsClass && t.Assembly == game && t.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null; }
+	static bool Serializable(Type t) { return t.IsClass && t.Assembly == game && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null; }
 
 	// A screen of this game shows itself with enable() (or enable(args) and disable); it starts hidden, as the scenes kept it.
 	static bool HasEnable(Type t)

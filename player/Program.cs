@@ -20,65 +20,70 @@ public static class Program
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
-			string[] w = line.Trim().Split(new[] { ' ' }, 2);
+			string[] w = line.Trim().Split(' ');
+			string arg = w.Length > 1 ? w[1] : "";
+			float[] n = w.Skip(1).Select(x => float.TryParse(x, out float f) ? f : float.NaN).ToArray();
+			bool ok = true;
 			switch (w[0])
 			{
-			case "tap": if (!Tap(w.Length > 1 ? w[1] : "")) Console.WriteLine("no active button " + (w.Length > 1 ? w[1] : "")); Wait(FrameTime); break;
-			case "wait": Wait(float.Parse(w[1])); break;
-			case "hold": { string[] h = w[1].Split(' '); if (!Press(h[0], true)) Console.WriteLine("no active button " + h[0]); Wait(h.Length > 1 ? float.Parse(h[1]) : FrameTime); Press(h[0], false); Wait(FrameTime); break; }
-			case "press": case "release": if (!Press(w.Length > 1 ? w[1] : "", w[0] == "press")) Console.WriteLine("no active button " + (w.Length > 1 ? w[1] : "")); Wait(FrameTime); break;
-			case "stick": Stick(w.Length > 1 ? w[1] : null); Wait(FrameTime); break;
+			case "tap": ok = Tap(arg); Wait(FrameTime); break;
+			case "press": case "release": ok = Press(arg, w[0] == "press"); Wait(FrameTime); break;
+			case "hold": ok = Press(arg, true); Wait(n.Length > 1 && n[1] > 0 ? n[1] : FrameTime); Press(arg, false); Wait(FrameTime); break;
+			case "wait": if (n.Length == 1 && n[0] >= 0) Wait(n[0]); else Usage(); break;
+			case "stick": if (n.Length == 0 || n.Length == 2 && !float.IsNaN(n[0] + n[1])) Stick(n); else Usage(); Wait(FrameTime); break;
 			case "key": Input.SimulateKey(KeyCode.Escape); Wait(FrameTime); break;
 			case "show": Console.WriteLine(Show()); break;
 			case "quit": Engine.QuitRequested = true; break;
 			case "": break;
-			default: Console.WriteLine("commands: tap NAME, hold NAME [SECONDS], press NAME, release NAME, stick [X Y], wait SECONDS, key escape, show, quit"); break;
+			default: Usage(); break;
 			}
+			if (!ok) Console.WriteLine("no active button " + arg);
 		}
 		PlayerPrefs.Save();
 		return 0;
 	}
+
+	static void Usage() { Console.WriteLine("commands: tap NAME, press NAME, release NAME, hold NAME [SECONDS], stick [X Y], wait SECONDS, key escape, show, quit"); }
 
 	public static void Wait(float seconds)
 	{
 		for (float t = 0; t < seconds - 0.0001f; t += FrameTime) Engine.Frame(FrameTime);
 	}
 
-	// A tap on the active button of that name (PARENT/NAME where rows share a name): its UIEventListener's onClick.
-	public static bool Tap(string name)
+	// The active button of that name (PARENT/NAME where rows share a name) whose listener has the delegate asked for.
+	static GameObject Button(string name, Func<UIEventListener, bool> has)
 	{
 		string[] p = name.Split('/');
-		foreach (GameObject go in Engine.Objects.ToList())
-		{
-			if (go == null || go.name != p[p.Length - 1] || !go.activeInHierarchy) continue;
-			if (p.Length > 1 && (go.transform.parent == null || go.transform.parent.name != p[0])) continue;
-			UIEventListener l = go.GetComponent<UIEventListener>();
-			if (l == null || l.onClick == null) continue;
-			l.onClick(go);
-			return true;
-		}
-		return false;
+		return Engine.Objects.FirstOrDefault(go => go.name == p[p.Length - 1] && go.activeInHierarchy
+			&& (p.Length == 1 || go.transform.parent != null && go.transform.parent.name == p[0])
+			&& go.GetComponent<UIEventListener>() != null && has(go.GetComponent<UIEventListener>()));
 	}
 
-	// A touch held down on (true) or lifted from (false) the active button of that name: its onPress, as the HUD's fire buttons take it.
+	// A tap: the button's UIEventListener onClick.
+	public static bool Tap(string name)
+	{
+		GameObject go = Button(name, l => l.onClick != null);
+		if (go != null) go.GetComponent<UIEventListener>().onClick(go);
+		return go != null;
+	}
+
+	// A touch held down on (true) or lifted from (false) the button: its onPress, as the HUD's fire buttons take it.
 	public static bool Press(string name, bool down)
 	{
-		GameObject go = Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<UIEventListener>()?.onPress != null);
-		if (go == null) return false;
-		go.GetComponent<UIEventListener>().onPress(go, down);
-		return true;
+		GameObject go = Button(name, l => l.onPress != null);
+		if (go != null) go.GetComponent<UIEventListener>().onPress(go, down);
+		return go != null;
 	}
 
 	// The finger on the flight stick: held pushed by X Y of its reach (right, up; -1..1), or lifted without them.
 	static UICamera.MouseOrTouch finger;
-	static void Stick(string xy)
+	static void Stick(float[] xy)
 	{
 		Joystick j = Engine.Objects.Select(g => g.GetComponent<Joystick>()).FirstOrDefault(c => c != null && c.gameObject.activeInHierarchy);
 		if (j == null) return;
-		if (xy == null) { if (j.isPressed) j.joyStickAreaBtn.onPress(j.joyStickAreaBtn.gameObject, false); return; }
-		string[] v = xy.Split(' ');
+		if (xy.Length == 0) { if (j.isPressed) j.joyStickAreaBtn.onPress(j.joyStickAreaBtn.gameObject, false); return; }
 		if (finger == null || !j.isPressed) { finger = new UICamera.MouseOrTouch { pos = new Vector2(100, 100) }; UICamera.currentTouch = finger; j.joyStickAreaBtn.onPress(j.joyStickAreaBtn.gameObject, true); UICamera.currentTouch = null; }
-		finger.pos = new Vector2(100, 100) + new Vector2(float.Parse(v[0]), float.Parse(v[1])) * j.radius * GlobalInf.ratioReltoUI;
+		finger.pos = new Vector2(100, 100) + new Vector2(xy[0], xy[1]) * j.radius * GlobalInf.ratioReltoUI;
 	}
 
 	// The screen: the active labels' text and sprites, and the buttons that can be tapped.

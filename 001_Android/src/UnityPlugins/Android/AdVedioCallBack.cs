@@ -103,8 +103,15 @@ public class AdVedioCallBack : MonoBehaviour
 		timesReward,
 		relive,
 		freePlane,
-		box = freeBox, ICON_BOX = freeBox, coin = goldCoin, UpgradeIcon = goldCoin, plane = freePlane,
-		RELIVE = relive, Level = timesReward, GETREWARD = timesReward, Icon_2 = timesReward
+		box = freeBox,
+		ICON_BOX = freeBox,
+		coin = goldCoin,
+		UpgradeIcon = goldCoin,
+		plane = freePlane,
+		RELIVE = relive,
+		Level = timesReward,
+		GETREWARD = timesReward,
+		Icon_2 = timesReward
 	}
 	
 	public void LateUpdate()
