@@ -27,6 +27,12 @@ public static class Filler
 	public static readonly Dictionary<string, object> Values = new Dictionary<string, object>();
 	// Elements that the code finds by name ("Class.field" → format; {0} = index from 0, {1} = from 1), where the scene named them so.
 	public static readonly Dictionary<string, string> Names = new Dictionary<string, string>();
+	// Fields that the prefab held inside a container of the same component, which the code hides ("Class.field" → container
+	// field; element by element where both are arrays).
+	public static readonly Dictionary<string, string> Inside = new Dictionary<string, string>();
+	// A placeholder widget's alpha as the prefab held it ("Class.field" → alpha), and the widgets it held switched off.
+	public static readonly Dictionary<string, float> Alpha = new Dictionary<string, float>();
+	public static readonly HashSet<string> Off = new HashSet<string>();
 
 	// An asset root with the given components on it, not yet filled.
 	public static GameObject Root(string name, params Type[] components)
@@ -46,6 +52,7 @@ public static class Filler
 		Engine.AssetMode = true;
 		foreach (GameObject root in roots) made.AddRange(root.GetComponentsInChildren<Component>(true));
 		for (int i = 0; i < made.Count; i++) FillComponent(made[i]);
+		foreach (Component c in made) Nest(c);
 		made.Clear();
 		Engine.AssetMode = asset;
 	}
@@ -72,9 +79,25 @@ public static class Filler
 				prefab = Prefabs.Contains(t.Name + "." + f.Name);
 				object nv = Value(c, f.FieldType, f.Name, true);
 				if (nv != null) f.SetValue(c, nv);
+				float a;
+				if (Alpha.TryGetValue(t.Name + "." + f.Name, out a)) ((UIRect)nv).alpha = a;
+				if (Off.Contains(t.Name + "." + f.Name)) ((Behaviour)nv).enabled = false;
 			}
 		}
 	}
+
+	static void Nest(Component c)
+	{
+		for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType)
+			foreach (var kv in Inside.Where(kv => kv.Key.StartsWith(t.Name + ".")))
+			{
+				object item = t.GetField(kv.Key.Substring(t.Name.Length + 1)).GetValue(c), box = t.GetField(kv.Value).GetValue(c);
+				IList items = item as IList ?? new[] { item }, boxes = box as IList;
+				for (int i = 0; i < items.Count; i++) Tr(items[i]).parent = Tr(boxes != null ? boxes[i] : box);
+			}
+	}
+
+	static Transform Tr(object o) { return o is GameObject g ? g.transform : ((Component)o).transform; }
 
 	static object Value(Component owner, Type type, string name, bool single)
 	{

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 // The start: loads scene 0 as Unity would, runs the frames, and reads typed lines:
-// tap NAME, hold NAME [SECONDS], press NAME, release NAME, stick [X Y], wait SECONDS, key escape, show, quit.
+// tap NAME, hold NAME [SECONDS], press NAME, release NAME, stick [X Y], touch X Y, tilt X Y, wait SECONDS, key escape, show, quit.
 public static class Program
 {
 	public const float FrameTime = 1f / 30f;
@@ -30,7 +30,9 @@ public static class Program
 			case "press": case "release": ok = Press(arg, w[0] == "press"); Wait(FrameTime); break;
 			case "hold": ok = Press(arg, true); Wait(n.Length > 1 && n[1] > 0 ? n[1] : FrameTime); Press(arg, false); Wait(FrameTime); break;
 			case "wait": if (n.Length == 1 && n[0] >= 0) Wait(n[0]); else Usage(); break;
-			case "stick": if (n.Length == 0 || n.Length == 2 && !float.IsNaN(n[0] + n[1])) Stick(n); else Usage(); Wait(FrameTime); break;
+			case "stick": if (n.Length == 0 || Two(n)) Stick(n); else Usage(); Wait(FrameTime); break;
+			case "touch": if (Two(n)) Input.SimulateTouch(new Vector2(n[0], n[1]), TouchPhase.Began); else Usage(); Wait(FrameTime); break;
+			case "tilt": if (Two(n)) Input.SetAcceleration(new Vector3(n[0], n[1], 0)); else Usage(); Wait(FrameTime); break;
 			case "key": Input.SimulateKey(KeyCode.Escape); Wait(FrameTime); break;
 			case "show": Console.WriteLine(Show()); break;
 			case "quit": Engine.QuitRequested = true; break;
@@ -39,39 +41,64 @@ public static class Program
 			}
 			if (!ok) Console.WriteLine("no active button " + arg);
 		}
+		// As Unity ends the app: OnApplicationQuit to the scene, then what was set is saved.
+		Engine.Broadcast("OnApplicationQuit");
 		PlayerPrefs.Save();
 		return 0;
 	}
 
-	static void Usage() { Console.WriteLine("commands: tap NAME, press NAME, release NAME, hold NAME [SECONDS], stick [X Y], wait SECONDS, key escape, show, quit"); }
+	static bool Two(float[] n) { return n.Length == 2 && !float.IsNaN(n[0] + n[1]); }
+
+	static void Usage() { Console.WriteLine("commands: tap NAME, press NAME, release NAME, hold NAME [SECONDS], stick [X Y], touch X Y, tilt X Y, wait SECONDS, key escape, show, quit"); }
 
 	public static void Wait(float seconds)
 	{
 		for (float t = 0; t < seconds - 0.0001f; t += FrameTime) Engine.Frame(FrameTime);
 	}
 
-	// The active button of that name (PARENT/NAME where rows share a name) whose listener has the delegate asked for.
+	// What NGUI draws: an active object whose own widget is enabled, with no alpha 0 on it or on any widget or panel above it.
+	public static bool Visible(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		UIWidget w = go.GetComponent<UIWidget>();
+		if (w != null && !w.enabled) return false;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UIRect r = t.GetComponent<UIRect>();
+			if (r != null && r.alpha < 0.001f) return false;
+		}
+		return true;
+	}
+
+	// What a finger reaches: a visible object not covered by the menu guide's full-screen background (bgbtn), whose
+	// panel lies over the rest of the screen; only the guide's own panel takes a tap while it is up.
+	public static bool Touchable(GameObject go)
+	{
+		return Visible(go) && !Engine.Objects.Select(g => g.GetComponent<GuideUI>()).Any(g => g != null && Visible(g.bgbtn.gameObject) && !go.transform.IsChildOf(g.transform));
+	}
+
+	// The touchable button of that name (PARENT/NAME where rows share a name) whose listener has the delegate asked for.
 	static GameObject Button(string name, Func<UIEventListener, bool> has)
 	{
 		string[] p = name.Split('/');
-		return Engine.Objects.FirstOrDefault(go => go.name == p[p.Length - 1] && go.activeInHierarchy
+		return Engine.Objects.FirstOrDefault(go => go.name == p[p.Length - 1] && Touchable(go)
 			&& (p.Length == 1 || go.transform.parent != null && go.transform.parent.name == p[0])
 			&& go.GetComponent<UIEventListener>() != null && has(go.GetComponent<UIEventListener>()));
 	}
 
-	// A tap: the button's UIEventListener onClick.
+	// A tap: NGUI's OnClick message to the button, whose UIEventListener calls onClick; an exception in it is logged, as Unity does.
 	public static bool Tap(string name)
 	{
 		GameObject go = Button(name, l => l.onClick != null);
-		if (go != null) go.GetComponent<UIEventListener>().onClick(go);
+		if (go != null) go.SendMessage("OnClick");
 		return go != null;
 	}
 
-	// A touch held down on (true) or lifted from (false) the button: its onPress, as the HUD's fire buttons take it.
+	// A touch held down on (true) or lifted from (false) the button: its OnPress message, as the HUD's fire buttons take it.
 	public static bool Press(string name, bool down)
 	{
 		GameObject go = Button(name, l => l.onPress != null);
-		if (go != null) go.GetComponent<UIEventListener>().onPress(go, down);
+		if (go != null) go.SendMessage("OnPress", down);
 		return go != null;
 	}
 
@@ -80,21 +107,21 @@ public static class Program
 	static void Stick(float[] xy)
 	{
 		Joystick j = Engine.Objects.Select(g => g.GetComponent<Joystick>()).FirstOrDefault(c => c != null && c.gameObject.activeInHierarchy);
-		if (j == null) return;
-		if (xy.Length == 0) { if (j.isPressed) j.joyStickAreaBtn.onPress(j.joyStickAreaBtn.gameObject, false); return; }
-		if (finger == null || !j.isPressed) { finger = new UICamera.MouseOrTouch { pos = new Vector2(100, 100) }; UICamera.currentTouch = finger; j.joyStickAreaBtn.onPress(j.joyStickAreaBtn.gameObject, true); UICamera.currentTouch = null; }
+		if (j == null || !Touchable(j.joyStickAreaBtn.gameObject)) { Console.WriteLine("no joystick"); return; }
+		if (xy.Length == 0) { if (j.isPressed) j.joyStickAreaBtn.gameObject.SendMessage("OnPress", false); return; }
+		if (finger == null || !j.isPressed) { finger = new UICamera.MouseOrTouch { pos = new Vector2(100, 100) }; UICamera.currentTouch = finger; j.joyStickAreaBtn.gameObject.SendMessage("OnPress", true); UICamera.currentTouch = null; }
 		finger.pos = new Vector2(100, 100) + new Vector2(xy[0], xy[1]) * j.radius * GlobalInf.ratioReltoUI;
 	}
 
-	// The screen: the active labels' text and sprites, and the buttons that can be tapped.
+	// The screen: the visible labels' text and sprites, and the buttons that can be tapped.
 	public static string Show()
 	{
-		var live = Engine.Objects.Where(g => g != null && g.activeInHierarchy).ToList();
-		var labels = live.Select(g => g.GetComponent<UILabel>()).Where(l => l != null && l.enabled && !string.IsNullOrEmpty(l.text) && l.text.Trim() != "")
+		var live = Engine.Objects.Where(Visible).ToList();
+		var labels = live.Select(g => g.GetComponent<UILabel>()).Where(l => l != null && !string.IsNullOrEmpty(l.text) && l.text.Trim() != "")
 			.Select(l => l.name + ": " + l.text.Replace("\n", " "));
-		var sprites = live.Select(g => g.GetComponent<UISprite>()).Where(s => s != null && s.enabled && !string.IsNullOrEmpty(s.spriteName))
+		var sprites = live.Select(g => g.GetComponent<UISprite>()).Where(s => s != null && !string.IsNullOrEmpty(s.spriteName))
 			.Select(s => s.name + "=" + s.spriteName);
-		var tappable = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && (l.onClick != null || l.onPress != null); }).ToList();
+		var tappable = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && (l.onClick != null || l.onPress != null) && Touchable(g); }).ToList();
 		var buttons = tappable.Select(g => tappable.Count(b => b.name == g.name) > 1 && g.transform.parent != null ? g.transform.parent.name + "/" + g.name : g.name).Distinct();
 		return "labels:\n  " + string.Join("\n  ", labels) + "\nsprites: " + string.Join(" ", sprites) + "\nbuttons: " + string.Join(" ", buttons);
 	}

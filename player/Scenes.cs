@@ -62,6 +62,32 @@ public static class Scenes
 		// The player's gun (as the AI's 900) and missile (missilemove's own 400) speeds, its fight range (the allies' 2000); the HUD's missile locks are on.
 		Filler.Values["plane_smothfollow.machinespeed"] = 900f; Filler.Values["plane_smothfollow.guidemissilespeed"] = 400f; Filler.Values["plane_smothfollow.fightdistance"] = 2000f;
 		Filler.Values["UIController.ishavesingle"] = Filler.Values["UIController.ishavemultiple"] = true;
+		// Buttons (and what they show) inside the container that the code hides them with, as the prefabs held them.
+		foreach (var (owner, box, fields) in new[] {
+			("WeaponItem", "lockwi", "unlockbtn piecebtn lockflag locknum"), ("WeaponItem", "unlockwi", "equipedbtn equipedbtnflag"), ("WeaponItem", "upgradewi", "upgradebtn upgradenum"),
+			("WeaponItem", "salewi", "salebtn"), ("WeaponItem", "forbidewi", "forbidenum"), ("GarageUI", "buywi", "buybtn piecebtn buybtnflag buyflag buynumlabel"),
+			("GarageUI", "upgradewi", "upgradebtn"), ("GarageUI", "hotsalewi", "hotsalebtn"), ("GarageUI", "confirmwi", "okbtn closebtn spendflag spendnumlabel"),
+			("GarageUI", "weaponflags", "weaponbtn"), ("BattleUI", "confirmwi", "buybtn closebtn reqlabel spendnumlabel"), ("BattleUI", "islandflags", "islandbtns"),
+			("LevelUI", "nextwi", "nextbtn"), ("LevelUI", "lastwi", "lastbtn"), ("Challenge_item", "area2wi", "modebtn closebtn"),
+			("Achi_item", "notfinishwi", "claimbtn claimsp rewardflag rewardlabel"), ("daily_item", "notfinishwi", "claimbtn"), ("BoxUI", "pieceitemwi", "pieceitem"),
+			("ResultUI_level_win", "ratewi", "rateyesbtn rateclosebtn"), ("ResultUI_level_win", "getobj", "getpiece"), ("ResultUITDM", "pieceobj", "pieceitem"),
+			("ResultUIDTB", "pieceobj", "pieceitem"), ("ResultUIFFA", "pieceobj", "pieceitem"), ("ResultUISur", "pieceobj", "pieceitem") })
+			foreach (string f in fields.Split(' ')) Filler.Inside[owner + "." + f] = box;
+		// Windows that only a step of the code shows start hidden; the lure flag waits at 0.3 for a missile lock (UIController.planeisaim);
+		// the daily bonus marks start off (DailyBonusItem.enable only switches them on).
+		foreach (string f in new[] { "GarageUI.confirmwi", "BattleUI.confirmwi", "ResultUI_level_win.ratewi", "OpenBoxUI.GetRewardwi", "UIController.missilelockwi",
+			"GameGuideUI.dirwi", "ResultUI_level_lose.guidepanel" }) Filler.Alpha[f] = 0f;
+		Filler.Alpha["UIController.youdaodan_flag"] = 0.3f;
+		Filler.Off.UnionWith(new[] { "DailyBonusItem.selectsp", "DailyBonusItem.yessp" });
+		// The enemies fight within 2000 m, as the allies' own FightDistance, and the planes turn at rotatediss; the towers (below) and the
+		// warships carry weapons and fight.
+		Filler.Values["AIController.FightDistance"] = 2000f;
+		Filler.Values["AI_plane.rotatediss"] = Filler.Values["Fri_plane.rotatediss"] = 1f;
+		Filler.Values["ShipController.canFight"] = Filler.Values["Fri_ship.canFight"] = true;
+		Filler.ArrayLengths["ShipController.weaponlist"] = Filler.ArrayLengths["Fri_ship.weaponlist"] = 2;
+		// Gravity control: a tilt maps to the stick's -1..1; the hide step's low route (below 200 m) from the runway.
+		Filler.Values["Joystick.gravityCurve"] = new AnimationCurve(new Keyframe(-1, -1), new Keyframe(1, 1));
+		Filler.Values["HideTask.taskpos"] = new List<Vector3> { new Vector3(0, 100, 0), new Vector3(400, 100, 1000), new Vector3(0, 100, 2000) };
 		Engine.RegisterScene(0, Menu);
 		Engine.RegisterScene(1, Loading);
 		Engine.RegisterScene(2, Game);
@@ -81,7 +107,11 @@ public static class Scenes
 		foreach (string p in planes) { Prefab("Planes/" + p + "_AI", typeof(AI_plane)); Prefab("Planes/" + p + "_Fri", typeof(Fri_plane)); }
 		foreach (string s in ships) Kind(Prefab("Ships/" + s + "_AI", typeof(ShipController)), Prefab("Ships/" + s + "_Fri", typeof(Fri_ship)), AI_TYPE.aiship);
 		for (int i = 0; i < buildings.Length; i++)
-			Kind(Prefab("Building/" + buildings[i] + "_AI", typeof(BuildingAIController)), Prefab("Building/" + buildings[i] + "_Fri", typeof(Fri_building)), buildtypes[i]);
+		{
+			GameObject ai = Prefab("Building/" + buildings[i] + "_AI", typeof(BuildingAIController)), fri = Prefab("Building/" + buildings[i] + "_Fri", typeof(Fri_building));
+			Kind(ai, fri, buildtypes[i]);
+			ai.GetComponent<BuildingAIController>().canFight = fri.GetComponent<Fri_building>().canFight = buildtypes[i] == AI_TYPE.aihgtw || buildtypes[i] == AI_TYPE.aibunker;
+		}
 	}
 
 	static void Kind(GameObject ai, GameObject fri, AI_TYPE t)
@@ -142,14 +172,18 @@ public static class Scenes
 			for (int j = 0; j < 3; j++) m.challengeui.challengeitem[i].modebtn[j].name = new[] { "easy", "medium", "hard" }[j];
 		}
 		m.rewardui.itemobj = new[] { m.rewardui.boxui.gameObject, m.rewardui.achiui.gameObject, m.rewardui.dailyui.gameObject };
+		// The opened box shows the box screen's own reward slots: the 3 fixed rewards, then the 10 pieces.
+		BoxUI box = m.rewardui.boxui;
+		for (int k = 0; k < 13; k++) box.openboxui.itemwi[k] = k < 3 ? box.fixitem[k] : box.pieceitemwi[k - 3];
 		m.getpieceui.orgitem.AddComponent<GotoItem>();
 		Filler.Fill(m.getpieceui.orgitem);
 	}
 
-	// The tabs as the screens hold them: each upgrade tab's panel is its WeaponItem (in the garage's weapon order); the shop's packs sit on their tab.
+	// The tabs as the screens hold them: each upgrade tab's panel is its WeaponItem (in UpgradeUI's tab order); the shop's packs sit on their tab.
 	static void Tabs(MenuUIController m)
 	{
-		for (int i = 0; i < 5; i++) { m.upgradeui.itemobj[i] = m.upgradeui.weaponitem[i].gameObject; m.upgradeui.weaponitem[i].curtype = (weapontype)i; }
+		weapontype[] tabs = { weapontype.armour, weapontype.gun, weapontype.multiple, weapontype.longrange, weapontype.miss };
+		for (int i = 0; i < 5; i++) { m.upgradeui.itemobj[i] = m.upgradeui.weaponitem[i].gameObject; m.upgradeui.weaponitem[i].curtype = tabs[i]; }
 		ChargeUI c = m.chargeui;
 		foreach (var (items, tab) in new[] { (c.moneyitems, 0), (c.diamonditems, 1), (c.energyitems, 2) }) foreach (UIEventListener b in items) b.transform.parent = c.chargeitemobj[tab].transform;
 	}
@@ -183,15 +217,16 @@ public static class Scenes
 		GameObject data = Filler.Root("DataController", typeof(DataController), typeof(readData));
 		GameObject ui = Filler.Root("UIController", typeof(UIController)), map = Filler.Root("minimapcontroller", typeof(minimapcontroller));
 		GameObject plane = Filler.Root("plane_smothfollow", typeof(plane_smothfollow), typeof(PlaneMoveController));
-		Load(() => { Editor.ReadGameData(data.GetComponent<readData>()); Hud(ui.GetComponent<UIController>(), map.GetComponent<minimapcontroller>()); Cockpit(plane.GetComponent<plane_smothfollow>()); },
-			data, Filler.Root("GameUIController", typeof(GameUIController)), Filler.Root("TasksController", typeof(TasksController)),
+		GameObject screens = Filler.Root("GameUIController", typeof(GameUIController)), stick = Filler.Root("Joystick", typeof(Joystick), typeof(BoxCollider));
+		Load(() => { Editor.ReadGameData(data.GetComponent<readData>()); Hud(ui.GetComponent<UIController>(), map.GetComponent<minimapcontroller>()); Cockpit(plane.GetComponent<plane_smothfollow>());
+			Groups(screens.GetComponent<GameUIController>(), ui.GetComponent<UIController>(), map.GetComponent<minimapcontroller>(), stick.GetComponent<Joystick>()); },
+			data, screens, Filler.Root("TasksController", typeof(TasksController)),
 			Filler.Root("GamePlayerprefs", typeof(GamePlayerprefs)),
 			Filler.Root("AIPool", typeof(AIPool)), Filler.Root("FriendPool", typeof(FriendPool)), ui,
 			Filler.Root("bulletpool", typeof(bulletpool)), Filler.Root("missilepool", typeof(missilepool)),
 			Filler.Root("NPCmissilepool", typeof(NPCmissilepool)), Filler.Root("NPCbulletpool", typeof(NPCbulletpool)),
 			map, Filler.Root("gamebackctl", typeof(gamebackctl)),
-			Filler.Root("EffectPool", typeof(EffectPool)), plane,
-			Filler.Root("Joystick", typeof(Joystick), typeof(BoxCollider)));
+			Filler.Root("EffectPool", typeof(EffectPool)), plane, stick);
 		Quiet(() => Editor.Layouts(data.GetComponent<DataController>()));
 	}
 
@@ -199,6 +234,21 @@ public static class Scenes
 	// The HUD updates after the AI pool (its aim check turns the flag red after AIPool's setAIaim turned it green).
 	// Combat (c1): it chases from behind and above, where the HUD's aim flag is shown.
 	static void Cockpit(plane_smothfollow p) { p.mainCam.tag = "MainCamera"; p.mainCam.transform.localPosition = new Vector3(0f, 5f, -20f); }
+
+	// The HUD's groups, which the first-flight guide hides and shows one by one, on the 2D HUD that is hidden while the level loads;
+	// each holds its buttons; the joystick sits in the stick's widget, which the gravity control hides.
+	static void Groups(GameUIController screens, UIController ui, minimapcontroller map, Joystick stick)
+	{
+		GameGuideUI g = screens.gameguideui;
+		stick.transform.parent = ui.joystickwi.transform;
+		foreach (var (group, parts) in new[] { (g.speedobj, new Component[] { ui.accflagBtn, ui.decflagBtn, ui.speedwi }), (g.gunweaponobj, new Component[] { ui.machinegunbtn }),
+			(g.missileobj, new Component[] { ui.singlemissilebtn, ui.missilebtn, ui.youdaodanbtn }), (g.joystickobj, new Component[] { ui.joystickwi }),
+			(g.pauseobj, new Component[] { ui.pausebtn }), (g.setobj, new Component[] { ui.setbtn }), (g.minimapobj, new Component[] { map.minimapObj }) })
+		{
+			group.transform.parent = screens.mainui2d.transform;
+			foreach (Component c in parts) c.transform.parent = group.transform;
+		}
+	}
 
 	// The HUD's rows that init_list and findlist_init collect by child: one per AI / friend slot (TypeIndex, minimapindex).
 	static void Hud(UIController ui, minimapcontroller map)

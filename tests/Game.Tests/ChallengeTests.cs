@@ -205,7 +205,7 @@ public class ChallengeTests
 		Enter(9, 2);
 		Assert.Equal(9, AIPool.instance.AIList.Count(a => !a.isdie));
 		Assert.True(GlobalInf.isInternalInjury);
-		Assert.Equal(2, Down(a => a.TypeIndex < 2));
+		Assert.Equal(4, Down(a => a.TypeIndex < 4));
 		Run(290);
 		World.Wait(14);
 		ResultUIFFA r = World.Find<ResultUIFFA>();

@@ -16,6 +16,7 @@ public class CombatTests
 		GlobalInf.loading_over = false; GlobalInf.isInternalInjury = false;
 		World.Start(2);
 		Until(() => GlobalInf.loading_over, 4);
+		PlaneMoveController.instance.set_start(Vector3.zero, 0);	// on a runway at the battle's centre, 800 m from the fight
 		World.Wait(wait);
 	}
 

@@ -13,6 +13,7 @@ public class PluginTests : IDisposable
 	void Start(int scene)
 	{
 		World.Start(0);
+		PlayerPrefs.SetInt("menufirst", 0);
 		Engine.Log = log.Add;
 		if (scene != 0) { Application.LoadLevel(scene); World.Wait(Program.FrameTime); }
 	}

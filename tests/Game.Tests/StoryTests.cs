@@ -259,7 +259,7 @@ public class StoryTests
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(plane_smothfollow.instance.isdied);
 		Assert.Equal(1, plane_smothfollow.instance.GetHPpercent());
-		Assert.True(PlaneMoveController.instance.transform.position.magnitude < 1);
+		Assert.True((PlaneMoveController.instance.transform.position - DataController.instance.DataLevel[0].start_pr.pos).magnitude < 1);
 		World.Wait(1);
 		Assert.True(PlaneMoveController.instance.speed > 0);
 

@@ -953,7 +953,7 @@ public class MenuPlayerprefs : MonoBehaviour
 			if (curplayerexp -  playerExp[i] >= 0) {
 				curplayerexp = curplayerexp - playerExp[i];
 				index = (i+1);
-			}
+			} else break;
 		}
 		data.level = index + 1;
 		data.name = rankname [index];
@@ -980,7 +980,7 @@ public class MenuPlayerprefs : MonoBehaviour
 			if (curplayerexp -  playerExp[i] >= 0) {
 				curplayerexp = curplayerexp - playerExp[i];
 				index = (i+1);
-			}
+			} else break;
 		}
 		curplayerexp = 0;
 		if (index >= 18) {

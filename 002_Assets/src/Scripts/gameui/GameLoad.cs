@@ -30,12 +30,44 @@ public class GameLoad : MonoBehaviour {
 		UIController.instance.init_list();
 		minimapcontroller.instance.findlist_init();
 		player.init_plane();
+		//关卡或挑战记录的起点与战场中心
+		PosRot start;
+		if(GlobalInf.gamemode == TASKMODE.level)
+		{
+			GameLevel level = DataController.instance.DataLevel[GlobalInf.CurrentLevel];
+			start = level.start_pr;
+			GlobalInf.centerpoint = level.center;
+		}
+		else
+		{
+			GameChaInfo cha = challengeinfo();
+			start = cha.start_pr;
+			GlobalInf.centerpoint = cha.center;
+		}
+		PlaneMoveController.instance.set_start(start.pos, start.rot.y);
 		
 		lightsp.enabled = false;
 		tipslabel.text = "Tips:" + GlobalInf.tips[tipsindex];
 		
 		NGUITools.SetActive(this.gameObject,true);
 		StartCoroutine("lightmove");
+	}
+	
+	//挑战模式的场景信息：生存6，组队7，据点8，混战9
+	GameChaInfo challengeinfo()
+	{
+		DataController data = DataController.instance;
+		switch(GlobalInf.chanllengeid)
+		{
+		case 6:
+			return data.surdata[GlobalInf.chanllenge_mode].gcinfo;
+		case 7:
+			return data.tdmdata[GlobalInf.chanllenge_mode].gcinfo;
+		case 8:
+			return data.dtbdata[GlobalInf.chanllenge_mode].gcinfo;
+		default:
+			return data.ffadata[GlobalInf.chanllenge_mode].gcinfo;
+		}
 	}
 	
 	IEnumerator lightmove()

@@ -334,7 +334,9 @@ public class ResultUI_level_win : MonoBehaviour
     }
 	
 	public void showrate(){
-	  
+	    ratewi.alpha=1;
+	    isshowrate=true;
+	    animplay();
 	}
 	public void OnClickrateyesBtn(GameObject btn){
 	    ratewi.alpha=0;

@@ -26,6 +26,14 @@ public class PlaneMoveController : MonoBehaviour {
 		reset_pos();
 	}
 	
+	//关卡记录的起点与朝向
+	public void set_start(Vector3 pos, float yaw)
+	{
+		startpos=pos;
+		startyaw=yaw;
+		reset_pos();
+	}
+	
 	//回到起点跑道，静止
 	public void reset_pos()
 	{
