@@ -80,8 +80,8 @@ public static class Filler
 				object nv = Value(c, f.FieldType, f.Name, true);
 				if (nv != null) f.SetValue(c, nv);
 				float a;
-				if (Alpha.TryGetValue(t.Name + "." + f.Name, out a)) ((UIRect)nv).alpha = a;
-				if (Off.Contains(t.Name + "." + f.Name)) ((Behaviour)nv).enabled = false;
+				if (Alpha.TryGetValue(t.Name + "." + f.Name, out a)) foreach (UIRect r in Each(nv)) r.alpha = a;
+				if (Off.Contains(t.Name + "." + f.Name)) foreach (Behaviour b in Each(nv)) b.enabled = false;
 			}
 		}
 	}
@@ -92,10 +92,12 @@ public static class Filler
 			foreach (var kv in Inside.Where(kv => kv.Key.StartsWith(t.Name + ".")))
 			{
 				object item = t.GetField(kv.Key.Substring(t.Name.Length + 1)).GetValue(c), box = t.GetField(kv.Value).GetValue(c);
-				IList items = item as IList ?? new[] { item }, boxes = box as IList;
+				IList items = Each(item), boxes = box as IList;
 				for (int i = 0; i < items.Count; i++) Tr(items[i]).parent = Tr(boxes != null ? boxes[i] : box);
 			}
 	}
+
+	static IList Each(object o) { return o as IList ?? new[] { o }; }
 
 	static Transform Tr(object o) { return o is GameObject g ? g.transform : ((Component)o).transform; }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -18,33 +19,41 @@ public static class Program
 		Application.LoadLevel(0);
 		Wait(0.1f);
 		string line;
-		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) Run(line);
+		Quit();
+		return 0;
+	}
+
+	// One typed line.
+	public static void Run(string line)
+	{
+		string[] w = line.Trim().Split(' ');
+		string arg = w.Length > 1 ? w[1] : "";
+		float[] n = w.Skip(1).Select(x => float.TryParse(x, out float f) ? f : float.NaN).ToArray();
+		bool ok = true;
+		switch (w[0])
 		{
-			string[] w = line.Trim().Split(' ');
-			string arg = w.Length > 1 ? w[1] : "";
-			float[] n = w.Skip(1).Select(x => float.TryParse(x, out float f) ? f : float.NaN).ToArray();
-			bool ok = true;
-			switch (w[0])
-			{
-			case "tap": ok = Tap(arg); Wait(FrameTime); break;
-			case "press": case "release": ok = Press(arg, w[0] == "press"); Wait(FrameTime); break;
-			case "hold": ok = Press(arg, true); Wait(n.Length > 1 && n[1] > 0 ? n[1] : FrameTime); Press(arg, false); Wait(FrameTime); break;
-			case "wait": if (n.Length == 1 && n[0] >= 0) Wait(n[0]); else Usage(); break;
-			case "stick": if (n.Length == 0 || Two(n)) Stick(n); else Usage(); Wait(FrameTime); break;
-			case "touch": if (Two(n)) Input.SimulateTouch(new Vector2(n[0], n[1]), TouchPhase.Began); else Usage(); Wait(FrameTime); break;
-			case "tilt": if (Two(n)) Input.SetAcceleration(new Vector3(n[0], n[1], 0)); else Usage(); Wait(FrameTime); break;
-			case "key": Input.SimulateKey(KeyCode.Escape); Wait(FrameTime); break;
-			case "show": Console.WriteLine(Show()); break;
-			case "quit": Engine.QuitRequested = true; break;
-			case "": break;
-			default: Usage(); break;
-			}
-			if (!ok) Console.WriteLine("no active button " + arg);
+		case "tap": ok = Tap(arg); Wait(FrameTime); break;
+		case "press": case "release": ok = Press(arg, w[0] == "press"); Wait(FrameTime); break;
+		case "hold": ok = Press(arg, true); Wait(n.Length > 1 && n[1] > 0 ? n[1] : FrameTime); Press(arg, false); Wait(FrameTime); break;
+		case "wait": if (n.Length == 1 && n[0] >= 0) Wait(n[0]); else Usage(); break;
+		case "stick": if (n.Length == 0 || Two(n)) Stick(n); else Usage(); Wait(FrameTime); break;
+		case "touch": if (Two(n)) Input.SimulateTouch(new Vector2(n[0], n[1]), TouchPhase.Began); else Usage(); Wait(FrameTime); break;
+		case "tilt": if (Two(n)) Input.SetAcceleration(new Vector3(n[0], n[1], 0)); else Usage(); Wait(FrameTime); break;
+		case "key": Input.SimulateKey(KeyCode.Escape); Wait(FrameTime); break;
+		case "show": Console.WriteLine(Show()); break;
+		case "quit": Engine.QuitRequested = true; break;
+		case "": break;
+		default: Usage(); break;
 		}
-		// As Unity ends the app: OnApplicationQuit to the scene, then what was set is saved.
+		if (!ok) Console.WriteLine("no active button " + arg);
+	}
+
+	// As Unity ends the app: OnApplicationQuit to the scene, then what was set is saved.
+	public static void Quit()
+	{
 		Engine.Broadcast("OnApplicationQuit");
 		PlayerPrefs.Save();
-		return 0;
 	}
 
 	static bool Two(float[] n) { return n.Length == 2 && !float.IsNaN(n[0] + n[1]); }
@@ -77,12 +86,12 @@ public static class Program
 		return Visible(go) && !Engine.Objects.Select(g => g.GetComponent<GuideUI>()).Any(g => g != null && Visible(g.bgbtn.gameObject) && !go.transform.IsChildOf(g.transform));
 	}
 
-	// The touchable button of that name (PARENT/NAME where rows share a name) whose listener has the delegate asked for.
+	// The touchable button of that name (PARENT/NAME where rows share a name: PARENT is its row, any object above it) whose listener has the delegate asked for.
 	static GameObject Button(string name, Func<UIEventListener, bool> has)
 	{
 		string[] p = name.Split('/');
 		return Engine.Objects.FirstOrDefault(go => go.name == p[p.Length - 1] && Touchable(go)
-			&& (p.Length == 1 || go.transform.parent != null && go.transform.parent.name == p[0])
+			&& (p.Length == 1 || Above(go).Any(t => t.name == p[0]))
 			&& go.GetComponent<UIEventListener>() != null && has(go.GetComponent<UIEventListener>()));
 	}
 
@@ -113,6 +122,16 @@ public static class Program
 		finger.pos = new Vector2(100, 100) + new Vector2(xy[0], xy[1]) * j.radius * GlobalInf.ratioReltoUI;
 	}
 
+	static IEnumerable<Transform> Above(GameObject go) { for (Transform t = go.transform.parent; t != null; t = t.parent) yield return t; }
+
+	// Where buttons share a name: the nearest object above this one that is above none of the others.
+	static string Row(GameObject go, List<GameObject> same)
+	{
+		if (same.Count == 0) return "";
+		Transform row = Above(go).FirstOrDefault(t => !same.Any(b => Above(b).Any(a => a.name == t.name)));
+		return row == null ? "" : row.name + "/";
+	}
+
 	// The screen: the visible labels' text and sprites, and the buttons that can be tapped.
 	public static string Show()
 	{
@@ -122,7 +141,7 @@ public static class Program
 		var sprites = live.Select(g => g.GetComponent<UISprite>()).Where(s => s != null && !string.IsNullOrEmpty(s.spriteName))
 			.Select(s => s.name + "=" + s.spriteName);
 		var tappable = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && (l.onClick != null || l.onPress != null) && Touchable(g); }).ToList();
-		var buttons = tappable.Select(g => tappable.Count(b => b.name == g.name) > 1 && g.transform.parent != null ? g.transform.parent.name + "/" + g.name : g.name).Distinct();
+		var buttons = tappable.Select(g => Row(g, tappable.Where(b => b != g && b.name == g.name).ToList()) + g.name).Distinct();
 		return "labels:\n  " + string.Join("\n  ", labels) + "\nsprites: " + string.Join(" ", sprites) + "\nbuttons: " + string.Join(" ", buttons);
 	}
 }

@@ -68,14 +68,14 @@ public static class Scenes
 			("WeaponItem", "salewi", "salebtn"), ("WeaponItem", "forbidewi", "forbidenum"), ("GarageUI", "buywi", "buybtn piecebtn buybtnflag buyflag buynumlabel"),
 			("GarageUI", "upgradewi", "upgradebtn"), ("GarageUI", "hotsalewi", "hotsalebtn"), ("GarageUI", "confirmwi", "okbtn closebtn spendflag spendnumlabel"),
 			("GarageUI", "weaponflags", "weaponbtn"), ("BattleUI", "confirmwi", "buybtn closebtn reqlabel spendnumlabel"), ("BattleUI", "islandflags", "islandbtns"),
-			("LevelUI", "nextwi", "nextbtn"), ("LevelUI", "lastwi", "lastbtn"), ("Challenge_item", "area2wi", "modebtn closebtn"),
-			("Achi_item", "notfinishwi", "claimbtn claimsp rewardflag rewardlabel"), ("daily_item", "notfinishwi", "claimbtn"), ("BoxUI", "pieceitemwi", "pieceitem"),
+			("GuideUI", "hintinfowi", "hintlabel"), ("LevelUI", "nextwi", "nextbtn"), ("LevelUI", "lastwi", "lastbtn"), ("Challenge_item", "area2wi", "modebtn closebtn"),
+			("Achi_item", "notfinishwi", "claimbtn claimsp rewardflag rewardlabel"), ("daily_item", "notfinishwi", "claimbtn"), ("BoxUI", "pieceitemwi", "pieceitem"), ("BoxUI", "fixitem", "fixlabel"),
 			("ResultUI_level_win", "ratewi", "rateyesbtn rateclosebtn"), ("ResultUI_level_win", "getobj", "getpiece"), ("ResultUITDM", "pieceobj", "pieceitem"),
 			("ResultUIDTB", "pieceobj", "pieceitem"), ("ResultUIFFA", "pieceobj", "pieceitem"), ("ResultUISur", "pieceobj", "pieceitem") })
 			foreach (string f in fields.Split(' ')) Filler.Inside[owner + "." + f] = box;
 		// Windows that only a step of the code shows start hidden; the lure flag waits at 0.3 for a missile lock (UIController.planeisaim);
 		// the daily bonus marks start off (DailyBonusItem.enable only switches them on).
-		foreach (string f in new[] { "GarageUI.confirmwi", "BattleUI.confirmwi", "ResultUI_level_win.ratewi", "OpenBoxUI.GetRewardwi", "UIController.missilelockwi",
+		foreach (string f in new[] { "GarageUI.confirmwi", "BattleUI.confirmwi", "ResultUI_level_win.ratewi", "OpenBoxUI.GetRewardwi", "BoxUI.fixitem", "BoxUI.pieceitemwi", "UIController.missilelockwi",
 			"GameGuideUI.dirwi", "ResultUI_level_lose.guidepanel" }) Filler.Alpha[f] = 0f;
 		Filler.Alpha["UIController.youdaodan_flag"] = 0.3f;
 		Filler.Off.UnionWith(new[] { "DailyBonusItem.selectsp", "DailyBonusItem.yessp" });
@@ -111,6 +111,8 @@ public static class Scenes
 			GameObject ai = Prefab("Building/" + buildings[i] + "_AI", typeof(BuildingAIController)), fri = Prefab("Building/" + buildings[i] + "_Fri", typeof(Fri_building));
 			Kind(ai, fri, buildtypes[i]);
 			ai.GetComponent<BuildingAIController>().canFight = fri.GetComponent<Fri_building>().canFight = buildtypes[i] == AI_TYPE.aihgtw || buildtypes[i] == AI_TYPE.aibunker;
+			// the anti-aircraft tower's weapon is a gun
+			ai.GetComponent<BuildingAIController>().weapon.ismachinegun = fri.GetComponent<Fri_building>().weapon.ismachinegun = buildtypes[i] == AI_TYPE.aihgtw;
 		}
 	}
 
@@ -241,8 +243,9 @@ public static class Scenes
 	{
 		GameGuideUI g = screens.gameguideui;
 		stick.transform.parent = ui.joystickwi.transform;
-		foreach (var (group, parts) in new[] { (g.speedobj, new Component[] { ui.accflagBtn, ui.decflagBtn, ui.speedwi }), (g.gunweaponobj, new Component[] { ui.machinegunbtn }),
-			(g.missileobj, new Component[] { ui.singlemissilebtn, ui.missilebtn, ui.youdaodanbtn }), (g.joystickobj, new Component[] { ui.joystickwi }),
+		UILabel[] n = ui.weaponUIcon.numlabels;
+		foreach (var (group, parts) in new[] { (g.speedobj, new Component[] { ui.accflagBtn, ui.decflagBtn, ui.speedwi }), (g.gunweaponobj, new Component[] { ui.machinegunbtn, n[0] }),
+			(g.missileobj, new Component[] { ui.singlemissilebtn, ui.missilebtn, ui.youdaodanbtn, n[1], n[2], n[3] }), (g.joystickobj, new Component[] { ui.joystickwi }),
 			(g.pauseobj, new Component[] { ui.pausebtn }), (g.setobj, new Component[] { ui.setbtn }), (g.minimapobj, new Component[] { map.minimapObj }) })
 		{
 			group.transform.parent = screens.mainui2d.transform;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,13 +8,13 @@ public class CombatTests
 	// The loadout comes from the menu (MainUI.disable on the way to battle); then the level's scene loads, and the
 	// fight step's countdown (5 s) spawns its enemies. Levels 23 and 29 open with a fight: 23 "Defeat the enemy ace"
 	// (AIList[0] the ace, 2000 HP, armour 40, straight ahead; AIList[1] 800 HP, armour 30, gun 12 / pen 30), 29 two fighters (300 HP, armour 10).
-	static void Battle(int level, float wait = 5.7f)
+	static void Battle(int level, float wait = 5.7f, int lures = 0)
 	{
 		World.Start(0);
 		World.Wait(0.5f);
 		World.Tap("battlebtn");
 		GlobalInf.gamemode = TASKMODE.level; GlobalInf.CurrentLevel = level; GlobalInf.gamefirst = false; GlobalInf.gameover = false;
-		GlobalInf.loading_over = false; GlobalInf.isInternalInjury = false;
+		GlobalInf.loading_over = false; GlobalInf.isInternalInjury = false; GlobalInf.CurPlayerAtt.curweapon.youdaodan = lures;
 		World.Start(2);
 		Until(() => GlobalInf.loading_over, 4);
 		PlaneMoveController.instance.set_start(Vector3.zero, 0);	// on a runway at the battle's centre, 800 m from the fight
@@ -159,6 +160,61 @@ public class CombatTests
 		Assert.False(plane_smothfollow.instance.guidedmissileFlag);
 		Assert.Empty(missilepool.instance.enablelist);
 		Hold("missilebtn", false);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// The lure flag waits at 0.3 until an enemy missile locks on; only then does the lure button spend one.
+	[Fact]
+	public void TheLureIsSpentOnlyWhileAnEnemyMissileIsLockedOn()
+	{
+		Battle(23, lures: 2);
+		UIweaponCDcon w = UIController.instance.weaponUIcon;
+		Hold("youdaodanbtn", true);
+		Hold("youdaodanbtn", false);
+		Assert.Equal(2, w.cur_youdaodan);
+		AI_plane wing = (AI_plane)AIPool.instance.AIList[1];
+		missilemove m = NPCmissilepool.instance.GetMissile();
+		m.transform.position = wing.leftfire.position; m.transform.rotation = wing.leftfire.rotation;
+		m.targetAI = null; m.targetai_fri = null; m.targetTra = plane_smothfollow.instance.plane_body; m.isplayerbullet = false;
+		m.shot(wing.missile_hurtdamage, wing.missile_penetrationVal, wing.TypeIndex, wing.AIspeed);
+		Assert.Equal(1f, UIController.instance.youdaodan_flag.alpha);
+		Hold("youdaodanbtn", true);
+		Hold("youdaodanbtn", false);
+		Assert.Equal(1, w.cur_youdaodan);
+		Assert.Equal(0.3f, UIController.instance.youdaodan_flag.alpha);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Level 29 opens with two fighters 800 m ahead, facing away from the plane on the runway.
+	[Fact]
+	public void AnEnemyFighterTurnsOntoThePlaneAndFires()
+	{
+		Battle(29);
+		AI_plane ai = (AI_plane)AIPool.instance.AIList[0];
+		Transform me = plane_smothfollow.instance.plane_body;
+		Assert.True(Vector3.Angle(ai.m_transform.forward, me.position - ai.m_transform.position) > 90);
+		Until(() => NPCbulletpool.instance.enablelist.Count > 0, 40);
+		bulletmove b = NPCbulletpool.instance.enablelist[0];
+		Assert.False(b.isplayerbullet);
+		Assert.True(AIPool.instance.AIList.Any(a => a is AI_plane p && Vector3.Angle(p.m_transform.forward, me.position - p.m_transform.position) < 10));
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Level 1-6 opens with the command post and two gun towers: a tower fires only at a plane within its range.
+	[Fact]
+	public void AGunTowerFiresOnlyAtAPlaneWithinItsRange()
+	{
+		Battle(5, 0);
+		PlaneMoveController pm = PlaneMoveController.instance;
+		pm.set_start(new Vector3(0, 0, -4000), 0);
+		Hold("accflagBtn", true);
+		Until(() => pm.speed >= 140, 10);
+		Program.Run("stick 0 0.3");
+		World.Wait(1);
+		Program.Run("stick");
+		Until(() => NPCbulletpool.instance.enablelist.Count > 0, 30);
+		float near = AIPool.instance.AIList.Where(a => a.ai_type == AI_TYPE.aihgtw && !a.isdie).Min(a => Vector3.Distance(a.m_transform.position, pm.transform.position));
+		Assert.InRange(near, 1400, 2000);
 		Assert.Empty(Engine.Errors);
 	}
 }

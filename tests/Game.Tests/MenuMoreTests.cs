@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -24,18 +25,18 @@ public class MenuMoreTests
 		return MenuUIController.instance;
 	}
 
-	// A tap on the active button of that name inside one screen or list row.
+	// A tap on the button of that name that a finger can reach inside one screen or list row.
 	static void Tap(Component scope, string name)
 	{
-		GameObject go = scope.GetComponentsInChildren<Transform>(true).First(t => t.name == name && t.gameObject.activeInHierarchy).gameObject;
-		UIEventListener.Get(go).onClick(go);
+		GameObject go = scope.GetComponentsInChildren<Transform>(true).First(t => t.name == name && Program.Touchable(t.gameObject)).gameObject;
+		go.SendMessage("OnClick");
 		World.Wait(Program.FrameTime);
 	}
 
-	// A finger on the plugin's video icon.
+	// A finger on the plugin's video icon, as the player's typed line.
 	static void Touch(float x, float y)
 	{
-		Input.SimulateTouch(new Vector2(x, y), TouchPhase.Began);
+		Program.Run("touch " + x + " " + y);
 		World.Wait(0.2f);
 	}
 
@@ -191,7 +192,7 @@ public class MenuMoreTests
 		daily_item box = m.rewardui.dailyui.items[4];
 		Assert.Equal("1/1", box.scrolllabel.text);
 		Tap(box, "claimbtn");
-		Tap(box, "claimbtn");
+		Assert.False(Program.Touchable(box.claimbtn.gameObject));
 		Assert.Equal(22, Pref("diamond"));
 		Assert.Equal(-1, Pref("daytask4"));
 
@@ -207,9 +208,11 @@ public class MenuMoreTests
 		MenuUIController m = Start();
 		World.Tap("dailybtn");
 		DailyBonusItem[] days = m.dailybonusui.bonusitems;
+		Tap(days[1], "claimbtn");
 		Tap(days[0], "claimbtn");
 		Tap(days[0], "claimbtn");
 		Assert.Equal(400, Pref("coin"));
+		Assert.Equal(20, PlayerPrefs.GetInt("diamond", 20));
 		Assert.Equal(1, Pref("Bonusday"));
 
 		m = Start("Bonusday=3");
@@ -314,6 +317,12 @@ public class MenuMoreTests
 		Assert.Equal("33/1010", m.junxianui.exp_label.text);
 		Assert.True(m.junxianui.selectflag[2].enabled);
 
+		// past Captain the steps are not increasing (15364, then 13926): the count stops at the first step not reached
+		m = Start("exp=50988");
+		World.Tap("junxianbtn");
+		Assert.Equal("Captain", m.junxianui.name_label.text);
+		Assert.Equal("14000/15364", m.junxianui.exp_label.text);
+
 		m = Start("exp=300000");
 		World.Tap("junxianbtn");
 		Assert.Equal("General of the Air Force", m.junxianui.name_label.text);
@@ -363,6 +372,22 @@ public class MenuMoreTests
 		World.Wait(Program.FrameTime);
 		Tap(m.exitui, "yesbtn");
 		Assert.True(Engine.QuitRequested);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void QuittingCountsThePlayTimeAndSchedulesTheReminders()
+	{
+		var log = new List<string>();
+		Start();
+		Action<string> was = Engine.Log;
+		Engine.Log = log.Add;
+		Program.Run("quit");
+		Program.Quit();
+		Engine.Log = was;
+		Assert.True(Engine.QuitRequested);
+		Assert.Equal((int)Time.time, Pref("daytask6"));
+		Assert.Equal(7, log.Count(l => l.StartsWith("+++ Platform.setNotification")));
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -99,7 +99,11 @@ public class MenuTests
 		Input.SimulateKey(KeyCode.Escape);
 		World.Wait(0.1f);
 		Assert.Equal(MenuUIState.mainui, State);
-		Taps("battlebtn", "btn1", "levelbtn");
+		Taps("battlebtn");
+		// the guide's background covers all but the button it points at
+		Assert.False(World.Tap("homebtn"));
+		Assert.False(World.Tap("btn2"));
+		Taps("btn1", "levelbtn");
 		Assert.True(Shown<StartUI>());
 		Assert.Equal("level1-1", World.Label("titlename"));
 		Taps("startbtn");
@@ -176,6 +180,10 @@ public class MenuTests
 		Assert.Equal(400, p.allmoney);
 		Assert.Equal(1, PlayerPrefs.GetInt("armourlockcurlv0"));
 		Assert.Equal("Lv.2", World.Label("levellabel"));
+		Taps("multiplemissilebtn");
+		Assert.Equal("Multiple Target Missile 1", World.Label("weaponname"));
+		Taps("longmissilebtn");
+		Assert.Equal("Long-Range Missile 1", World.Label("weaponname"));
 		Taps("machinebtn", "item2", "unlockbtn");
 		Assert.Equal(100, p.allmoney);
 		Assert.Equal(0, PlayerPrefs.GetInt("gunlock1", 1));
@@ -190,6 +198,41 @@ public class MenuTests
 		Assert.True(World.Find<ChargeUI>().selectfors[0].enabled);
 		Assert.Equal(2, PlayerPrefs.GetInt("daytask3"));
 		Assert.Empty(Engine.Errors);
+	}
+
+	// What a window shows only after its own step (a rank check, an allowed and locked weapon, an unclaimed tier, a flipped card)
+	// can't be tapped while the window is hidden.
+	[Fact]
+	public void ButtonsInAHiddenWindowCannotBeTapped()
+	{
+		var p = Boot("star_achi6", 3, "item_achi6", 500);
+		Taps("storebtn", "item2");
+		Assert.False(World.Tap("okbtn"));
+		Assert.Equal(1, PlayerPrefs.GetInt("planelock2", 1));
+		Taps("item0", "upgradebtn", "item3");
+		Assert.Equal("Plate Armour 3", World.Label("weaponname"));
+		Assert.False(World.Tap("unlockbtn"));
+		Assert.Equal(20, p.alldiamond);
+		MenuBackController.instance.HomeFun();
+		Taps("rewardbtn");
+		Assert.False(World.Tap("items6/claimbtn"));
+		MenuBackController.instance.HomeFun();
+		Taps("challengebtn");
+		Assert.False(World.Tap("challengeitem0/easy"));
+		Assert.Equal(0, PlayerPrefs.GetInt("challengenum1"));
+		Assert.Equal(MenuUIState.challengeui, State);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AnExceptionInATappedHandlerIsLoggedAndPlayGoesOn()
+	{
+		Boot();
+		MenuUIController.instance.mainui.battlebtn.onClick += b => { throw new InvalidOperationException("handler"); };
+		Assert.True(World.Tap("battlebtn"));
+		Assert.IsType<InvalidOperationException>(Assert.Single(Engine.Errors));
+		Assert.True(Shown<BattleUI>());
+		Assert.True(World.Tap("btn1"));
 	}
 
 	[Fact]

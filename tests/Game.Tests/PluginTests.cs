@@ -18,7 +18,7 @@ public class PluginTests : IDisposable
 		if (scene != 0) { Application.LoadLevel(scene); World.Wait(Program.FrameTime); }
 	}
 
-	static void TapOn(UIEventListener b) { b.onClick(b.gameObject); World.Wait(Program.FrameTime); }
+	static void TapOn(UIEventListener b) { Assert.True(Program.Touchable(b.gameObject)); b.gameObject.SendMessage("OnClick"); World.Wait(Program.FrameTime); }
 
 	[Fact]
 	public void SalePackGivesNothingUnpaidAndPack12WhenPaid()

@@ -10,7 +10,7 @@ public class StoryTests
 {
 	const float dt = Program.FrameTime;
 
-	static void Press(string name, bool down) { GameObject g = Engine.Objects.First(x => x.name == name && x.activeInHierarchy && x.GetComponent<UIEventListener>() != null); g.GetComponent<UIEventListener>().onPress(g, down); }
+	static void Press(string name, bool down) { Assert.True(Program.Press(name, down), name); }
 	static UICamera.MouseOrTouch touch;
 	// The stick: a finger down on its area, then dragged by (x, y) UI units from there.
 	static void Stick(float x, float y)
@@ -31,9 +31,9 @@ public class StoryTests
 	}
 
 	// Scene 2 as the loading scene leaves it (GameLoad at 90%), with plane 0's starting loadout (MainUI.enable → SetGlobalWeapon).
-	static void Game(bool first = false)
+	static void Game(bool first = false, int level = 0)
 	{
-		GlobalInf.gamemode = TASKMODE.level; GlobalInf.CurrentLevel = 0; GlobalInf.gamefirst = first; GlobalInf.gameover = false;
+		GlobalInf.gamemode = TASKMODE.level; GlobalInf.CurrentLevel = level; GlobalInf.gamefirst = first; GlobalInf.gameover = false;
 		GlobalInf.loading_over = false; GameLoad.curprogress = 90; MidLoading.loadlevel = 2;
 		PlayerAtt a = GlobalInf.CurPlayerAtt = new PlayerAtt();
 		a.curheal.maxhp = 1100; a.curheal.def = 10;
@@ -113,6 +113,9 @@ public class StoryTests
 		Assert.Equal(1, g.curstep);
 		World.Wait(1);
 		Assert.Equal(0, Time.timeScale);
+		// only the HUD's speed group is shown yet
+		Assert.False(Program.Tap("pausebtn"));
+		Assert.False(Program.Press("machinegunbtn", true));
 		Assert.Equal(0, pm.speed);
 		Press("accflagBtn", true);
 		for (int n = 0; n < 2000 && !tc.is_gameover; n++)
@@ -297,11 +300,85 @@ public class StoryTests
 		Assert.Equal("2.Airman", World.Find<ShowRankUI>().rankflag.spriteName);
 		Assert.Equal(GameUIState.rate, gamebackctl.instance.curstate);
 		Assert.Equal(1, PlayerPrefs.GetInt("showrate"));
+		Assert.Equal(1, win.ratewi.alpha);
 		Assert.True(World.Tap("rateyesbtn"));
 		Assert.Contains(log, m => m.Contains("Rating"));
+		Assert.False(World.Tap("rateclosebtn"));
 		Input.SimulateKey(KeyCode.Escape); World.Wait(1);
 		Assert.False(Shown<ShowRankUI>());
 		Assert.Equal(GameUIState.result, gamebackctl.instance.curstate);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheRatePromptIsAskedOnlyAfterTheFirstWin()
+	{
+		Game();
+		PlayerPrefs.SetInt("showrate", 1);
+		World.Wait(1.2f);
+		TasksController.instance.gameover(true);
+		World.Wait(5.5f);
+		ResultUI_level_win win = World.Find<ResultUI_level_win>();
+		Assert.True(win.gameObject.activeInHierarchy);
+		Assert.Equal(0, win.ratewi.alpha);
+		Assert.False(World.Tap("rateyesbtn"));
+		Assert.Equal(GameUIState.result, gamebackctl.instance.curstate);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// The start and the battle centre that the editor recorded for the level (editlevel) or challenge (EditChaMode) being loaded.
+	[Fact]
+	public void ALevelOrChallengeStartsThePlaneAtItsRecordedStartAroundItsCentre()
+	{
+		foreach (bool story in new[] { true, false })
+		{
+			GlobalInf.gamemode = story ? TASKMODE.level : TASKMODE.chanllenge; GlobalInf.CurrentLevel = 1; GlobalInf.chanllengeid = 7; GlobalInf.chanllenge_mode = 0;
+			GlobalInf.gamefirst = false; GlobalInf.gameover = false; MidLoading.loadlevel = 2;
+			World.Start(1);
+			while (Engine.LoadedLevel != 2) World.Wait(dt);
+			DataController d = DataController.instance;
+			PosRot start = story ? d.DataLevel[1].start_pr : d.tdmdata[0].gcinfo.start_pr;
+			start.pos = new Vector3(300, 0, -800); start.rot = new Vector3(0, 90, 0);
+			if (story) d.DataLevel[1].center = new Vector3(100, 0, 500); else d.tdmdata[0].gcinfo.center = new Vector3(100, 0, 500);
+			World.Wait(dt);
+			Transform t = PlaneMoveController.instance.transform;
+			Assert.Equal(start.pos, t.position);
+			Assert.Equal(90f, t.eulerAngles.y, 3);
+			Assert.Equal(new Vector3(100, 0, 500), GlobalInf.centerpoint);
+		}
+		Assert.Empty(Engine.Errors);
+	}
+
+	// A phone tilted back pulls the nose up, as the stick does; the stick is hidden.
+	[Fact]
+	public void GravityControlFliesThePlaneByTiltingThePhone()
+	{
+		GlobalInf.PlaneCtrlType = PLANECTRLTYPE.GRAVITY;
+		Game();
+		World.Wait(1.2f);
+		Assert.False(Program.Touchable(World.Find<Joystick>().joyStickAreaBtn.gameObject));
+		Press("accflagBtn", true);
+		Program.Run("tilt 0 -0.75");
+		World.Wait(10);
+		GlobalInf.PlaneCtrlType = PLANECTRLTYPE.BUTTON;
+		Assert.False(PlaneMoveController.instance.isground);
+		Assert.True(PlaneMoveController.instance.transform.position.y > 100);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Level 1-4 opens with the hide step: fly through its points below 200 m.
+	[Fact]
+	public void TheHideStepIsFlownLowThroughItsPoints()
+	{
+		Game(false, 3);
+		World.Wait(1.2f);
+		TasksController tc = TasksController.instance;
+		HideTask h = tc.hidetask;
+		Assert.Same(h, tc.CurTask);
+		Press("accflagBtn", true);
+		for (int n = 0; n < 3000 && tc.CurTask == h; n++) Steer(h.DesObj.position);
+		Assert.True(tc.TaskIsSuccess[0]);
+		Assert.False(tc.hide_find);
 		Assert.Empty(Engine.Errors);
 	}
 }
