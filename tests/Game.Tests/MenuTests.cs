@@ -101,8 +101,8 @@ public class MenuTests
 		Assert.Equal(MenuUIState.mainui, State);
 		Taps("battlebtn");
 		// the guide's background covers all but the button it points at
-		Assert.False(World.Tap("homebtn"));
 		Assert.False(World.Tap("btn2"));
+		Assert.False(World.Tap("homebtn"));
 		Taps("btn1", "levelbtn");
 		Assert.True(Shown<StartUI>());
 		Assert.Equal("level1-1", World.Label("titlename"));
