@@ -19,9 +19,10 @@ public static class Scenes
 		// The status bar is up from the menu's start; its Start is the plugin's first call.
 		Filler.Shown.Add("UplineUI");
 		foreach (string f in new[] { "TasksController.TaskIDList", "TasksController.TaskIsSuccess", "TasksController.StarList" }) Filler.ArrayLengths[f] = 3;
-		// Story (w3): the first-flight guide's five steps; the pause screen's three star rows.
+		// Story (w3): the first-flight guide's five steps; the pause screen's three star rows; the win screen's two drop slots.
 		Filler.ArrayLengths["GuideTask.stepflag"] = Filler.ArrayLengths["GuideTask.showinfoflag"] = 5;
 		Filler.ArrayLengths["PauseUI_level.taskstarlabel"] = 3;
+		Filler.ArrayLengths["ResultUI_level_win.getobj"] = Filler.ArrayLengths["ResultUI_level_win.getpiece"] = 2;
 		// Challenge pause and result screens: five rows a team (TDM, DTB), ten in the FFA ranking.
 		foreach (string u in new[] { "ResultUITDM", "ResultUIDTB", "PauseUITDM", "PauseUIDTB" }) Filler.ArrayLengths[u + ".infoLabelsFri"] = Filler.ArrayLengths[u + ".infoLabelsAI"] = 5;
 		Filler.ArrayLengths["ResultUIFFA.rateinfo"] = Filler.ArrayLengths["PauseUIFFA.rateinfo"] = 10;
