@@ -81,16 +81,22 @@ public static class Program
 
 	// What a finger reaches: a visible object not covered by the menu guide's full-screen background (bgbtn), whose
 	// panel lies over the rest of the screen; only the guide's own panel takes a tap while it is up.
-	public static bool Touchable(GameObject go)
+	public static bool Touchable(GameObject go) { return Touchable(go, Cover()); }
+	static bool Touchable(GameObject go, Transform cover) { return Visible(go) && (cover == null || go.transform.IsChildOf(cover)); }
+
+	// The menu guide while its background is up, or null.
+	static Transform Cover()
 	{
-		return Visible(go) && !Engine.Objects.Select(g => g.GetComponent<GuideUI>()).Any(g => g != null && Visible(g.bgbtn.gameObject) && !go.transform.IsChildOf(g.transform));
+		GuideUI g = Engine.Objects.Select(o => o.GetComponent<GuideUI>()).FirstOrDefault(c => c != null && Visible(c.bgbtn.gameObject));
+		return g == null ? null : g.transform;
 	}
 
 	// The touchable button of that name (PARENT/NAME where rows share a name: PARENT is its row, any object above it) whose listener has the delegate asked for.
 	static GameObject Button(string name, Func<UIEventListener, bool> has)
 	{
 		string[] p = name.Split('/');
-		return Engine.Objects.FirstOrDefault(go => go.name == p[p.Length - 1] && Touchable(go)
+		Transform cover = Cover();
+		return Engine.Objects.FirstOrDefault(go => go.name == p[p.Length - 1] && Touchable(go, cover)
 			&& (p.Length == 1 || Above(go).Any(t => t.name == p[0]))
 			&& go.GetComponent<UIEventListener>() != null && has(go.GetComponent<UIEventListener>()));
 	}
@@ -140,7 +146,8 @@ public static class Program
 			.Select(l => l.name + ": " + l.text.Replace("\n", " "));
 		var sprites = live.Select(g => g.GetComponent<UISprite>()).Where(s => s != null && !string.IsNullOrEmpty(s.spriteName))
 			.Select(s => s.name + "=" + s.spriteName);
-		var tappable = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && (l.onClick != null || l.onPress != null) && Touchable(g); }).ToList();
+		Transform cover = Cover();
+		var tappable = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && (l.onClick != null || l.onPress != null) && Touchable(g, cover); }).ToList();
 		var buttons = tappable.Select(g => Row(g, tappable.Where(b => b != g && b.name == g.name).ToList()) + g.name).Distinct();
 		return "labels:\n  " + string.Join("\n  ", labels) + "\nsprites: " + string.Join(" ", sprites) + "\nbuttons: " + string.Join(" ", buttons);
 	}

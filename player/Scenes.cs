@@ -109,11 +109,12 @@ public static class Scenes
 		foreach (string s in ships) Kind(Prefab("Ships/" + s + "_AI", typeof(ShipController)), Prefab("Ships/" + s + "_Fri", typeof(Fri_ship)), AI_TYPE.aiship);
 		for (int i = 0; i < buildings.Length; i++)
 		{
-			GameObject ai = Prefab("Building/" + buildings[i] + "_AI", typeof(BuildingAIController)), fri = Prefab("Building/" + buildings[i] + "_Fri", typeof(Fri_building));
-			Kind(ai, fri, buildtypes[i]);
-			ai.GetComponent<BuildingAIController>().canFight = fri.GetComponent<Fri_building>().canFight = buildtypes[i] == AI_TYPE.aihgtw || buildtypes[i] == AI_TYPE.aibunker;
+			BuildingAIController ai = Prefab("Building/" + buildings[i] + "_AI", typeof(BuildingAIController)).GetComponent<BuildingAIController>();
+			Fri_building fri = Prefab("Building/" + buildings[i] + "_Fri", typeof(Fri_building)).GetComponent<Fri_building>();
+			Kind(ai.gameObject, fri.gameObject, buildtypes[i]);
+			ai.canFight = fri.canFight = buildtypes[i] == AI_TYPE.aihgtw || buildtypes[i] == AI_TYPE.aibunker;
 			// the anti-aircraft tower's weapon is a gun
-			ai.GetComponent<BuildingAIController>().weapon.ismachinegun = fri.GetComponent<Fri_building>().weapon.ismachinegun = buildtypes[i] == AI_TYPE.aihgtw;
+			ai.weapon.ismachinegun = fri.weapon.ismachinegun = buildtypes[i] == AI_TYPE.aihgtw;
 		}
 	}
 

@@ -39,6 +39,16 @@ public class CombatTests
 		b.shot(from.bullet_hurtdamage, from.bullet_penetrationVal, from.TypeIndex, false);
 	}
 
+	// A missile fired from the plane at the player, locked on it.
+	static missilemove LockOn(AI_plane from)
+	{
+		missilemove m = NPCmissilepool.instance.GetMissile();
+		m.transform.position = from.leftfire.position; m.transform.rotation = from.leftfire.rotation;
+		m.targetAI = null; m.targetai_fri = null; m.targetTra = plane_smothfollow.instance.plane_body; m.isplayerbullet = false;
+		m.shot(from.missile_hurtdamage, from.missile_penetrationVal, from.TypeIndex, from.AIspeed);
+		return m;
+	}
+
 	[Fact]
 	public void HudMissileReachesTheLockedEnemyAndTakesDamageScaledByItsArmour()
 	{
@@ -117,10 +127,7 @@ public class CombatTests
 		Assert.Equal(800, wing.health_con.CurrentHP);
 		Assert.Equal(1088, p.PlayerHealth.CurrentHP);
 		// a missile locked on the player: the HUD warns until it hits (200, penetration 40)
-		missilemove m = NPCmissilepool.instance.GetMissile();
-		m.transform.position = wing.leftfire.position; m.transform.rotation = wing.leftfire.rotation;
-		m.targetAI = null; m.targetai_fri = null; m.targetTra = p.plane_body; m.isplayerbullet = false;
-		m.shot(wing.missile_hurtdamage, wing.missile_penetrationVal, wing.TypeIndex, wing.AIspeed);
+		missilemove m = LockOn(wing);
 		Assert.Equal(1f, UIController.instance.missilelockwi.alpha);
 		Until(() => !m.gameObject.activeSelf, 5);
 		Assert.Equal(1088 - 200, p.PlayerHealth.CurrentHP);
@@ -173,10 +180,7 @@ public class CombatTests
 		Hold("youdaodanbtn", false);
 		Assert.Equal(2, w.cur_youdaodan);
 		AI_plane wing = (AI_plane)AIPool.instance.AIList[1];
-		missilemove m = NPCmissilepool.instance.GetMissile();
-		m.transform.position = wing.leftfire.position; m.transform.rotation = wing.leftfire.rotation;
-		m.targetAI = null; m.targetai_fri = null; m.targetTra = plane_smothfollow.instance.plane_body; m.isplayerbullet = false;
-		m.shot(wing.missile_hurtdamage, wing.missile_penetrationVal, wing.TypeIndex, wing.AIspeed);
+		LockOn(wing);
 		Assert.Equal(1f, UIController.instance.youdaodan_flag.alpha);
 		Hold("youdaodanbtn", true);
 		Hold("youdaodanbtn", false);
