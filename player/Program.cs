@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 // The start: loads scene 0 as Unity would, runs the frames, and reads typed lines:
@@ -79,23 +80,34 @@ public static class Program
 		return true;
 	}
 
-	// What a finger reaches: a visible object not covered by the menu guide's full-screen background (bgbtn), whose
-	// panel lies over the rest of the screen; only the guide's own panel takes a tap while it is up.
+	// What a finger reaches: a visible object that no full-screen layer lies over. While the menu guide's background (bgbtn) is up,
+	// only the guide's own panel takes a tap; while a game window (pause, result, relive, options...) shows a button, the HUD under it takes none.
 	public static bool Touchable(GameObject go) { return Touchable(go, Cover()); }
-	static bool Touchable(GameObject go, Transform cover) { return Visible(go) && (cover == null || go.transform.IsChildOf(cover)); }
+	static bool Touchable(GameObject go, Func<Transform, bool> covered) { return Visible(go) && !covered(go.transform); }
 
-	// The menu guide while its background is up, or null.
-	static Transform Cover()
+	// What the layer that is up covers.
+	static Func<Transform, bool> Cover()
 	{
 		GuideUI g = Engine.Objects.Select(o => o.GetComponent<GuideUI>()).FirstOrDefault(c => c != null && Visible(c.bgbtn.gameObject));
-		return g == null ? null : g.transform;
+		if (g != null) return t => !t.IsChildOf(g.transform);
+		GameUIController s = Engine.Objects.Select(o => o.GetComponent<GameUIController>()).FirstOrDefault(c => c != null);
+		if (s != null && Windows(s).Any(w => w.GetComponentsInChildren<UIEventListener>().Any(l => l.onClick != null && Visible(l.gameObject))))
+			return t => t.IsChildOf(s.mainui2d.transform) || t.IsChildOf(s.mainui3d.transform);
+		return t => false;
+	}
+
+	// The game scene's windows: GameUIController's screens but the HUD, the loading screen and the first-flight guide.
+	static IEnumerable<MonoBehaviour> Windows(GameUIController s)
+	{
+		return typeof(GameUIController).GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && !typeof(UIWidget).IsAssignableFrom(f.FieldType)
+			&& f.Name != "loadui" && f.Name != "gameguideui").Select(f => (MonoBehaviour)f.GetValue(s)).Where(w => w != null);
 	}
 
 	// The touchable button of that name (PARENT/NAME where rows share a name: PARENT is its row, any object above it) whose listener has the delegate asked for.
 	static GameObject Button(string name, Func<UIEventListener, bool> has)
 	{
 		string[] p = name.Split('/');
-		Transform cover = Cover();
+		Func<Transform, bool> cover = Cover();
 		return Engine.Objects.FirstOrDefault(go => go.name == p[p.Length - 1] && Touchable(go, cover)
 			&& (p.Length == 1 || Above(go).Any(t => t.name == p[0]))
 			&& go.GetComponent<UIEventListener>() != null && has(go.GetComponent<UIEventListener>()));
@@ -146,7 +158,7 @@ public static class Program
 			.Select(l => l.name + ": " + l.text.Replace("\n", " "));
 		var sprites = live.Select(g => g.GetComponent<UISprite>()).Where(s => s != null && !string.IsNullOrEmpty(s.spriteName))
 			.Select(s => s.name + "=" + s.spriteName);
-		Transform cover = Cover();
+		Func<Transform, bool> cover = Cover();
 		var tappable = live.Where(g => { UIEventListener l = g.GetComponent<UIEventListener>(); return l != null && (l.onClick != null || l.onPress != null) && Touchable(g, cover); }).ToList();
 		var buttons = tappable.Select(g => Row(g, tappable.Where(b => b != g && b.name == g.name).ToList()) + g.name).Distinct();
 		return "labels:\n  " + string.Join("\n  ", labels) + "\nsprites: " + string.Join(" ", sprites) + "\nbuttons: " + string.Join(" ", buttons);

@@ -218,6 +218,8 @@ public class StoryTests
 		Assert.True(World.Tap("pausebtn"));
 		Assert.True(Shown<PauseUI_level>());
 		Assert.Equal(0, Time.timeScale);
+		// the pause screen lies over the HUD
+		Assert.False(World.Tap("pausebtn"));
 		Assert.Equal("Level 1-1", World.Label("titlename"));
 		Assert.Equal("3. at least 50% HP", World.Label("taskstarlabel2"));
 		World.Tap("continuebtn");
