@@ -162,7 +162,7 @@ public static class Scenes
 		GameObject data = Filler.Root("MenuDataController", typeof(MenuDataController), typeof(readMenuData));
 		GameObject ui = Filler.Root("MenuUIController", typeof(MenuUIController));
 		Load(() => { Editor.ReadMenuData(data.GetComponent<readMenuData>()); Hub(ui.GetComponent<MenuUIController>()); Tabs(ui.GetComponent<MenuUIController>());
-			Flags(data.GetComponent<MenuDataController>()); }, ui, Filler.Root("MenuBackController", typeof(MenuBackController)),
+			Flags(data.GetComponent<MenuDataController>()); Fades(ui.GetComponent<MenuUIController>()); }, ui, Filler.Root("MenuBackController", typeof(MenuBackController)),
 			Filler.Root("MenuPlayerprefs", typeof(MenuPlayerprefs)), data, Camera());
 	}
 
@@ -181,6 +181,23 @@ public static class Scenes
 		for (int k = 0; k < 13; k++) box.openboxui.itemwi[k] = k < 3 ? box.fixitem[k] : box.pieceitemwi[k - 3];
 		m.getpieceui.orgitem.AddComponent<GotoItem>();
 		Filler.Fill(m.getpieceui.orgitem);
+	}
+
+	// The menu's fades: the main screen's middle area fades in on the first show; the hint pop-up (its panel) fades in and out;
+	// the garage's plane view (a drag on the plane) fades in its back button.
+	static void Fades(MenuUIController m)
+	{
+		m.mainui.midareaanima = Fade(m.mainui.midareawi, 0f, 1f);
+		m.hitinfoui.planeanima = Fade(m.hitinfoui.gameObject.AddComponent<UIPanel>(), 0f, 1f);
+		m.garageui.showAnima = Fade(m.garageui.backshowbtn.gameObject.AddComponent<UISprite>(), 0f, 1f);
+	}
+
+	// A fade that the scripts play, as the scene held it: on the widget it fades, switched off until played, the widget at its start.
+	static TweenAlpha Fade(UIRect w, float from, float to)
+	{
+		TweenAlpha t = w.gameObject.AddComponent<TweenAlpha>();
+		t.from = from; t.to = to; t.enabled = false; w.alpha = from;
+		return t;
 	}
 
 	// The tabs as the screens hold them: each upgrade tab's panel is its WeaponItem (in UpgradeUI's tab order); the shop's packs sit on their tab.
@@ -265,6 +282,10 @@ public static class Scenes
 		foreach (Transform h in Rows(ui.holeparent, "hole", n, typeof(UIhole))) h.gameObject.SetActive(false);
 		foreach (Transform f in Rows(ui.lockframe_parent, "bodyframe", n, typeof(UISprite))) Rows(f, "red", 1, typeof(UISprite), typeof(UIPlayTween));
 		foreach (string k in new[] { "planeflag", "shipflag", "building", "planeflag_fri", "shipflag_fri", "building_fri" }) Rows(map.minimapObj, k, n);
+		// The centre message fades in and out; the low-height mark blinks.
+		ui.hitinfo_anim = Fade(ui.hitinfo_label, 0f, 1f);
+		ui.heightanima = Fade(ui.heightsp, 1f, 0f);
+		ui.heightanima.style = UITweener.Style.PingPong;
 	}
 
 	static List<Transform> Rows(Transform parent, string name, int n, params Type[] components)

@@ -1,10 +1,12 @@
-// Stands in for NGUI's UITweener, TweenPosition, TweenScale, TweenAlpha, TweenRotation and UIPlayTween: linear, Once-style tweens on real time.
+// Stands in for NGUI's UITweener, TweenPosition, TweenScale, TweenAlpha, TweenRotation and UIPlayTween: linear tweens, Once or PingPong, on real time.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
 	public float delay = 0f;
 	public float duration = 1f;
+	public enum Style { Once, PingPong }
+	public Style style = Style.Once;
 	float mFactor, mStartTime;
 	bool mStarted, mForward = true;
 
@@ -19,6 +21,8 @@ public abstract class UITweener : MonoBehaviour
 		if (!mStarted) { mStarted = true; mStartTime = now + delay; }
 		if (now < mStartTime) return;
 		mFactor += (duration > 0f ? 1f / duration : 1000f) * (mForward ? delta : -delta);
+		// A ping-pong tween turns at either end and runs until it is switched off.
+		if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f)) { mFactor = Mathf.Clamp01(mFactor); mForward = !mForward; }
 		if (duration == 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);

@@ -250,6 +250,17 @@ public class StoryTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	// Issue 19: the take-off message fades in (hitinfo_appear) and out a second after hitinfo_disappear, 4 s into the step.
+	[Fact]
+	public void TheCentreMessageFadesInAndOut()
+	{
+		Game();
+		World.Wait(2.5f);
+		Assert.Contains("hitinfo_label: Take off from the runway", Program.Show());
+		World.Wait(5);
+		Assert.DoesNotContain("hitinfo_label", Program.Show());
+	}
+
 	[Fact]
 	public void ReliveCostsFiveDiamondsAndPutsThePlaneBackOnTheRunway()
 	{
