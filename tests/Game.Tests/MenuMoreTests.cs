@@ -387,7 +387,8 @@ public class MenuMoreTests
 		Engine.Log = was;
 		Assert.True(Engine.QuitRequested);
 		Assert.Equal((int)Time.time, Pref("daytask6"));
-		Assert.Equal(7, log.Count(l => l.StartsWith("+++ Platform.setNotification")));
+		// the energy reminder (id 0) is set only before 19:00
+		Assert.Equal(DateTime.Now.Hour < 19 ? 7 : 6, log.Count(l => l.StartsWith("+++ Platform.setNotification")));
 		Assert.Empty(Engine.Errors);
 	}
 }
