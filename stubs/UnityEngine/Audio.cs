@@ -12,5 +12,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
+		public void Pause() => isPlaying = false;
 	}
 }

@@ -36,6 +36,7 @@ public class DataTests
 		Assert.All(new[] { d.tdmdata.Count, d.dtbdata.Count, d.ffadata.Count, d.surdata.Count }, n => Assert.Equal(3, n));
 		In(13, d.tdmdata.Select(t => t.planeatt).Concat(d.ffadata.Select(t => t.planeatt)).Concat(d.dtbdata.SelectMany(t => t.buildatt.Concat(t.shipatt).Append(t.planeatt))));
 		Assert.All(d.surdata, s => { Assert.Equal(20, s.enemyatt.Count); In(13, s.enemyatt.Where(a => a != -1)); });
+		Assert.All(d.surdata, s => Assert.Equal(new[] { s.moneylist[0], s.gemlist[0] }, new[] { s.challdata.money, s.challdata.diamond }));
 		Assert.All(d.tdmdata.Select(t => t.gcinfo).Concat(d.dtbdata.Select(t => t.gcinfo)).Concat(d.ffadata.Select(t => t.gcinfo)).Concat(d.surdata.Select(t => t.gcinfo)),
 			g => Assert.Equal(Editor.Start, g.start_pr.pos));
 

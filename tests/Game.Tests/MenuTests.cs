@@ -129,6 +129,7 @@ public class MenuTests
 		Assert.Equal("You can change your equipments or upgrade them here", World.Label("hintlabel"));
 		Taps("bgbtn");
 		Assert.False(Shown<GuideUI>());
+		Assert.DoesNotContain(World.Find<GarageUI>().upgradebtn.onClick.GetInvocationList(), d => d.Target is GuideUI);
 		Assert.Equal(0, PlayerPrefs.GetInt("menufirst", 1));
 		Assert.Empty(Engine.Errors);
 	}
@@ -155,7 +156,11 @@ public class MenuTests
 	public void APlaneIsNotSoldBelowItsRankOrForTooFewDiamondsOrPieces()
 	{
 		var p = Boot("exp", 1477, "diamond", 19, "piecenum0", 14);
-		Taps("storebtn", "item5", "buybtn");
+		// the garage opens on the plane flown, and its own rank is the one asked
+		Taps("storebtn", "needrankbtn");
+		Assert.Equal("\"Airman Basic\" rank required.", World.Label("hitinfolabel"));
+		World.Wait(2);
+		Taps("item5", "buybtn");
 		Assert.Equal("\"Technical Sergeant\" rank required.", World.Label("hitinfolabel"));
 		World.Wait(2);
 		Taps("item2", "buybtn", "okbtn");

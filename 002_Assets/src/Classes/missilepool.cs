@@ -117,6 +117,7 @@ public class NPCmissilepool : MonoBehaviour {
 				tempbullet = enablelist[0];
 				enablelist.RemoveAt(0);
 				enablelist.Add(tempbullet);
+				haveshot=true;
 				return tempbullet;
 			}else{
 				tempbullet=(Instantiate(originalmissile.gameObject) as GameObject).GetComponent<missilemove>();

@@ -233,7 +233,8 @@ public class readData : ReadTXT {
 				tempsur.gailvlist.Add(GetInt(i+j,10));
 			}
 			tempsur.challdata.exp = GetInt (i, 6);
-			tempsur.challdata.diamond=GetInt(i,7);
+			tempsur.challdata.money=GetInt(i,7);
+			tempsur.challdata.diamond=GetInt(i,8);
 			temp_drop=new DropItem();
 			temp_drop.dropid=GetInt(i,9);
 			temp_drop.gailv=GetInt(i,10);

@@ -56,7 +56,7 @@ public class AudioController : MonoInstance<AudioController> {
 	public void pauseSounds(){
 		foreach(AudioSource s in sources.Values){
 			if(s.isPlaying){
-				s.Stop();
+				s.Pause();
 				paused.Add(s);
 			}
 		}

@@ -40,7 +40,7 @@ public class GamePlayerprefs : MonoBehaviour
     public int[] daytask_item;
     public int[] surbestwave;
 
-    bool bestwaveflag = false;
+    bool[] bestwaveflag = new bool[3];
     bool readlandachi = false;
     bool pieceflag = false;
     bool islostfocus = false;
@@ -130,18 +130,18 @@ public class GamePlayerprefs : MonoBehaviour
     /// </summary>
     public int readsurbestwave(int mode)
     {		
-        if (bestwaveflag)
+        if (bestwaveflag[mode])
         {
             return surbestwave[mode];
         }
-        bestwaveflag = true;
+        bestwaveflag[mode] = true;
         surbestwave[mode] = PlayerPrefs.GetInt("surbestwave" + mode, 0);
         return surbestwave[mode];
     }
 
     public void setsurbestwave(int mode, int wave)
     {
-        if (surbestwave[mode] < wave)
+        if (readsurbestwave(mode) < wave)
         {
             surbestwave[mode] = wave;
             PlayerPrefs.SetInt("surbestwave" + mode, wave);

@@ -366,7 +366,7 @@ public class FriendPool : MonoBehaviour {
 				break;
 			//F2000
 			case 1:
-				if(GlobalInf.CurrentQuality < SetQuality.level1){
+				if(GlobalInf.CurrentQuality <= SetQuality.level1){
 					//检测有没有已死亡的
 					backindex = check_ai_name("F22_Fri(Clone)");
 					//类型 为ai返回
@@ -528,8 +528,10 @@ public class FriendPool : MonoBehaviour {
 					FriBuild_num++;
 					tempobj = Instantiate(Resources.Load("Building/zhihuibu_Fri")) as GameObject;
 				}
-				ishaveboss = true;
-				bossobj = tempobj;
+				if(tempobj != null){
+					ishaveboss = true;
+					bossobj = tempobj;
+				}
 				break;
 			case 3:
 				//检测有没有已死亡的

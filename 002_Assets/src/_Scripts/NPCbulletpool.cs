@@ -62,7 +62,7 @@ public class NPCbulletpool : MonoBehaviour {
 		disablelist.Add (b);
 	}
 	void OnDestroy(){
-		if(instance != null){
+		if(instance == this){
 			instance = null;
 		}
 	}

@@ -26,6 +26,7 @@ public class editsteppos : MonoBehaviour
 
 	public void readinfo()
 	{
+		curstep = -1;
 		for (int i = 0; i < alldata.DataStep.Count; i++)
 		{
 			if (alldata.DataStep[i].ID == stepid)
@@ -33,6 +34,10 @@ public class editsteppos : MonoBehaviour
 				curstep = i;
 				break;
 			}
+		}
+		if (curstep == -1)
+		{
+			return;
 		}
 		foreach (Transform item in transform)
 		{

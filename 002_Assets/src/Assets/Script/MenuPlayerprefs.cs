@@ -786,7 +786,7 @@ public class MenuPlayerprefs : MonoBehaviour
 			return false;
 		allenergy +=num;
 		if (allenergy >= maxenergy) {
-			allenergy=maxenergy;
+			allenergy=Mathf.Max(allenergy-num,maxenergy);
 			PlayerPrefs.SetInt("energy",allenergy);
 			MenuUIController.instance.updateenergy();
 			return true;

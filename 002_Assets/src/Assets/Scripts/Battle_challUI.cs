@@ -258,6 +258,7 @@ public class BattleUI : MonoBehaviour
 			MenuUIController.instance.enable_chargeui(0);
 		}
 		confirmwi.alpha = 0;
+		isshowconform = false;
 	}
 
 	public void OnClickcloseBtn(GameObject btn)

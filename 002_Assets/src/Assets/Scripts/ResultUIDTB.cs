@@ -231,15 +231,15 @@ public class ResultUIDTB : MonoBehaviour
         {
             int trueExp = (int)(challdata.falseexp * taopaitimains * ratio);
             int trueMoney = (int)(challdata.falsemoney * taopaitimains * ratio);
+            if (trueExp <= 0)
+                trueExp = 1;
+            if (trueMoney <= 0)
+                trueMoney = 1;
             curexp = GamePlayerprefs.instance.allexp;
             endexp = (int)curexp + trueExp;
             rateexp = trueExp / 2f;
             expshow((int)curexp);
             exprunflag = true;
-            if (trueExp <= 0)
-                trueExp = 1;
-            if (trueMoney <= 0)
-                trueMoney = 1;
             explabel.text = string.Empty + trueExp;
             moneylabel.text = string.Empty + trueMoney;
             NGUITools.SetActive(diamondobj, false);

@@ -426,7 +426,7 @@ public class AI_plane : AIController {
 			}
 
 			//机枪射击逻辑
-			if(bulletnum<=bullet_limit)
+			if(bulletnum<bullet_limit)
 			{
 				if(isleftshot)
 				{

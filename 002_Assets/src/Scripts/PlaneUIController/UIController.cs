@@ -666,7 +666,7 @@ public class UIController : MonoBehaviour
 						missile_yellow_flag.enabled=false;
 					}
 					if(!frameflags[num].enabled&&!frameflags_red[num].enabled){
-						frameflags[num].enabled=false;
+						frameflags[num].enabled=true;
 					}
 					frameflag_yellow.transform.localPosition =disappearPos;
 					plane_smothfollow.instance.missileCurAi=null;
@@ -678,7 +678,7 @@ public class UIController : MonoBehaviour
 					missile_yellow_flag.enabled=false;
 				}
 				if(!frameflags[num].enabled&&!frameflags_red[num].enabled){
-					frameflags[num].enabled=false;
+					frameflags[num].enabled=true;
 				}
 				frameflag_yellow.transform.localPosition =disappearPos;
 				plane_smothfollow.instance.missileCurAi=null;

@@ -336,7 +336,7 @@ public class Fri_plane : Fri_AIController
 		if (Vector3.Angle(m_transform.forward, targetTra.position - m_transform.position) < 10f)
 		{
 			playeraim = targetAI.CalcAimPos(m_transform.position, machineshotspeed);
-			if (bulletnum <= bullet_limit)
+			if (bulletnum < bullet_limit)
 			{
 				if (isleftshot)
 				{

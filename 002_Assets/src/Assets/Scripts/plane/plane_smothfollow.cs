@@ -98,7 +98,7 @@ public class plane_smothfollow : MonoBehaviour {
 	public void init_plane()
 	{
 	    camculldistance[11]=3000;
-		camculldistance[11]=4000;
+		camculldistance[12]=4000;
 		camculldistance[13]=3000;
 		camculldistance[14]=3000;
 		camculldistance[15]=3000;

@@ -95,7 +95,6 @@ public class Challenge_item : MonoBehaviour {
 					test=true;
 				}else{
 					backhint[j].enabled=false;
-					test=false;
 				}
 			}else{
 				unlockwi[j].alpha=0f;
@@ -175,9 +174,9 @@ public class Challenge_item : MonoBehaviour {
 						numlabel.text = "3/3";
 						showtime = false;
 					}else{
+						intervaltime = chancetime;
 						timelabel.text = "Next Chance "+MyMath.longtimeset(intervaltime);
 						numlabel.text = ds_challenge.challengenum+"/3";
-						intervaltime = chancetime;
 						showtime =true;
 					}
 					ds_challenge.challengetime = System.DateTime.Now.Ticks.ToString();

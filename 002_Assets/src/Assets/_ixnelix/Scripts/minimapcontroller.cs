@@ -279,7 +279,7 @@ public class minimapcontroller : MonoBehaviour {
 		}
 	}
 	
-	void Destroy()
+	void OnDestroy()
 	{
 		if(instance != null)
 		{

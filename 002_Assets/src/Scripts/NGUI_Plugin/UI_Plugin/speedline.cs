@@ -16,7 +16,7 @@ public class speedline : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-        this.material.mainTextureOffset = new Vector2(0, Time.time*(speed)) ;
+        this.material.mainTextureOffset += new Vector2(0, Time.deltaTime*(speed)) ;
 	    if (this.material.mainTextureOffset.y >=10)
 	    {
 	        this.material.mainTextureOffset -= new Vector2(0, 10);

@@ -69,7 +69,7 @@ public class ResultUISur : MonoBehaviour
         }
 
         wavelabel.text = "" + (TasksController.instance.curwave + 1);
-        bestlabel.text = "" + GamePlayerprefs.instance.readsurbestwave(GlobalInf.chanllenge_mode);
+        bestlabel.text = "" + Mathf.Max(TasksController.instance.curwave + 1, GamePlayerprefs.instance.readsurbestwave(GlobalInf.chanllenge_mode));
 
         if (finishwave > 3)
         {

@@ -198,8 +198,8 @@ public class GarageUI : MonoBehaviour {
 		bool isexist=false;
 		// i<10 plane has 10
 		for(int i=0;i<10;i++){
-			planebuydata=MenuDataController.instance.PlaneData[i];
-			if(ranklevel>=planebuydata.unlocklevel && MenuPlayerprefs.instance.planehint[i]==1){
+			plane_buy planedata=MenuDataController.instance.PlaneData[i];
+			if(ranklevel>=planedata.unlocklevel && MenuPlayerprefs.instance.planehint[i]==1){
 				hintflags[i].enabled=true;
 				isexist=true;
 			}
@@ -490,6 +490,7 @@ public class GarageUI : MonoBehaviour {
 				break;
 		}
 		confirmwi.alpha=0;
+		isshowconform=false;
 	}
 	
     // get piece
@@ -632,10 +633,10 @@ public class GarageUI : MonoBehaviour {
 		if(curselect==-1){
 			curselect=num;
 		}
+		init_ui_info();
 		planeinfo_show(curselect);
 		selecttra.parent=planebtn[curselect].transform;
 		selecttra.localPosition=Vector3.zero;
-		init_ui_info();
 		
 		AdVedioCallBack.Instance.needFreePlane=true;
 		AdVedioCallBack.Instance.ShowDelayIcon(AdVedioCallBack.IconType.plane);

@@ -412,7 +412,7 @@ public class GuideTask : BaseTask
 
 			else
 			{
-				if (stoptime > 10 && Vector3.Distance(PlaneMoveController.instance.m_transform.position, despos) > 3000f)
+				if (stoptime > 10 && Vector3.Distance(PlaneMoveController.instance.m_transform.position, curaiplane.m_transform.position) > 3000f)
 				{
 					stoptime = 0;
 					UIController.instance.show_hitinfo("Control the joystick to aim the enemy, and fire!");

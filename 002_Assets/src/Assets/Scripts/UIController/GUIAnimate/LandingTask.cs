@@ -196,6 +196,7 @@ public class LandingTask : BaseTask
 		}
 		UIController.instance.Des_dirshow(Vector3.zero, false, 0.6f);
 		UIController.instance.Des_flagshow(Vector3.zero, false, 0.6f);
+		minimapcontroller.instance.show_taskflag(jichangpos, false);
 
 		UnityVersionUtil.SetActiveRecursive(jichangobj.gameObject, false);
 	}

@@ -73,6 +73,8 @@ public class GuideUI : MonoBehaviour {
 	}
 	public void nextstep(GameObject btn)
 	{
+		if(btn!=null)
+			UIEventListener.Get(btn).onClick-=nextstep;
 		if(isshow)
 		{
 			curshow.parent=oldparent;
@@ -145,6 +147,8 @@ public class GuideUI : MonoBehaviour {
 
 	public void nextstep_1(GameObject btn)
 	{
+		if(btn!=null)
+			UIEventListener.Get(btn).onClick-=nextstep_1;
 		if(isshow)
 		{
 			curshow.parent=oldparent;

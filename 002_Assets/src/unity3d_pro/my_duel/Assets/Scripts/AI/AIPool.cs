@@ -596,7 +596,7 @@ public class AIPool : MonoBehaviour
 				}
 				else
 				{
-					if((int)GlobalInf.CurrentQuality < 101 && AiPlane_num >= LowQuality_limitnum[0])//low quality
+					if((int)GlobalInf.CurrentQuality <= 101 && AiPlane_num >= LowQuality_limitnum[0])//low quality
 					{
 						break ;
 					}
@@ -605,7 +605,7 @@ public class AIPool : MonoBehaviour
 				}
 				break ;
 			case 1 ://boss
-				if((int)GlobalInf.CurrentQuality < 101)//low quanlity
+				if((int)GlobalInf.CurrentQuality <= 101)//low quanlity
 				{
 					backindex = check_ai_name("F22_AI(Clone)");
 					if(backindex != -1)
@@ -805,8 +805,11 @@ public class AIPool : MonoBehaviour
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/zhihuibu_AI")) as GameObject;
 				}
-				ishaveboss = true ;
-				bossai = tempobj.GetComponent<BuildingAIController>() as AIController ;
+				if(tempobj != null)
+				{
+					ishaveboss = true ;
+					bossai = tempobj.GetComponent<BuildingAIController>() as AIController ;
+				}
 				break ;
 			case 3 ://haiguan boss
 				backindex = check_ai_name("Xinhaota_AI(Clone)");

@@ -64,6 +64,7 @@ public class SaleUI : MonoBehaviour {
 	
 	public void enable(){
 
+		CancelInvoke("disable");
 		if(uiobj==null){
 			uiobj=gameObject;
 		}
