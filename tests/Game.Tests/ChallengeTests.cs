@@ -14,7 +14,7 @@ public class ChallengeTests
 		GlobalInf.CurPlayerAtt.curheal.maxhp = 1100; GlobalInf.CurPlayerAtt.curheal.def = 10;
 		GlobalInf.CurPlayerAtt.curweapon.machgun = 20; GlobalInf.CurPlayerAtt.curweapon.machgun_pen = 20; GlobalInf.CurPlayerAtt.curweapon.machgun_max = 30;
 		World.Start(1);
-		Assert.NotNull(Evledex4Unity.Instance);	// made at the app's start, its callback objects kept across loads
+		Assert.NotNull(Adunion4Unity.Instance);	// made at the app's start, its callback objects kept across loads
 		while (Engine.LoadedLevel != 2 || !GlobalInf.loading_over) World.Wait(0.1f);
 		World.Wait(4.5f);
 	}

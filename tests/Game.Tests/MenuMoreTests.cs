@@ -13,7 +13,7 @@ public class MenuMoreTests
 	// The menu from a cold start with these saved prefs ("key=value"), the first-run guide done.
 	static MenuUIController Start(params string[] prefs)
 	{
-		typeof(Evledex4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GlobalInf.gameover = GlobalInf.menuuifirst = false; MidLoading.loadlevel = 0; Adunion4Unity.lastIcon = 0;
 		Engine.Reset();
 		PlayerPrefs.SetInt("menufirst", 0);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the ad and pay plugin (Evledex4Unity / Adunion4Unity and its callbacks) and Platform.
+// The ad and pay plugin (Adunion4Unity and its callbacks) and Platform.
 public class PluginTests : IDisposable
 {
 	readonly List<string> log = new List<string>();
@@ -57,14 +57,14 @@ public class PluginTests : IDisposable
 		while (!win.gameObject.activeInHierarchy) World.Wait(Program.FrameTime);
 		UnityEngine.Random.seed = 2;
 		World.Wait(0.2f);
-		Assert.Equal("doublereward_icon", Evledex4Unity.iconName);
+		Assert.Equal("doublereward_icon", Adunion4Unity.iconName);
 		int money = GamePlayerprefs.instance.allmoney, exp = GamePlayerprefs.instance.allexp, gold = TasksController.instance.curgamelevel.success_gold;
 		Input.SimulateTouch(new Vector2(60, 110), TouchPhase.Began);
 		World.Wait(0.2f);
 		Assert.Contains("[ad] video 18 watched", log);
 		Assert.Equal(money + gold, GamePlayerprefs.instance.allmoney);
 		Assert.Equal(exp + TasksController.instance.curgamelevel.success_exp, GamePlayerprefs.instance.allexp);
-		Assert.Equal("", Evledex4Unity.iconName);
+		Assert.Equal("", Adunion4Unity.iconName);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -101,7 +101,7 @@ public class PluginTests : IDisposable
 		for (int i = 0; i < 6; i++)
 		{
 			World.Wait(0.1f);
-			Assert.Equal(i < 5 ? "Flanker_icon" + i : "coinAndDiamond_icon", Evledex4Unity.iconName);
+			Assert.Equal(i < 5 ? "Flanker_icon" + i : "coinAndDiamond_icon", Adunion4Unity.iconName);
 			Assert.Equal(i < 5 ? 1 : 0, MenuPlayerprefs.instance.DS_Plane[2].islock);
 			Input.SimulateTouch(new Vector2(100, 30), TouchPhase.Began);
 			World.Wait(0.1f);

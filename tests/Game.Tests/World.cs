@@ -12,7 +12,7 @@ public static class World
 	{
 		Engine.Reset();
 		// A new run has no plugin yet: its first call makes it, with its callback objects.
-		typeof(Evledex4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Scenes.Register();
 		Application.LoadLevel(scene);
 		Program.Wait(Program.FrameTime);

@@ -52,7 +52,7 @@ public class AdPayCallback : MonoBehaviour
     public void SetCallback(Action<string> action)
     {
         callback_Str = action;
-        if (Evledex4Unity.debug)
+        if (Adunion4Unity.debug)
         {
             action(payStr);
         }

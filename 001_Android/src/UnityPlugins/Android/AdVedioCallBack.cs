@@ -46,7 +46,7 @@ public class AdVedioCallBack : MonoBehaviour
     public void SetCallback(Action action)
     {
         callback = action;
-        if (Evledex4Unity.debug)
+        if (Adunion4Unity.debug)
         {
             callback();
         }
@@ -73,7 +73,7 @@ public class AdVedioCallBack : MonoBehaviour
         {
             yield return 0;
         }
-        Evledex4Unity.Instance.ShowFullScreenAd(adNumber);
+        Adunion4Unity.Instance.ShowFullScreenAd(adNumber);
         Debug.Log("+++ Show Delay Ad after "+delay+" seconds");
     }
 
@@ -116,25 +116,25 @@ public class AdVedioCallBack : MonoBehaviour
 	
 	public void LateUpdate()
 	{
-		if(Evledex4Unity.Instance.ClickVideoByName("coin_icon"))
+		if(Adunion4Unity.Instance.ClickVideoByName("coin_icon"))
         {
-            Evledex4Unity.Instance.ShowVideoAd("18");//coin
-            this.SetCallback(new Action(VideoReward_500Coins));
+            Adunion4Unity.Instance.ShowVideoAd("18");//coin
+            SetCallback(VideoReward_500Coins);
         }
-        else if(Evledex4Unity.Instance.ClickVideoByName("quintplereward_icon"))		
+        else if(Adunion4Unity.Instance.ClickVideoByName("quintplereward_icon"))		
         {
-            Evledex4Unity.Instance.ShowVideoAd("15");//五倍奖励
-            this.SetCallback(new Action(VideoReward_Quintuple));
+            Adunion4Unity.Instance.ShowVideoAd("15");//五倍奖励
+            SetCallback(VideoReward_Quintuple);
         }
-		else if(Evledex4Unity.Instance.ClickVideoByName("doublereward_icon"))		
+		else if(Adunion4Unity.Instance.ClickVideoByName("doublereward_icon"))		
         {
-            Evledex4Unity.Instance.ShowVideoAd("18");//双倍奖励
-            this.SetCallback(new Action(VideoReward_Double));
+            Adunion4Unity.Instance.ShowVideoAd("18");//双倍奖励
+            SetCallback(VideoReward_Double);
         }
-		else if(Evledex4Unity.Instance.ClickVideoByName("Gryphon_icon") || Evledex4Unity.Instance.ClickVideoByName("Flanker_icon") || Evledex4Unity.Instance.ClickVideoByName("coinAndDiamond_icon"))		
+		else if(Adunion4Unity.Instance.ClickVideoByName("Gryphon_icon") || Adunion4Unity.Instance.ClickVideoByName("Flanker_icon") || Adunion4Unity.Instance.ClickVideoByName("coinAndDiamond_icon"))		
         {
-            Evledex4Unity.Instance.ShowVideoAd("19");//战机免费解锁
-            this.SetCallback(new Action(VideoReward_Plane));
+            Adunion4Unity.Instance.ShowVideoAd("19");//战机免费解锁
+            SetCallback(VideoReward_Plane);
         }
 	}
 	
@@ -158,22 +158,22 @@ public class AdVedioCallBack : MonoBehaviour
 				case IconType.freeBox:
 						if (isfreeBoxReady)
 						{
-							Evledex4Unity.Instance.ShowVideoIcon("freeBox_icon");
+							Adunion4Unity.Instance.ShowVideoIcon("freeBox_icon");
 						}
 						break;
 						
 				case IconType.goldCoin:
-						Evledex4Unity.Instance.ShowVideoIcon("coin_icon","14",92, 87, 182, 210,true);
+						Adunion4Unity.Instance.ShowVideoIcon("coin_icon","14",92, 87, 182, 210,true);
 						break;
 						
 				case IconType.timesReward://英雄遇难界面
 						if (UnityEngine.Random.Range(0,100) > 40)
 						{
-							Evledex4Unity.Instance.ShowVideoIcon("doublereward_icon","14",50, 99, 226, 92,true);
+							Adunion4Unity.Instance.ShowVideoIcon("doublereward_icon","14",50, 99, 226, 92,true);
 						}
 						else
 						{
-							Evledex4Unity.Instance.ShowVideoIcon("quintplereward_icon");
+							Adunion4Unity.Instance.ShowVideoIcon("quintplereward_icon");
 						}
 						break;
 						
@@ -182,21 +182,21 @@ public class AdVedioCallBack : MonoBehaviour
 						{
 							break;
 						}
-						Evledex4Unity.Instance.ShowVideoIcon("relive_icon","21",50, 70, 298, 89,true);//复活
+						Adunion4Unity.Instance.ShowVideoIcon("relive_icon","21",50, 70, 298, 89,true);//复活
 						break;
 						
 				case IconType.freePlane:
 						if(MenuPlayerprefs.instance.DS_Plane[1].islock != 0)
 						{
-							Evledex4Unity.Instance.ShowVideoIcon("Gryphon_icon" + curPlaneState,"19",99, 20, 318, 191,true);
+							Adunion4Unity.Instance.ShowVideoIcon("Gryphon_icon" + curPlaneState,"19",99, 20, 318, 191,true);
 						}
 						else if(MenuPlayerprefs.instance.DS_Plane[2].islock != 0)
 						{
-							Evledex4Unity.Instance.ShowVideoIcon("Flanker_icon" + curPlaneState,"19",99, 20, 318, 191,true);
+							Adunion4Unity.Instance.ShowVideoIcon("Flanker_icon" + curPlaneState,"19",99, 20, 318, 191,true);
 						}
 						else
 						{
-							Evledex4Unity.Instance.ShowVideoIcon("coinAndDiamond_icon","19",99, 20, 318, 191,true);
+							Adunion4Unity.Instance.ShowVideoIcon("coinAndDiamond_icon","19",99, 20, 318, 191,true);
 						}
 						break;
 
@@ -219,25 +219,25 @@ public class AdVedioCallBack : MonoBehaviour
 	public void VideoReward_500Coins(){
             MenuPlayerprefs.instance.AddMoney(500,false);
             string msg = "Congratulations!Get reward: Gold X"+500+".";
-            Evledex4Unity.Instance.Toast(msg);
+            Adunion4Unity.Instance.Toast(msg);
 	}
 	public void VideoReward_Double()
 	{
-		Evledex4Unity.Instance.HiddenVideoIcon();
+		Adunion4Unity.Instance.HiddenVideoIcon();
 		GamePlayerprefs.instance.add_diamond(mission_diamonds);
 		GamePlayerprefs.instance.add_money(mission_coins);
 		GamePlayerprefs.instance.add_exp(mission_exp);
 		string msg = string.Format("Congratulations! Get a double rewards, Coin: {0}, Diamond: {1}, Exp:{2}", mission_coins*2, mission_diamonds*2, mission_exp*2);
-		Evledex4Unity.Instance.Toast(msg);
+		Adunion4Unity.Instance.Toast(msg);
 	}
 	public void VideoReward_Quintuple()
 	{
-		Evledex4Unity.Instance.HiddenVideoIcon();
+		Adunion4Unity.Instance.HiddenVideoIcon();
 		GamePlayerprefs.instance.add_diamond(mission_diamonds*4);
 		GamePlayerprefs.instance.add_money(mission_coins*4);
 		GamePlayerprefs.instance.add_exp(mission_exp*4);
 		string msg = string.Format("Congratulations! Get a quintple rewards, Coin: {0}, Diamond: {1}, Exp:{2}", mission_coins*5, mission_diamonds*5, mission_exp*5);
-		Evledex4Unity.Instance.Toast(msg);
+		Adunion4Unity.Instance.Toast(msg);
 	}
 	
 	public int curPlaneState = 0;
@@ -258,7 +258,7 @@ public class AdVedioCallBack : MonoBehaviour
 			else
 			{
 				string msg = "You need watch " + (3-curPlaneState) + " more videos!";
-				Evledex4Unity.Instance.Toast(msg);
+				Adunion4Unity.Instance.Toast(msg);
 			}
 		}
 		else if(MenuPlayerprefs.instance.DS_Plane[2].islock != 0)//无法解锁X
@@ -272,7 +272,7 @@ public class AdVedioCallBack : MonoBehaviour
 			else
 			{
 				string msg = "You need watch " + (5-curPlaneState) + " more videos!";
-				Evledex4Unity.Instance.Toast(msg);
+				Adunion4Unity.Instance.Toast(msg);
 			}
 		}
 		else//2个飞机都解锁了
@@ -280,7 +280,7 @@ public class AdVedioCallBack : MonoBehaviour
 			MenuPlayerprefs.instance.AddMoney(1000,false);
             MenuPlayerprefs.instance.AddDiamod(2,false);
             string msg = string.Format("Congratulations! Get reward, Coin: {0}, Diamond: {1}", 1000, 2);
-			Evledex4Unity.Instance.Toast(msg);
+			Adunion4Unity.Instance.Toast(msg);
 		}
 		PlayerPrefs.SetInt("curPlaneState",curPlaneState);
 		ShowDelayIcon(IconType.freePlane);
@@ -291,7 +291,7 @@ public class AdVedioCallBack : MonoBehaviour
         GarageUI.instance.planelock[1].enabled=false;
         GarageUI.instance.planeinfo_show(1);
         string msg = "Congratulations!Get Gryphon.Enjoy now!";
-		Evledex4Unity.Instance.Toast(msg);
+		Adunion4Unity.Instance.Toast(msg);
 	}
 	public void VideoReward_Plane2()
 	{
@@ -299,7 +299,7 @@ public class AdVedioCallBack : MonoBehaviour
         GarageUI.instance.planelock[2].enabled=false;
         GarageUI.instance.planeinfo_show(2);
         string msg = "Congratulations!Get Flanker-X.Enjoy now!";
-		Evledex4Unity.Instance.Toast(msg);
+		Adunion4Unity.Instance.Toast(msg);
 	}
 
 	public int mission_coins = 0;
