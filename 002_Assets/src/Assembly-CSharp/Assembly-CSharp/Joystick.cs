@@ -83,7 +83,7 @@ public class Joystick : MonoBehaviour
 
 	private void Update()
 	{
-		if (GlobalInf.PlaneCtrlType == 0)
+		if (GlobalInf.PlaneCtrlType == PLANECTRLTYPE.BUTTON)
 		{
 			if (isPressed)
 			{

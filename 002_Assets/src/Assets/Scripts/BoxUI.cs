@@ -67,7 +67,7 @@ public class BoxUI : MonoBehaviour
 			MonoInstance<AudioController>.instance.play(AudioType.UI_BUY, 0);
 			curboxnum += getboxnum[0];
 			MenuPlayerprefs.instance.savebox(getboxnum[0]);
-			if ((int)GlobalInf.CurrentQuality < 100) {
+			if (GlobalInf.CurrentQuality < SetQuality.level0) {
 				shownumlabel.text = "" + curboxnum;
 			}
 			MenuUIController.instance.enable_effectui(buyonebtn.transform.position,3);
@@ -85,7 +85,7 @@ public class BoxUI : MonoBehaviour
 			MonoInstance<AudioController>.instance.play(AudioType.UI_BUY, 0);
 			curboxnum += getboxnum[1];
 			MenuPlayerprefs.instance.savebox(getboxnum[1]);
-			if ((int)GlobalInf.CurrentQuality < 100) {
+			if (GlobalInf.CurrentQuality < SetQuality.level0) {
 				shownumlabel.text = "" + curboxnum;
 			}
 			MenuUIController.instance.enable_effectui(buyfivebtn.transform.position,3);
@@ -103,7 +103,7 @@ public class BoxUI : MonoBehaviour
 			MonoInstance<AudioController>.instance.play(AudioType.UI_BUY, 0);
 			curboxnum += getboxnum[2];
 			MenuPlayerprefs.instance.savebox(getboxnum[2]);
-			if ((int)GlobalInf.CurrentQuality < 100) {
+			if (GlobalInf.CurrentQuality < SetQuality.level0) {
 				shownumlabel.text = "" + curboxnum;
 			}
 			MenuUIController.instance.enable_effectui(buytenbtn.transform.position,3);
@@ -348,7 +348,7 @@ public class BoxUI : MonoBehaviour
 	public void VideoReward_Box(){
 		curboxnum += getboxnum[0];
 		MenuPlayerprefs.instance.savebox(getboxnum[0]);
-		if ((int)GlobalInf.CurrentQuality < 100) {
+		if (GlobalInf.CurrentQuality < SetQuality.level0) {
 			shownumlabel.text = "" + curboxnum;
 		}
 		MenuUIController.instance.enable_effectui(buyonebtn.transform.position,3);

@@ -152,7 +152,7 @@ public class optionUI : MonoBehaviour {
 			btnselect.enabled = true;
 			graselect.enabled = false;
 			
-			PlayerPrefs.SetInt("controltype", 0);
+			PlayerPrefs.SetInt("controltype", (int)PLANECTRLTYPE.BUTTON);
 		}
 	}
 	
@@ -172,7 +172,7 @@ public class optionUI : MonoBehaviour {
 			btnselect.enabled = false;
 			graselect.enabled = true;
 			
-			PlayerPrefs.SetInt("controltype", 1);
+			PlayerPrefs.SetInt("controltype", (int)PLANECTRLTYPE.GRAVITY);
 		}
 	}
 	

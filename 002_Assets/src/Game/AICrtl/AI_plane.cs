@@ -152,7 +152,7 @@ public class AI_plane : AIController {
 			health_con.set_heal(curatt.curhealatt);
 		}
 		//添加规模化处理
-		if((int)GlobalInf.CurrentQuality > 100)
+		if(GlobalInf.CurrentQuality > SetQuality.level0)
 		{
 			ishavescale = true;
 		}

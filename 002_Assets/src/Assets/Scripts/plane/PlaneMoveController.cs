@@ -52,7 +52,7 @@ public class PlaneMoveController : MonoBehaviour {
 	{
 		if(!GlobalInf.loading_over||isdied||plane_smothfollow.instance.isdied)
 			return;
-		if(GlobalInf.PlaneCtrlType==0)
+		if(GlobalInf.PlaneCtrlType==PLANECTRLTYPE.BUTTON)
 		{
 			pitchaxis=Joystick.joystickAxis.y;
 			turnaxis=Joystick.joystickAxis.x;

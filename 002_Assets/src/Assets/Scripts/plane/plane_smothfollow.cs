@@ -655,7 +655,7 @@ public class plane_smothfollow : MonoBehaviour {
 	{
 		if(leftempennage==null)
 			return;
-		if(GlobalInf.PlaneCtrlType==0)
+		if(GlobalInf.PlaneCtrlType==PLANECTRLTYPE.BUTTON)
 		{
 		     if(Mathf.Abs(Joystick.joystickAxis.y)>=0.1f)
 		     {
@@ -705,7 +705,7 @@ public class plane_smothfollow : MonoBehaviour {
 	{
 		if(leftblank==null)
 			return;
-		if(GlobalInf.PlaneCtrlType==0)
+		if(GlobalInf.PlaneCtrlType==PLANECTRLTYPE.BUTTON)
 		{
 		     if(Mathf.Abs(Joystick.joystickAxis.x)>=0.1f)
 		     {

@@ -33,7 +33,7 @@ public class EffectUI : MonoBehaviour
 	
 	public void enable (Vector3 start,int effecttype)
 	{
-		if (showeffect||(int)GlobalInf.CurrentQuality<100) {
+		if (showeffect||GlobalInf.CurrentQuality<SetQuality.level0) {
 			return;
 		}
 		

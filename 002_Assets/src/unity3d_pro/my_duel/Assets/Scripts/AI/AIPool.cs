@@ -413,7 +413,7 @@ public class AIPool : MonoBehaviour
 			}
 			else
 			{
-				if((int)GlobalInf.CurrentQuality > 101)
+				if(GlobalInf.CurrentQuality > SetQuality.level1)
 				{
 					if(Random.Range(0,2) > 0)
 					{
@@ -470,7 +470,7 @@ public class AIPool : MonoBehaviour
 			}
 			else
 			{
-				if((int)GlobalInf.CurrentQuality > 101)
+				if(GlobalInf.CurrentQuality > SetQuality.level1)
 				{
 					if(Random.Range(0,2) > 0)
 					{
@@ -596,7 +596,7 @@ public class AIPool : MonoBehaviour
 				}
 				else
 				{
-					if((int)GlobalInf.CurrentQuality <= 101 && AiPlane_num >= LowQuality_limitnum[0])//low quality
+					if(GlobalInf.CurrentQuality <= SetQuality.level1 && AiPlane_num >= LowQuality_limitnum[0])//low quality
 					{
 						break ;
 					}
@@ -605,7 +605,7 @@ public class AIPool : MonoBehaviour
 				}
 				break ;
 			case 1 ://boss
-				if((int)GlobalInf.CurrentQuality <= 101)//low quanlity
+				if(GlobalInf.CurrentQuality <= SetQuality.level1)//low quanlity
 				{
 					backindex = check_ai_name("F22_AI(Clone)");
 					if(backindex != -1)
@@ -703,7 +703,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiShip_num < LowQuality_limitnum[1])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiShip_num < LowQuality_limitnum[1])
 				{
 					AiShip_num ++ ;
 					tempobj = Instantiate(Resources.Load("Ships/smallship_AI")) as GameObject;
@@ -716,7 +716,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiShip_num < LowQuality_limitnum[1])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiShip_num < LowQuality_limitnum[1])
 				{
 					AiShip_num ++ ;
 					tempobj = Instantiate(Resources.Load("Ships/bigship_AI")) as GameObject;
@@ -729,7 +729,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiShip_num < LowQuality_limitnum[1])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiShip_num < LowQuality_limitnum[1])
 				{
 					AiShip_num ++ ;
 					tempobj = Instantiate(Resources.Load("Ships/mujian_AI")) as GameObject;
@@ -774,7 +774,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/hgtw_AI")) as GameObject;
@@ -787,7 +787,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/bunker_AI")) as GameObject;
@@ -800,7 +800,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/zhihuibu_AI")) as GameObject;
@@ -818,7 +818,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/Xinhaota_AI")) as GameObject;
@@ -831,7 +831,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/LeiDa_AI")) as GameObject;
@@ -844,7 +844,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/fangzi1_AI")) as GameObject;
@@ -857,7 +857,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/fangzi2_AI")) as GameObject;
@@ -870,7 +870,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/seabuild1_AI")) as GameObject;
@@ -883,7 +883,7 @@ public class AIPool : MonoBehaviour
 					tempobj = AIList[backindex].gameObject ;
 					UnityVersionUtil.SetActiveRecursive(tempobj,true) ;
 				}
-				else if((int)GlobalInf.CurrentQuality > 101 || AiBuild_num < LowQuality_limitnum[2])
+				else if(GlobalInf.CurrentQuality > SetQuality.level1 || AiBuild_num < LowQuality_limitnum[2])
 				{
 					AiBuild_num ++ ;
 					tempobj = Instantiate(Resources.Load("Building/seabuild2_AI")) as GameObject;
