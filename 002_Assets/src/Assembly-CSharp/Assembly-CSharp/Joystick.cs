@@ -53,7 +53,7 @@ public class Joystick : MonoBehaviour
 		radius = outsideCircle.width / 2;
 		sqrRadius = outsideCircle.width * outsideCircle.width / 4;
 		joyStickAreaBtn.onPress += OnBtnPress;
-		BoxCollider component = base.gameObject.GetComponent<BoxCollider>();
+		BoxCollider component = gameObject.GetComponent<BoxCollider>();
 		component.center = new Vector3(component.size.x / 2f, component.size.y / 2f, 0f);
 		defaultCenter = new Vector2(component.size.x / 2f, component.size.y / 2f);
 		allstick.alpha = 0.3f;
@@ -130,7 +130,7 @@ public class Joystick : MonoBehaviour
 		}
 		else
 		{
-			yvale = 0f - joystickend.y;
+			yvale = -joystickend.y;
 		}
 		joystickend = new Vector2(xvale, yvale);
 		joystickAxis = Vector2.Lerp(joystickAxis, joystickend, Time.deltaTime * 10f);

@@ -23,7 +23,7 @@ public class MyMath
 
 	public static float GetRad(float dis, float angle)
 	{
-		return -(2f * dis * Mathf.Cos((float)System.Math.PI * angle / 180f));
+		return -(2f * dis * Mathf.Cos(Mathf.PI * angle / 180f));
 	}
 
 	public static float GetPom(float a, float b)
@@ -33,9 +33,9 @@ public class MyMath
 
 	public static float GetSqrtOfMath(float a, float b, float d)
 	{
-		float num = (0f - b + Mathf.Sqrt(d)) / (2f * a);
-		float num2 = (0f - b - Mathf.Sqrt(d)) / (2f * a);
-		return (!(num > num2)) ? num2 : num;
+		float root1 = (-b + Mathf.Sqrt(d)) / (2f * a);
+		float root2 = (-b - Mathf.Sqrt(d)) / (2f * a);
+		return (root1 > root2) ? root1 : root2;
 	}
 
 	public Vector3 GetHitPoint()
@@ -49,7 +49,7 @@ public class MyMath
 		if (time > 0f)
 		{
 			text = (int)time / 60 + ":";
-			text = ((!((int)time % 60 >= 10)) ? (text + "0" + (int)time % 60) : (text + (int)time % 60));
+			text = ((int)time % 60 >= 10) ? text + (int)time % 60 : text + "0" + (int)time % 60;
 		}
 		return text;
 	}
@@ -76,8 +76,8 @@ public class MyMath
 			{
 				text = "00:";
 			}
-			text = ((!(time / 60 >= 10)) ? (text + "0" + time / 60 + ":") : (text + time / 60 + ":"));
-			text = ((!(time % 60 >= 10)) ? (text + "0" + time % 60) : (text + time % 60));
+			text = (time / 60 >= 10) ? text + time / 60 + ":" : text + "0" + time / 60 + ":";
+			text = (time % 60 >= 10) ? text + time % 60 : text + "0" + time % 60;
 		}
 		return text;
 	}

@@ -9,7 +9,7 @@ public class lookatcam : MonoBehaviour
 	private void Start()
 	{
 		cam = Camera.mainCamera.transform;
-		m_trans = base.transform;
+		m_trans = transform;
 	}
 
 	private void Update()

@@ -42,7 +42,7 @@ public class MidLoading : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (!(async == null) && !async.isDone) {
+		if (async != null && !async.isDone) {
 			toprogress = (int)(async.progress*100.0f);
 		}
 		

@@ -42,8 +42,8 @@ public class PauseUITDM : MonoBehaviour
             {
                 focescore += enemyfightinfo[i].selfinfo.killnum_plane;
                 infoLabelsAI[i].name.text = (i + 1) + ". " + GlobalInf.ai_names[enemyfightinfo[i].planeindex];
-                infoLabelsAI[i].kill.text = string.Empty + enemyfightinfo[i].selfinfo.killnum_plane;
-                infoLabelsAI[i].death.text = string.Empty + enemyfightinfo[i].selfinfo.diednum;
+                infoLabelsAI[i].kill.text = "" + enemyfightinfo[i].selfinfo.killnum_plane;
+                infoLabelsAI[i].death.text = "" + enemyfightinfo[i].selfinfo.diednum;
             }
             else
             {
@@ -67,8 +67,8 @@ public class PauseUITDM : MonoBehaviour
                     else
                         infoLabelsFri[i].bg.spriteName = "JS_wenZiKuangA_TZ";
                 }
-                infoLabelsFri[i].kill.text = string.Empty + frifightinfo[i].selfinfo.killnum_plane;
-                infoLabelsFri[i].death.text = string.Empty + frifightinfo[i].selfinfo.diednum;
+                infoLabelsFri[i].kill.text = "" + frifightinfo[i].selfinfo.killnum_plane;
+                infoLabelsFri[i].death.text = "" + frifightinfo[i].selfinfo.diednum;
             }
             else
             {

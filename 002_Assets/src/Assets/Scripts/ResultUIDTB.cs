@@ -82,9 +82,9 @@ public class ResultUIDTB : MonoBehaviour
             {
                 focescore += enemyfightinfo[i].selfinfo.killnum_build;
                 infoLabelsAI[i].name.text = (i + 1) + ". " + GlobalInf.ai_names[enemyfightinfo[i].planeindex];
-                infoLabelsAI[i].kill.text = string.Empty + enemyfightinfo[i].selfinfo.killnum_plane;
-                infoLabelsAI[i].death.text = string.Empty + enemyfightinfo[i].selfinfo.diednum;
-                infoLabelsAI[i].build.text = string.Empty + enemyfightinfo[i].selfinfo.killnum_build;
+                infoLabelsAI[i].kill.text = "" + enemyfightinfo[i].selfinfo.killnum_plane;
+                infoLabelsAI[i].death.text = "" + enemyfightinfo[i].selfinfo.diednum;
+                infoLabelsAI[i].build.text = "" + enemyfightinfo[i].selfinfo.killnum_build;
             }
             else
             {
@@ -110,9 +110,9 @@ public class ResultUIDTB : MonoBehaviour
                     else
                         infoLabelsFri[i].bg.spriteName = "JS_wenZiKuangA_TZ";
                 }
-                infoLabelsFri[i].kill.text = string.Empty + frifightinfo[i].selfinfo.killnum_plane;
-                infoLabelsFri[i].death.text = string.Empty + frifightinfo[i].selfinfo.diednum;
-                infoLabelsFri[i].build.text = string.Empty + frifightinfo[i].selfinfo.killnum_build;
+                infoLabelsFri[i].kill.text = "" + frifightinfo[i].selfinfo.killnum_plane;
+                infoLabelsFri[i].death.text = "" + frifightinfo[i].selfinfo.diednum;
+                infoLabelsFri[i].build.text = "" + frifightinfo[i].selfinfo.killnum_build;
             }
             else
             {
@@ -193,9 +193,9 @@ public class ResultUIDTB : MonoBehaviour
                 money = 1;
             if (diamond <= 0)
                 diamond = 1;
-            explabel.text = string.Empty + exp;
-            moneylabel.text = string.Empty + money;
-            diamondlabel.text = string.Empty + diamond;
+            explabel.text = "" + exp;
+            moneylabel.text = "" + money;
+            diamondlabel.text = "" + diamond;
             curexp = GamePlayerprefs.instance.allexp;
             endexp = (int)curexp + exp;
             rateexp = exp / 2f;
@@ -240,8 +240,8 @@ public class ResultUIDTB : MonoBehaviour
             rateexp = trueExp / 2f;
             expshow((int)curexp);
             exprunflag = true;
-            explabel.text = string.Empty + trueExp;
-            moneylabel.text = string.Empty + trueMoney;
+            explabel.text = "" + trueExp;
+            moneylabel.text = "" + trueMoney;
             NGUITools.SetActive(diamondobj, false);
             NGUITools.SetActive(pieceobj, false);
             GamePlayerprefs.instance.add_exp(trueExp);
@@ -351,9 +351,9 @@ public class ResultUIDTB : MonoBehaviour
         else
         {
             expslider.value = (float)edata.curexp / (float)edata.maxexp;
-            exp_label.text = string.Empty + (edata.curexp) + "/" + (edata.maxexp);
-            currankflag.spriteName = string.Empty + edata.level + "." + edata.name;
-            nextrankflag.spriteName = string.Empty + (edata.level + 1) + "." + edata.nextname;
+            exp_label.text = "" + (edata.curexp) + "/" + (edata.maxexp);
+            currankflag.spriteName = "" + edata.level + "." + edata.name;
+            nextrankflag.spriteName = "" + (edata.level + 1) + "." + edata.nextname;
             if (edata.level >= 15)
             {
                 currankflag.SetDimensions(56, 48);

@@ -37,7 +37,6 @@ public class minimapcontroller : MonoBehaviour {
 	
 	public Transform	task_desflag;
 		
-	static Dictionary<string,int> dy;		
 	
 	void Awake()
 	{

@@ -64,7 +64,6 @@ public class UIController : MonoBehaviour
 	public int holesnum;
 	private int width_screen=0;
 	private float scalerate;//对枪眼图片进行随机缩放
-	private static Dictionary<string,int> dx;
 	private bool showheightwarning=false;
 	private bool iswarning=false;
 	public Transform dirflag_parent;

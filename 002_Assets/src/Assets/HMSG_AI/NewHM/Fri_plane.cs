@@ -98,7 +98,7 @@ public class Fri_plane : Fri_AIController
 		if (!isinit)
 		{
 			targettime = 25f;
-			m_transform = base.transform;
+			m_transform = transform;
 			patrolpoint = m_transform.position;
 			curTargetPos = patrolpoint;
 			maincam = plane_smothfollow.instance.mainCam;
@@ -282,7 +282,7 @@ public class Fri_plane : Fri_AIController
 
 	public void patrolstate()
 	{
-		if (!(Vector3.Distance(m_transform.position, curTargetPos) <= AIspeed))
+		if (Vector3.Distance(m_transform.position, curTargetPos) > AIspeed)
 		{
 			return;
 		}
@@ -306,7 +306,7 @@ public class Fri_plane : Fri_AIController
 		tempcaldir = m_transform.position - patrolpoint;
 		tempcaldir.y = 0f;
 		calangle = (calangle + Random.Range(45, 100)) % 360;
-		tempcaldir = new Vector3(Mathf.Cos((float)calangle * (Mathf.PI / 180f)), 0f, Mathf.Sin((float)calangle * (Mathf.PI / 180f)));
+		tempcaldir = new Vector3(Mathf.Cos(calangle * Mathf.Deg2Rad), 0f, Mathf.Sin(calangle * Mathf.Deg2Rad));
 		tempcalpos = patrolpoint + -tempcaldir * patroldis + Vector3.up * Random.Range(-30, 30);
 		return tempcalpos;
 	}
@@ -449,11 +449,11 @@ public class Fri_plane : Fri_AIController
 		curangleZ = bodyself.localEulerAngles.z;
 		if (Mathf.Abs(tempdir.x) > 50f)
 		{
-			curangleZ = Mathf.LerpAngle(curangleZ, (0f - tempdir.x) / Mathf.Abs(tempdir.x) * maxangleZ, Time.deltaTime * 2f);
+			curangleZ = Mathf.LerpAngle(curangleZ, -tempdir.x / Mathf.Abs(tempdir.x) * maxangleZ, Time.deltaTime * 2f);
 		}
 		else
 		{
-			curangleZ = Mathf.LerpAngle(curangleZ, (0f - tempdir.x) / 50f * maxangleZ, Time.deltaTime * 2f);
+			curangleZ = Mathf.LerpAngle(curangleZ, -tempdir.x / 50f * maxangleZ, Time.deltaTime * 2f);
 		}
 		bodyself.localRotation = Quaternion.Euler(0f, 0f, curangleZ);
 	}

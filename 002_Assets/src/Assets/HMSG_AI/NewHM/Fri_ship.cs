@@ -30,7 +30,7 @@ public class Fri_ship : Fri_AIController
 	{
 		if (!isinit)
 		{
-			m_transform = base.transform;
+			m_transform = transform;
 			maincam = plane_smothfollow.instance.mainCam;
 			lowhpsmoke = null;
 			explosionobj = null;
@@ -50,8 +50,7 @@ public class Fri_ship : Fri_AIController
 	{
 		isdie = false;
 		Cur_att = curatt;
-		bool flag = false;
-		flag = ((weaponlist.Count <= 3) ? false : true);
+		bool flag = (weaponlist.Count <= 3) ? false : true;
 		for (int i = 0; i < weaponlist.Count; i++)
 		{
 			if (weaponlist[i].ismachinegun)
@@ -110,7 +109,7 @@ public class Fri_ship : Fri_AIController
 			if (intertime > 2f)
 			{
 				intertime = 0f;
-				if (!(targetTra != null))
+				if (targetTra == null)
 				{
 					return;
 				}

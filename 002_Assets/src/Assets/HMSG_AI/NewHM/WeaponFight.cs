@@ -50,7 +50,7 @@ public class WeaponFight : MonoBehaviour
 
 	private void Start()
 	{
-		m_transform = base.transform;
+		m_transform = transform;
 	}
 
 	private void Update()
@@ -88,7 +88,7 @@ public class WeaponFight : MonoBehaviour
 
 	public void fight()
 	{
-		if (!((fighttarget.position.y - m_transform.position.y) > 10f))
+		if (fighttarget.position.y - m_transform.position.y <= 10f)
 		{
 			return;
 		}
@@ -143,7 +143,7 @@ public class WeaponFight : MonoBehaviour
 			curbullet = NPCbulletpool.instance.GetBullet();
 			if (curbullet != null)
 			{
-				playeraim = ((!(target_fri != null)) ? plane_smothfollow.instance.playerAim(m_transform.position, machineshotspeed) : target_fri.CalcAimPos(m_transform.position, machineshotspeed));
+				playeraim = (target_fri == null) ? plane_smothfollow.instance.playerAim(m_transform.position, machineshotspeed) : target_fri.CalcAimPos(m_transform.position, machineshotspeed);
 				curbullet.transform.position = shotpoint.position;
 				curbullet.transform.rotation = shotpoint.rotation;
 				curbullet.targetAI = null;

@@ -122,8 +122,8 @@ public class StartUI : MonoBehaviour {
 			}
 		}
 		energylabel.text="-"+curlevelinfo.energy;
-		explabel.text=string.Empty+curlevelinfo.success_exp;
-		moneylabel.text=string.Empty+curlevelinfo.success_gold;
+		explabel.text=""+curlevelinfo.success_exp;
+		moneylabel.text=""+curlevelinfo.success_gold;
 		
 		titlename.text=string.Concat("level",num/6+1,"-",num%6+1);
 		

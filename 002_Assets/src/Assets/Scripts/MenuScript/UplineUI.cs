@@ -146,7 +146,7 @@ public class UplineUI : MonoBehaviour {
 			
 			if(intersec>=onetime)
 			{
-				if(MenuPlayerprefs.instance.recoverEnergy((int)(intersec/onetime))==true)
+				if(MenuPlayerprefs.instance.recoverEnergy(intersec/onetime)==true)
 				{
 					calenergyflag=false;
 				}

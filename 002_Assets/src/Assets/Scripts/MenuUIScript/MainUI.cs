@@ -282,17 +282,17 @@ public class MainUI : MonoBehaviour
     public void show_star()
     {
         //显示星级
-        int nn = (int)(MenuDataController.instance.PlaneData[CurPlane].star * 10);
-        int n1 = nn / 10;
-        bool bottom = (nn % 10 == 0) ? false : true;
+        int all = (int)(MenuDataController.instance.PlaneData[CurPlane].star * 10);
+        int full = all / 10;
+        bool ishalf = (all % 10 == 0) ? false : true;
         for (int i = 0; i < forstars.Length; i++)
         {
-            if (i < n1)
+            if (i < full)
             {
                 forstars[i].spriteName = "JS_xing2";
                 forstars[i].enabled = true;
             }
-            else if (i == n1 && bottom)
+            else if (i == full && ishalf)
             {
                 forstars[i].spriteName = "JS_banXing";
                 forstars[i].enabled = true;

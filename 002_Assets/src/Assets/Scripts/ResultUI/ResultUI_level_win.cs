@@ -221,7 +221,7 @@ public class ResultUI_level_win : MonoBehaviour
         moneylabel.text = "" + curgamelevel_info.success_gold;
 		curexp=GamePlayerprefs.instance.allexp;
 		endexp=(int)curexp+curgamelevel_info.success_exp;
-		rateexp=((int)curgamelevel_info.success_exp)/2f;
+		rateexp=curgamelevel_info.success_exp/2f;
 		expshow((int)curexp);
 		exprunflag=true;
 		int getpieceid;

@@ -134,7 +134,7 @@ public class Challenge_item : MonoBehaviour {
 
 			if(intervaltime>=chancetime)
 			{
-				ds_challenge.challengenum+=(int)intervaltime/chancetime;
+				ds_challenge.challengenum+=intervaltime/chancetime;
 				if(ds_challenge.challengenum>=3)
 				{
 					ds_challenge.challengenum=3;

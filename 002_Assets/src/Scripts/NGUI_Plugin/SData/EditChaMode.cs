@@ -7,7 +7,6 @@ public class EditChaMode : MonoBehaviour {
         public int modetype;
         public GameChaInfo tempgcinfo;
 
-        private static System.Collections.Generic.Dictionary<string, int> namemap;
         void Update()
         {
             if (isrunflag == true)
@@ -30,128 +29,103 @@ public class EditChaMode : MonoBehaviour {
 
             foreach (Transform T in transform)
             {
-                string str = T.name;
-                if ((str != null))
+                switch (T.name)
                 {
-                    if ((namemap == null))
+                    case "00_player":
                     {
-                        System.Collections.Generic.Dictionary<string, int> tempdict = new System.Collections.Generic.Dictionary<string, int>(11);
-                        tempdict.Add("00_player", 0);
-                        tempdict.Add("center", 1);
-                        tempdict.Add("AI_JD_1", 2);
-                        tempdict.Add("AI_JD_2", 3);
-                        tempdict.Add("Fri_JD_1", 4);
-                        tempdict.Add("Fri_JD_2", 5);
-                        tempdict.Add("AI_JD_3", 6);
-                        tempdict.Add("AI_JD_4", 7);                       
-                        tempdict.Add("bigisland_single", 8);
-                        tempdict.Add("qundao_single", 9); 
-                        tempdict.Add("island_double", 10);
-                        namemap = tempdict;
+                               
+                           tempgcinfo.start_pr.pos= T.position;
+                           tempgcinfo.start_pr.rot = T.eulerAngles;
+
+                               
                     }
-
-                    int index;
-                    if ((namemap.TryGetValue(str, out index)))
+                        break;
+                    case "center":
                     {
-                        switch (index)
-                        {
-                            case 0:
-                            {
-                               
-                                   tempgcinfo.start_pr.pos= (T.position);
-                                   tempgcinfo.start_pr.rot = (T.eulerAngles);
-
-                               
-                            }
-                                break;
-                            case 1:
-                            {
-                                tempgcinfo.center = (T.position);
-                            }
-                                break;
-                            case 2:
-                            {
+                        tempgcinfo.center = T.position;
+                    }
+                        break;
+                    case "AI_JD_1":
+                    {
 
                                  
-                                    tempgcinfo.jidi2id= 0;
+                            tempgcinfo.jidi2id= 0;
 
                                
-                            }
-                                break;
-                            case 3:
-                            {
+                    }
+                        break;
+                    case "AI_JD_2":
+                    {
 
                                  
                                    
-                                    tempgcinfo.jidi2id = 1;
+                            tempgcinfo.jidi2id = 1;
 
                                  
-                            }
-                                break;
-                            case 4:
-                            {
+                    }
+                        break;
+                    case "Fri_JD_1":
+                    {
 
                                   
-                                    tempgcinfo.jidi1id = 2;
+                            tempgcinfo.jidi1id = 2;
 
                               
-                            }
-                                break;
-                            case 5:
-                            {
+                    }
+                        break;
+                    case "Fri_JD_2":
+                    {
 
                                  
-                                    tempgcinfo.jidi1id = 3;
+                            tempgcinfo.jidi1id = 3;
 
                                 
-                            }
-                                break;
-                            case 6:
-                            {
+                    }
+                        break;
+                    case "AI_JD_3":
+                    {
 
                                  
-                                    tempgcinfo.jidi2id = 4;
+                            tempgcinfo.jidi2id = 4;
 
                                
-                            }
-                                break;
-                            case 7:
-                            {
+                    }
+                        break;
+                    case "AI_JD_4":
+                    {
 
                                  
-                                    tempgcinfo.jidi2id = 5;
+                            tempgcinfo.jidi2id = 5;
 
                                 
-                            }
-                                break;
-                            case 8:
-                            {
+                    }
+                        break;
+                    case "bigisland_single":
+                    {
 
 
-                                    tempgcinfo.island = 0;
+                            tempgcinfo.island = 0;
 
 
-                            }
-                                break;
-                            case 9:
-                            {
+                    }
+                        break;
+                    case "qundao_single":
+                    {
 
                                
-                                    tempgcinfo.island = 1;
+                            tempgcinfo.island = 1;
 
                              
-                            }
-                                break;
-                            case 10:
-                            {
+                    }
+                        break;
+                    case "island_double":
+                    {
 
                               
-                                    tempgcinfo.island =2;
+                            tempgcinfo.island =2;
 
-                            }
-                                break;
-                        }
                     }
+                        break;
                 }
             }
 

@@ -10,7 +10,7 @@ public class speedline : MonoBehaviour
     // Use this for initialization
     void Start ()
 	{
-	    this.material = base.gameObject.renderer.sharedMaterial;
+	    this.material = gameObject.renderer.sharedMaterial;
 	}
 	
 	// Update is called once per frame

@@ -618,7 +618,7 @@ public class AIPool : MonoBehaviour
 						if(AiPlane_num < LowQuality_limitnum[0])//low quality
 						{
 							AiPlane_num ++ ;
-							tempobj = (GameObject)Instantiate(Resources.Load("Planes/F22_AI")) as GameObject;
+							tempobj = Instantiate(Resources.Load("Planes/F22_AI")) as GameObject;
 						}
 					}
 				}
@@ -808,7 +808,7 @@ public class AIPool : MonoBehaviour
 				if(tempobj != null)
 				{
 					ishaveboss = true ;
-					bossai = tempobj.GetComponent<BuildingAIController>() as AIController ;
+					bossai = tempobj.GetComponent<BuildingAIController>();
 				}
 				break ;
 			case 3 ://haiguan boss
