@@ -166,7 +166,7 @@ public static class Scenes
 			Filler.Root("MenuPlayerprefs", typeof(MenuPlayerprefs)), data, Camera());
 	}
 
-	// The hub as the menu scene holds it: the challenge cards in page order (AutoFexdui: TDM, DTB, FFA, Survival), the reward tabs
+	// The hub as the menu scene holds it: the challenge cards in page order (AutoGotoui: TDM, DTB, FFA, Survival), the reward tabs
 	// over their panels, and the "where to get" row that GetPieceUI copies.
 	static void Hub(MenuUIController m)
 	{

@@ -2,12 +2,10 @@ using UnityEngine;
 
 public class ReadTXT : MonoBehaviour {
 	public string[][] array;
-	string strnnn;
 
 	// Use this for initialization
 	public void InitArray(string fileName){
-		strnnn = fileName;
-		TextAsset binAsset = Resources.Load("TXT/"+ strnnn) as TextAsset;
+		TextAsset binAsset = Resources.Load("TXT/"+ fileName) as TextAsset;
 		string[] line = binAsset.text.Split('\r'); //读取每一行的内容 
 		array = new string[line.Length][];
 		for(int i=0; i < line.Length; i++){ 

@@ -339,22 +339,22 @@ public class GamePlayerprefs : MonoBehaviour
 
     public void save_level_info(bool[] star)
     {
-        int num = 0;
-        int t = 0;
-        int i = 1;
+        int starnum = 0;
+        int levelstar = 0;
+        int unit = 1;
         for (int n = 0; n < 3; n++)
         {
             if (star[n])
             {
-                num++;
-                t += i;
+                starnum++;
+                levelstar += unit;
             }
-            i *= 10;
+            unit *= 10;
         }
 
         int curlevel = PlayerPrefs.GetInt("curlevel");
 
-        int bind = PlayerPrefs.GetInt("biglevel" + GlobalInf.CurrentLevel / 6);
+        int biglevelinfo = PlayerPrefs.GetInt("biglevel" + GlobalInf.CurrentLevel / 6);
 
 
 
@@ -362,18 +362,18 @@ public class GamePlayerprefs : MonoBehaviour
         {
             saveFinishlevel(curlevel);
         }
-        bind = bind % 1000000;
-        int a = GlobalInf.CurrentLevel % 6;
-        int num2 = 1;
-        while (a > 0)
+        biglevelinfo = biglevelinfo % 1000000;
+        int levelpos = GlobalInf.CurrentLevel % 6;
+        int levelunit = 1;
+        while (levelpos > 0)
         {
-            a--;
-            num2 *= 10;
+            levelpos--;
+            levelunit *= 10;
         }
-        if (bind % (num2 * 10) < num * num2)
+        if (biglevelinfo % (levelunit * 10) < starnum * levelunit)
         {
-            bind = (bind / (num2 * 10) * 10 + num) * num2 + bind % num2;
-            bind += 1000000;
+            biglevelinfo = (biglevelinfo / (levelunit * 10) * 10 + starnum) * levelunit + biglevelinfo % levelunit;
+            biglevelinfo += 1000000;
             if (GlobalInf.CurrentLevel == curlevel)
             {
                 if (curlevel + 1 > 47)
@@ -393,8 +393,8 @@ public class GamePlayerprefs : MonoBehaviour
                     instance.set_popsaleflag();
                 }
             }
-            PlayerPrefs.SetInt("biglevel" + GlobalInf.CurrentLevel / 6, bind);
-            PlayerPrefs.SetInt("levelstar" + GlobalInf.CurrentLevel, t);
+            PlayerPrefs.SetInt("biglevel" + GlobalInf.CurrentLevel / 6, biglevelinfo);
+            PlayerPrefs.SetInt("levelstar" + GlobalInf.CurrentLevel, levelstar);
         }
         if ((GlobalInf.CurrentLevel + 1) > 47)
         {

@@ -21,7 +21,7 @@ public class Platform
 
 	public void OnApplicationQuit() { Log("flurry end session"); }
 
-	//the pay SDK answers on PayCallback; a paid answer gives what the code names for the pack (only the sale packs 12 and 13)
+	//the pay SDK answers on PayCallback; a paid sale pack (12 or 13) is given by ForSaleGive
 	public static void Billing(int id)
 	{
 		Adunion4Unity.Instance.Pay(id, coinSkus[id]);

@@ -1050,11 +1050,11 @@ public class MenuPlayerprefs : MonoBehaviour
 	void OnApplicationQuit()
 	{
 		adddailytask (6, (int)Time.time);
-		int curenergy = GetDelEnergy ();
+		int delenergy = GetDelEnergy ();
 
 		//19:00的时候恢复所有能量
 		if (System.DateTime.Now.Hour < 19) {
-			if ((19 - System.DateTime.Now.Hour) * 60 * 60 - System.DateTime.Now.Minute * 60 - System.DateTime.Now.Second >= curenergy * 300 && curenergy > 0) {
+			if ((19 - System.DateTime.Now.Hour) * 60 * 60 - System.DateTime.Now.Minute * 60 - System.DateTime.Now.Second >= delenergy * 300 && delenergy > 0) {
 				Platform.setNotification (0, 1, 0, Platform.notification [1]);
 			} else {
 				Platform.setNotification (0, 1, 0, Platform.notification [0]);
@@ -1077,11 +1077,11 @@ public class MenuPlayerprefs : MonoBehaviour
 		} else {
 			islostfocus=true;
 			PlayerPrefs.Save ();
-			int curenergy = GetDelEnergy ();
+			int delenergy = GetDelEnergy ();
 
 			//19:00的时候恢复所有能量
 		if (System.DateTime.Now.Hour < 19) {
-			if ((19 - System.DateTime.Now.Hour) * 60 * 60 - System.DateTime.Now.Minute * 60 - System.DateTime.Now.Second >= curenergy * 300 && curenergy > 0) {
+			if ((19 - System.DateTime.Now.Hour) * 60 * 60 - System.DateTime.Now.Minute * 60 - System.DateTime.Now.Second >= delenergy * 300 && delenergy > 0) {
 				Platform.setNotification (0, 1, 0, Platform.notification [1]);
 			} else {
 				Platform.setNotification (0, 1, 0, Platform.notification [0]);

@@ -130,7 +130,7 @@ public class BattleUI : MonoBehaviour
 	}
 
 	//自动进入指定的挑战关卡
-	public void AutoEnterFexLevel(int levelid)
+	public void AutoEnterGotoLevel(int levelid)
 	{
 		if (levelinfo [levelid / 6] / 1000000 == 1) {
 			island_click(levelid / 6);

@@ -166,7 +166,7 @@ public class ResultUIDTB : MonoBehaviour
         AdVedioCallBack.Instance.mission_diamonds = 0;
         AdVedioCallBack.Instance.mission_exp = 0;
         challdata = DataController.instance.dtbdata[GlobalInf.chanllenge_mode].challdata;
-        float taopaitimains = DataController.instance.resultratio[ranknum];
+        float rankratio = DataController.instance.resultratio[ranknum];
         float ratio = (300f - TasksController.instance.defendthebase.TimeCal) / 300f;
         float time = 300f - TasksController.instance.defendthebase.TimeCal;
         if (time < 60)
@@ -184,9 +184,9 @@ public class ResultUIDTB : MonoBehaviour
         if (iswin)
         {
             ratio = 1;
-            int exp = (int)(challdata.exp * taopaitimains * ratio);
-            int money = (int)(challdata.money * taopaitimains * ratio);
-            int diamond = (int)(challdata.diamond * taopaitimains * ratio);
+            int exp = (int)(challdata.exp * rankratio * ratio);
+            int money = (int)(challdata.money * rankratio * ratio);
+            int diamond = (int)(challdata.diamond * rankratio * ratio);
             if (exp <= 0)
                 exp = 1;
             if (money <= 0)
@@ -229,8 +229,8 @@ public class ResultUIDTB : MonoBehaviour
         }
         else
         {
-            int trueExp = (int)(challdata.falseexp * taopaitimains * ratio);
-            int trueMoney = (int)(challdata.falsemoney * taopaitimains * ratio);
+            int trueExp = (int)(challdata.falseexp * rankratio * ratio);
+            int trueMoney = (int)(challdata.falsemoney * rankratio * ratio);
             if (trueExp <= 0)
                 trueExp = 1;
             if (trueMoney <= 0)

@@ -36,7 +36,7 @@ public class Challenge_item : MonoBehaviour {
 	}
 	public bool enable()
 	{
-		bool test = false;
+		bool ishint = false;
 		if (animaku.transform.localRotation.eulerAngles.y!=0f) {
 			animaku.ResetToBeginning();
 			animaku.transform.localRotation = Quaternion.Euler(0f,0f,0f);
@@ -92,7 +92,7 @@ public class Challenge_item : MonoBehaviour {
 				if(MenuPlayerprefs.instance.challengehint[hintindex+j]==0)
 				{
 					backhint[j].enabled=true;
-					test=true;
+					ishint=true;
 				}else{
 					backhint[j].enabled=false;
 				}
@@ -102,12 +102,12 @@ public class Challenge_item : MonoBehaviour {
 				locklabel[j].text ="pass lv"+((challdata[j].openlevel-1)/6+1)+"-"+((challdata[j].openlevel-1)%6+1)+" to unlock";			
 			}
 		}
-		if (test) {
+		if (ishint) {
 			forhint.enabled=true;
 		}else{
 			forhint.enabled=false;
 		}	
-		return test;
+		return ishint;
 	}
 	public void showtimeinfo()
 	{

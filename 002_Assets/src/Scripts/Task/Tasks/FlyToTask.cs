@@ -69,14 +69,14 @@ public class FlyToTask : BaseTask {
 
 	
 	public void showUIflag(Vector3 despos){
-		Vector3 posushow = despos;
+		Vector3 despostran = despos;
 		
 		dirflagoffset = 32*GlobalInf.ratioReltoUI;
 
-		curscreenpos = maincam.WorldToScreenPoint (posushow);
+		curscreenpos = maincam.WorldToScreenPoint (despostran);
 
 		if (curscreenpos.x > 0 && curscreenpos.y > 0 && curscreenpos.x < Screen.width && curscreenpos.y < Screen.height && curscreenpos.z > 0) {
-			scale_rate = (2000 - Vector3.Distance(posushow, maincam.transform.position)) / 2000 + 0.6f;
+			scale_rate = (2000 - Vector3.Distance(despostran, maincam.transform.position)) / 2000 + 0.6f;
 
 			if(scale_rate < 0.6f){
 				scale_rate = 0.6f;
@@ -90,7 +90,7 @@ public class FlyToTask : BaseTask {
 			UIController.instance.Des_dirshow(Vector3.zero, false, 0.6f);
 			
 		} else {
-			scale_rate = (2000 - Vector3.Distance(posushow, maincam.transform.position)) / 2000 + 0.4f;
+			scale_rate = (2000 - Vector3.Distance(despostran, maincam.transform.position)) / 2000 + 0.4f;
 
 			if(scale_rate < 0.4f){
 				scale_rate = 0.4f;
@@ -126,7 +126,7 @@ public class FlyToTask : BaseTask {
 				UIscreenpos.x = Screen.width - UIscreenpos.x;
 				UIscreenpos.y = Screen.height - UIscreenpos.y;
 
-				if(maincam.transform.InverseTransformPoint(posushow).x > 0){
+				if(maincam.transform.InverseTransformPoint(despostran).x > 0){
 					UIscreenpos.x = Screen.width - dirflagoffset;
 					if(UIscreenpos.y < 0){
 						UIscreenpos.y = dirflagoffset;

@@ -54,7 +54,7 @@ public class MenuUIController : MonoBehaviour {
 	public JunxianUI junxianui;
 	//获得战机碎片UI
 	public GetPieceUI getpieceui;
-	//挑战详玉ui
+	//挑战详情ui
 	public Chall_infoUI challinfoui;
 	//退出客户端ui
 	public ExitUI exitui;
@@ -167,7 +167,7 @@ public class MenuUIController : MonoBehaviour {
 	}
 
 	//自动触发挑战场景
-	public void AutoFexdui(int levelind){
+	public void AutoGotoui(int levelind){
 
 		//关闭获得战机碎片界面
 		disable_getpieceui();
@@ -205,7 +205,7 @@ public class MenuUIController : MonoBehaviour {
 		}else{
 			//关卡界面
 			enable_battleui();
-			battleui.AutoEnterFexLevel(levelind);
+			battleui.AutoEnterGotoLevel(levelind);
 				
 			//显示点击星球界面
 			enable_startui(levelind);
@@ -219,13 +219,13 @@ public class MenuUIController : MonoBehaviour {
 		MenuBackController.instance.ChangeMenuUIstate(MenuUIState.loading);
 	}
 
-	//星球时间染色体
+	//显示星球ui
 	public void show_planetime(){
 		if(showui!=null)
 		   showui.enable();
 	}
 
-	//星球时间染色体
+	//隐藏星球ui
 	public void disappear_planetime(){
 		if(showui!=null)
 			showui.disable();
@@ -238,7 +238,7 @@ public class MenuUIController : MonoBehaviour {
 	
 	/////////////////////战机解锁界面////////////////////////
 	
-	//play5$ for 信条礼包界面
+	//打折促销界面
 	public void enable_saleui1(){
 		if(MenuBackController.instance.curstate!=MenuUIState.sale1){
 			saleui1.enable();
@@ -262,7 +262,7 @@ public class MenuUIController : MonoBehaviour {
 		saleui1.disable();
 	}
 	
-	/////////////////*wildx促销界面*//////////////////////
+	/////////////////抽奖促销界面//////////////////////
 
 	public void enable_saleui2(){
 		if(MenuBackController.instance.curstate!=MenuUIState.sale2){

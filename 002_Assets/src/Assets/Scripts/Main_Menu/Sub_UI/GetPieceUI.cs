@@ -39,10 +39,10 @@ public class GetPieceUI : MonoBehaviour {
 		// get the data String
 		levellist=MenuDataController.instance.Getpiecelevel(pd.id);
 		challengelist=MenuDataController.instance.Getpiecechallenge(pd.id);
-		gotoinfo say=new gotoinfo();
-		say.islock=false;
-		say.curlv=-5;
-		levellist.Add(say);
+		gotoinfo boxgoto=new gotoinfo();
+		boxgoto.islock=false;
+		boxgoto.curlv=-5;
+		levellist.Add(boxgoto);
 		for(int i=0;i<challengelist.Count;i++){
 			levellist.Add(challengelist[i]);
 		}

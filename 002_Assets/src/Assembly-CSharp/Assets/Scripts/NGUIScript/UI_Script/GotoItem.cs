@@ -66,6 +66,6 @@ public class GotoItem : MonoBehaviour {
 		if(curgoto.islock)
 			return;
 		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN);
-		MenuUIController.instance.AutoFexdui(curgoto.curlv);
+		MenuUIController.instance.AutoGotoui(curgoto.curlv);
 	}
 }

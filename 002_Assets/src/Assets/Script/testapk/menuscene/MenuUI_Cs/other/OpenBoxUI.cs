@@ -14,7 +14,7 @@ public class OpenBoxUI : MonoBehaviour {
 	public GameObject lightobj;
 	//光环对象
 	public GameObject lightbobj;
-	//信管飞机显示
+	//框对象
 	public GameObject kuangobj;
 	//获得奖励
 	public UIWidget GetRewardwi;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Piece_item : MonoBehaviour {
 
 	public UIEventListener itembtn;
-	//当前点击的首饰数据
+	//当前点击的碎片数据
 	public PieceData curpiecedata;
 	//图标展示
 	public UISprite pieceflag;
